@@ -162,7 +162,7 @@ public static class DressCategoryTypeExtensions
 					return "bridgeroom_category/dressup_icon_boy_shoses";
 			}
 		}
-		if (_Scenetype == DressType.BrideCategory)
+		if (_Scenetype == DressType.Bridge)
 		{
 			switch (category)
 			{
@@ -209,7 +209,7 @@ public static class DressCategoryTypeExtensions
 					return "bridgeroom_category/dressup_icon_boy_shoses_xz";
 			}
 		}
-		if (_Scenetype == DressType.BrideCategory)
+		if (_Scenetype == DressType.Bridge)
 		{
 			switch (category)
 			{

@@ -155,7 +155,7 @@ public class DressSceneManager : CCSceneBase
 
         if (m_SceneType == DressType.Bridgeroom)
             m_SceneID = GameSceneID.Dress_Groom;
-        else if (m_SceneType == DressType.Bridal)
+        else if (m_SceneType == DressType.Bridge)
             m_SceneID = GameSceneID.Dress_Bride;
     }
 
@@ -488,7 +488,7 @@ public class DressSceneManager : CCSceneBase
                 CCBehavior.SetSceneState(SceneEnterEventType.From_Done_Click, GameSceneID.WeddingCeremony);
                 GameMainController.EnterScene(GameSceneID.WeddingCeremony);
             }
-            else if (m_SceneType == DressType.Bridal)
+            else if (m_SceneType == DressType.Bridge)
             {
                 CCBehavior.SetSceneState(SceneEnterEventType.From_Done_Click, GameSceneID.HairSalon);
                 GameMainController.EnterScene(GameSceneID.HairSalon);

@@ -5,6 +5,7 @@
 public enum GameSceneID
 {
 	None					= 0,
+	Unknown					= -1,
 
 	// 主要场景
     Map						= 1,
@@ -903,20 +904,6 @@ public enum VenueCategory{
 	[EnumDesc("Musics")]			d_Musics						= 4
 }
 
-/// <summary>
-/// Ring_001 is 1 with None at 0, while FlowerGirlDressTypes puts Dress_001 at 0. The number suffix
-/// is not the value in every enum.
-/// </summary>
-public enum RingItemTypes{
-	None				= 0,
-	Ring_001			= 1,
-	Ring_002			= 2,
-	Ring_003			= 3,
-	Ring_004			= 4,
-	Ring_005			= 5,
-	Ring_006			= 6,
-}
-
 public enum Colors{
 	aqua			= 0,
 	black			= 1,
@@ -958,17 +945,6 @@ public enum DressType{
 
 }
 
-/// <summary>
-/// Value is suffix minus one (Dress_005 is 4). With no None, a zero-initialised field reads as
-/// Dress_001.
-/// </summary>
-public enum FlowerGirlDressTypes{
-	Dress_001			= 0,
-	Dress_002			= 1,
-	Dress_003			= 2,
-	Dress_004			= 3,
-	Dress_005			= 4,
-}
 
 public enum GownDesignStepType{
 	None						= 0,

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using TabTale;
+using Zenmenia = TabTale.Zenmenia;
 using System.Collections.Generic;
 
 public class GownDesignListUIControl : GameView

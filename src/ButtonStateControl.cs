@@ -1,0 +1,162 @@
+using System;
+using UnityEngine;
+using TabTale;
+using TabTale.Zenmenia;
+
+/// <summary>
+/// Lock overlay of an item button. InitRVInfo(product, rvKey) reads the lock: the item is open
+/// when its product is owned or its rewarded-video key was released. While locked the overlay
+/// shows; ShowRV offers the way to unlock it: the store for purchase-only (foreverLock, gold)
+/// items, a rewarded video for the others.
+/// </summary>
+public class ButtonStateControl : GameView
+{
+    [Inject]
+    public StoreUpdatePriceSignal m_UpdatePriceSignal { get; set; }
+
+    public bool foreverLock;
+
+    public bool isRVLovk;
+
+    public bool isGoldLock;
+
+    [SerializeField]
+    private GameObject m_LockMark;
+
+    [NonSerialized]
+    private bool m_Inited;
+
+    [NonSerialized]
+    private GameProductID m_ProductID = GameProductID.None;
+
+    [NonSerialized]
+    private string m_RVKey = string.Empty;
+
+    public bool IsLocked { get; protected set; }
+
+    protected GameProductID ProductID
+    {
+        get { return m_ProductID; }
+    }
+
+    protected string RVKey
+    {
+        get { return m_RVKey; }
+    }
+
+    protected override void AddListeners()
+    {
+        base.AddListeners();
+        if (m_UpdatePriceSignal != null)
+        {
+            m_UpdatePriceSignal.AddListener(OnStoreUpdate);
+        }
+    }
+
+    protected override void RemoveListeners()
+    {
+        if (m_UpdatePriceSignal != null)
+        {
+            m_UpdatePriceSignal.RemoveListener(OnStoreUpdate);
+        }
+        base.RemoveListeners();
+    }
+
+    public void InitRVInfo(GameProductID pProductID, string pRVKey)
+    {
+        m_ProductID = pProductID;
+        m_RVKey = pRVKey ?? string.Empty;
+        m_Inited = true;
+        Refresh();
+    }
+
+    /// <summary>
+    /// Returns true when the item is locked and the unlock offer was made instead of using it.
+    /// </summary>
+    public bool ShowRV()
+    {
+        if (!m_Inited)
+        {
+            return false;
+        }
+        Refresh();
+        if (!IsLocked)
+        {
+            return false;
+        }
+        if (foreverLock || isGoldLock)
+        {
+            OfferPurchase();
+        }
+        else
+        {
+            OfferVideo();
+        }
+        return true;
+    }
+
+    protected virtual void UpdateLockState()
+    {
+        IsLocked = StoreLockRules.IsItemLocked(m_ProductID, m_RVKey);
+    }
+
+    private void Refresh()
+    {
+        UpdateLockState();
+        GameObject tMark = m_LockMark != null ? m_LockMark : gameObject;
+        tMark.SetActive(IsLocked);
+    }
+
+    private void OnStoreUpdate()
+    {
+        if (m_Inited)
+        {
+            Refresh();
+        }
+    }
+
+    private void OfferPurchase()
+    {
+        Debug.Log("ShowRV store: " + m_ProductID + " " + m_RVKey);
+        GameMainController.Instance.ShowPopup("Panel_MiniStore");
+    }
+
+    /// <summary>
+    /// The rewarded-video offer. The video service is not in the game yet: the offer is logged
+    /// and the item stays locked (no video was watched).
+    /// </summary>
+    private void OfferVideo()
+    {
+        Debug.Log("ShowRV video: " + m_ProductID + " " + m_RVKey);
+    }
+}
+
+/// <summary>
+/// The lock questions the views ask. StoreData answers them; GameContext connects it (see
+/// GameContext.MapStoreBindings). Until then an item is open only when its product is None or its
+/// video key was released, and no scene is locked.
+/// </summary>
+public static class StoreLockRules
+{
+    public static Func<GameSceneID, bool> SceneLocked;
+
+    public static Func<GameProductID, string, bool> ItemLocked;
+
+    public static bool IsSceneLocked(GameSceneID pSceneID)
+    {
+        return SceneLocked != null && SceneLocked(pSceneID);
+    }
+
+    public static bool IsItemLocked(GameProductID pProductID, string pRVKey)
+    {
+        if (ItemLocked != null)
+        {
+            return ItemLocked(pProductID, pRVKey);
+        }
+        if (pProductID == GameProductID.None)
+        {
+            return false;
+        }
+        return !GameData.Instance.IsTempReleased(pRVKey);
+    }
+}

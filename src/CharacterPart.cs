@@ -1,0 +1,10 @@
+/// <summary>
+/// The part of a character that was touched, passed to ISceneAnimationData.GetTouchData.
+/// </summary>
+public enum CharacterPart
+{
+    None = 0,
+    Head = 1,
+    Body = 2,
+    Hand = 3,
+}

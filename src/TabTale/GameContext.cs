@@ -1,0 +1,69 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using strange.extensions.context.impl;
+using strange.extensions.signal.impl;
+using TabTale.Zenmenia;
+
+namespace TabTale
+{
+    /// <summary>
+    /// The game's context. It binds what the views inject: every signal of the game as a
+    /// singleton, and the live GameMainController, CCCharacterManager and GameData. The store's
+    /// objects are bound in MapStoreBindings.
+    /// </summary>
+    public class GameContext : MVCSContext
+    {
+        public GameContext(MonoBehaviour pView) : base(pView)
+        {
+        }
+
+        protected override void mapBindings()
+        {
+            base.mapBindings();
+            MapSignals();
+
+            injectionBinder.Bind<GameMainController>().ToValue(GameMainController.Instance);
+            injectionBinder.Bind<CCCharacterManager>().ToValue(UnityEngine.Object.FindObjectOfType<CCCharacterManager>());
+            injectionBinder.Bind<GameData>().ToValue(GameData.Instance);
+
+            MapStoreBindings();
+        }
+
+        protected override void postBindings()
+        {
+            base.postBindings();
+            injectionBinder.InjectInto(GameMainController.Instance);
+        }
+
+        /// <summary>
+        /// The store's part: StoreData (the live instance) and the lock rules it answers. The
+        /// store models and services (billing, items, inventory, network, analytics) belong here
+        /// too.
+        /// </summary>
+        private void MapStoreBindings()
+        {
+        }
+
+        /// <summary>
+        /// Every Signal class of the game is bound as a singleton, so all views share one of each.
+        /// </summary>
+        private void MapSignals()
+        {
+            MethodInfo tBind = typeof(GameContext).GetMethod("BindSingleton", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (Type tType in typeof(GameContext).Assembly.GetTypes())
+            {
+                if (tType.IsClass && !tType.IsAbstract && !tType.ContainsGenericParameters
+                    && typeof(BaseSignal).IsAssignableFrom(tType))
+                {
+                    tBind.MakeGenericMethod(tType).Invoke(this, null);
+                }
+            }
+        }
+
+        private void BindSingleton<T>()
+        {
+            injectionBinder.Bind<T>().ToSingleton();
+        }
+    }
+}

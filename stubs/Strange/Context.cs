@@ -1,0 +1,71 @@
+// Stand-in for strange-ioc: the context (strange.extensions.context.api / .impl) that owns the injection binder.
+using UnityEngine;
+using strange.extensions.context.api;
+using strange.extensions.injector.api;
+using strange.extensions.injector.impl;
+
+namespace strange.extensions.context.api
+{
+    public interface IContext
+    {
+        IContext Start();
+    }
+}
+
+namespace strange.extensions.context.impl
+{
+    // Start() makes this the current context (the one Views bubble to), then runs
+    // addCoreComponents, mapBindings and postBindings.
+    public class MVCSContext : IContext
+    {
+        public static MVCSContext Current;
+        public static MVCSContext firstContext;
+
+        public ICrossContextInjectionBinder injectionBinder { get; set; }
+        public object contextView { get; set; }
+
+        public MVCSContext()
+        {
+            injectionBinder = new InjectionBinder();
+        }
+
+        public MVCSContext(MonoBehaviour view) : this()
+        {
+            contextView = view;
+        }
+
+        public virtual MVCSContext Start()
+        {
+            Current = this;
+            if (firstContext == null)
+            {
+                firstContext = this;
+            }
+            addCoreComponents();
+            mapBindings();
+            postBindings();
+            return this;
+        }
+
+        IContext IContext.Start()
+        {
+            return Start();
+        }
+
+        // Binds the binder and the context themselves.
+        protected virtual void addCoreComponents()
+        {
+            injectionBinder.Bind<IInjectionBinder>().ToValue(injectionBinder);
+            injectionBinder.Bind<ICrossContextInjectionBinder>().ToValue(injectionBinder);
+            injectionBinder.Bind<IContext>().ToValue(this);
+        }
+
+        protected virtual void mapBindings()
+        {
+        }
+
+        protected virtual void postBindings()
+        {
+        }
+    }
+}

@@ -1,0 +1,372 @@
+// Stand-in for the Unity engine: coroutines, yield instructions and Invoke, run by the player loop.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal const int kRunning = 0, kNextFrame = 1, kSeconds = 2, kEndOfFrame = 3, kCustom = 4, kCoroutine = 5, kAsync = 6;
+
+        internal MonoBehaviour m_Owner;
+        internal IEnumerator m_Routine;
+        internal string m_MethodName;
+        internal Coroutine m_Parent;
+        internal bool m_Done;
+        internal int m_Kind;
+        internal int m_Frame;
+        internal int m_Phase;
+        internal double m_Until;
+        internal object m_Wait;
+        internal List<Coroutine> m_Waiters = new List<Coroutine>();
+
+        internal Coroutine()
+        {
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float m_Seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            m_Seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction
+    {
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public virtual void Reset() { }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        double m_WaitUntil = -1.0;
+
+        public WaitForSecondsRealtime(float time)
+        {
+            waitTime = time;
+        }
+
+        public float waitTime { get; set; }
+
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (m_WaitUntil < 0.0)
+                    m_WaitUntil = EngineLoop.s_UnscaledTime + waitTime;
+                bool wait = EngineLoop.s_UnscaledTime < m_WaitUntil - 1e-5;
+                if (!wait)
+                    m_WaitUntil = -1.0;
+                return wait;
+            }
+        }
+
+        public override void Reset()
+        {
+            m_WaitUntil = -1.0;
+        }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        Func<bool> m_Predicate;
+
+        public WaitUntil(Func<bool> predicate)
+        {
+            m_Predicate = predicate;
+        }
+
+        public override bool keepWaiting { get { return !m_Predicate(); } }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        Func<bool> m_Predicate;
+
+        public WaitWhile(Func<bool> predicate)
+        {
+            m_Predicate = predicate;
+        }
+
+        public override bool keepWaiting { get { return m_Predicate(); } }
+    }
+
+    internal static class Coroutines
+    {
+        internal static List<Coroutine> s_Active = new List<Coroutine>();
+        static int s_Phase;
+
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, Coroutine parent)
+        {
+            Coroutine c = new Coroutine();
+            c.m_Owner = owner;
+            c.m_Routine = routine;
+            c.m_Parent = parent;
+            s_Active.Add(c);
+            Advance(c);
+            return c;
+        }
+
+        static void Advance(Coroutine c)
+        {
+            while (true)
+            {
+                if (c.m_Done)
+                    return;
+                if (!Object.IsAlive(c.m_Owner) || !c.m_Owner.m_GameObject.activeInHierarchy)
+                {
+                    Stop(c);
+                    return;
+                }
+                c.m_Kind = Coroutine.kRunning;
+                c.m_Wait = null;
+                bool more;
+                try
+                {
+                    more = c.m_Routine.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Messages.LogException(e);
+                    Stop(c);
+                    return;
+                }
+                if (c.m_Done)
+                    return;
+                if (!more)
+                {
+                    Finish(c);
+                    return;
+                }
+                object y = c.m_Routine.Current;
+                c.m_Frame = EngineLoop.FrameCount;
+                c.m_Phase = s_Phase;
+                c.m_Wait = y;
+                if (y is WaitForSeconds)
+                {
+                    c.m_Kind = Coroutine.kSeconds;
+                    c.m_Until = EngineLoop.s_Time + ((WaitForSeconds)y).m_Seconds;
+                }
+                else if (y is WaitForEndOfFrame)
+                {
+                    c.m_Kind = Coroutine.kEndOfFrame;
+                }
+                else if (y is Coroutine)
+                {
+                    Coroutine other = (Coroutine)y;
+                    if (other.m_Done)
+                        continue;
+                    c.m_Kind = Coroutine.kCoroutine;
+                    other.m_Waiters.Add(c);
+                }
+                else if (y is CustomYieldInstruction)
+                {
+                    c.m_Kind = Coroutine.kCustom;
+                }
+                else if (y is AsyncOperation)
+                {
+                    c.m_Kind = Coroutine.kAsync;
+                }
+                else if (y is IEnumerator)
+                {
+                    Coroutine child = new Coroutine();
+                    child.m_Owner = c.m_Owner;
+                    child.m_Routine = (IEnumerator)y;
+                    child.m_Parent = c;
+                    child.m_Waiters.Add(c);
+                    s_Active.Add(child);
+                    c.m_Kind = Coroutine.kCoroutine;
+                    c.m_Wait = child;
+                    Advance(child);
+                }
+                else
+                {
+                    c.m_Kind = Coroutine.kNextFrame;
+                }
+                return;
+            }
+        }
+
+        static void Finish(Coroutine c)
+        {
+            c.m_Done = true;
+            Coroutine[] waiters = c.m_Waiters.ToArray();
+            c.m_Waiters.Clear();
+            foreach (Coroutine w in waiters)
+            {
+                if (!w.m_Done && w.m_Kind == Coroutine.kCoroutine && ReferenceEquals(w.m_Wait, c))
+                    Advance(w);
+            }
+        }
+
+        internal static void Stop(Coroutine c)
+        {
+            if (c.m_Done)
+                return;
+            c.m_Done = true;
+            Coroutine child = c.m_Wait as Coroutine;
+            if (child != null && ReferenceEquals(child.m_Parent, c))
+                Stop(child);
+        }
+
+        internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
+        {
+            foreach (Coroutine c in s_Active.ToArray())
+            {
+                if (!c.m_Done && ReferenceEquals(c.m_Owner, owner) && match(c))
+                    Stop(c);
+            }
+        }
+
+        // Resumes the coroutines whose wait is over: the update phase, or the end-of-frame phase.
+        internal static void Process(bool endOfFrame)
+        {
+            s_Phase++;
+            int frame = EngineLoop.FrameCount;
+            foreach (Coroutine c in s_Active.ToArray())
+            {
+                if (c.m_Done || c.m_Phase == s_Phase)
+                    continue;
+                bool ready = false;
+                if (endOfFrame)
+                {
+                    ready = c.m_Kind == Coroutine.kEndOfFrame;
+                }
+                else if (c.m_Frame < frame)
+                {
+                    switch (c.m_Kind)
+                    {
+                        case Coroutine.kNextFrame:
+                            ready = true;
+                            break;
+                        case Coroutine.kSeconds:
+                            ready = EngineLoop.s_Time >= c.m_Until - 1e-5;
+                            break;
+                        case Coroutine.kAsync:
+                            ready = ((AsyncOperation)c.m_Wait).isDone;
+                            break;
+                        case Coroutine.kCustom:
+                            try
+                            {
+                                ready = !((IEnumerator)c.m_Wait).MoveNext();
+                            }
+                            catch (Exception e)
+                            {
+                                Messages.LogException(e);
+                                Stop(c);
+                            }
+                            break;
+                    }
+                }
+                if (ready)
+                    Advance(c);
+            }
+            s_Active.RemoveAll(c => c.m_Done);
+        }
+
+        internal static void Clear()
+        {
+            foreach (Coroutine c in s_Active)
+                c.m_Done = true;
+            s_Active.Clear();
+        }
+    }
+
+    internal static class Invokes
+    {
+        class Entry
+        {
+            public MonoBehaviour owner;
+            public string name;
+            public MethodInfo method;
+            public double due;
+            public float rate;
+            public bool cancelled;
+        }
+
+        static List<Entry> s_List = new List<Entry>();
+
+        internal static void Add(MonoBehaviour owner, string name, float time, float rate)
+        {
+            MethodInfo m = Messages.FindMethod(owner.GetType(), name, 0);
+            if (m == null)
+            {
+                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
+                return;
+            }
+            Entry e = new Entry();
+            e.owner = owner;
+            e.name = name;
+            e.method = m;
+            e.due = EngineLoop.s_Time + time;
+            e.rate = rate;
+            s_List.Add(e);
+        }
+
+        internal static void Cancel(MonoBehaviour owner, string name)
+        {
+            foreach (Entry e in s_List)
+            {
+                if (ReferenceEquals(e.owner, owner) && (name == null || e.name == name))
+                    e.cancelled = true;
+            }
+        }
+
+        internal static bool IsInvoking(MonoBehaviour owner, string name)
+        {
+            foreach (Entry e in s_List)
+            {
+                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (name == null || e.name == name))
+                    return true;
+            }
+            return false;
+        }
+
+        internal static void Process()
+        {
+            foreach (Entry e in s_List.ToArray())
+            {
+                if (e.cancelled)
+                    continue;
+                if (!Object.IsAlive(e.owner))
+                {
+                    e.cancelled = true;
+                    continue;
+                }
+                if (EngineLoop.s_Time < e.due - 1e-5)
+                    continue;
+                if (e.rate > 0f)
+                    e.due += e.rate;
+                else
+                    e.cancelled = true;
+                Messages.Invoke(e.owner, e.method, null);
+            }
+            s_List.RemoveAll(e => e.cancelled);
+        }
+
+        internal static void Clear()
+        {
+            s_List.Clear();
+        }
+    }
+}

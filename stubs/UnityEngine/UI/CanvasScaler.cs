@@ -1,0 +1,107 @@
+// Stand-in for Unity UI: CanvasScaler, the canvas scale factor from the screen size.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(Canvas))]
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode
+        {
+            ConstantPixelSize,
+            ScaleWithScreenSize,
+            ConstantPhysicalSize
+        }
+
+        public enum ScreenMatchMode
+        {
+            MatchWidthOrHeight = 0,
+            Expand = 1,
+            Shrink = 2
+        }
+
+        [SerializeField] private ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
+        [SerializeField] private float m_ScaleFactor = 1f;
+        [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
+        [SerializeField] private ScreenMatchMode m_ScreenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
+        [SerializeField] private float m_MatchWidthOrHeight;
+
+        public ScaleMode uiScaleMode
+        {
+            get { return m_UiScaleMode; }
+            set { m_UiScaleMode = value; Refresh(); }
+        }
+
+        public float scaleFactor
+        {
+            get { return m_ScaleFactor; }
+            set { m_ScaleFactor = Mathf.Max(0.01f, value); Refresh(); }
+        }
+
+        public Vector2 referenceResolution
+        {
+            get { return m_ReferenceResolution; }
+            set { m_ReferenceResolution = value; Refresh(); }
+        }
+
+        public ScreenMatchMode screenMatchMode
+        {
+            get { return m_ScreenMatchMode; }
+            set { m_ScreenMatchMode = value; Refresh(); }
+        }
+
+        public float matchWidthOrHeight
+        {
+            get { return m_MatchWidthOrHeight; }
+            set { m_MatchWidthOrHeight = value; Refresh(); }
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            Refresh();
+        }
+
+        private void Refresh()
+        {
+            Canvas canvas = GetComponent<Canvas>();
+            if (canvas != null)
+            {
+                canvas.UpdateScreenTransform();
+            }
+        }
+
+        internal float ComputeScaleFactor()
+        {
+            if (m_UiScaleMode != ScaleMode.ScaleWithScreenSize)
+            {
+                return m_UiScaleMode == ScaleMode.ConstantPixelSize ? m_ScaleFactor : 1f;
+            }
+            Vector2 screen = new Vector2(Screen.width, Screen.height);
+            switch (m_ScreenMatchMode)
+            {
+                case ScreenMatchMode.Expand:
+                    return Mathf.Min(screen.x / m_ReferenceResolution.x, screen.y / m_ReferenceResolution.y);
+                case ScreenMatchMode.Shrink:
+                    return Mathf.Max(screen.x / m_ReferenceResolution.x, screen.y / m_ReferenceResolution.y);
+                default:
+                    float logWidth = Mathf.Log(screen.x / m_ReferenceResolution.x, 2f);
+                    float logHeight = Mathf.Log(screen.y / m_ReferenceResolution.y, 2f);
+                    return Mathf.Pow(2f, Mathf.Lerp(logWidth, logHeight, m_MatchWidthOrHeight));
+            }
+        }
+    }
+
+    [RequireComponent(typeof(Canvas))]
+    public class GraphicRaycaster : BaseRaycaster
+    {
+        public override Camera eventCamera
+        {
+            get
+            {
+                Canvas canvas = GetComponent<Canvas>();
+                return canvas != null ? canvas.EventCamera : null;
+            }
+        }
+    }
+}

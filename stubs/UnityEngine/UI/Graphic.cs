@@ -1,0 +1,67 @@
+// Stand-in for Unity UI: Graphic and MaskableGraphic, the base of drawn UI elements (colour and raycast target, no drawing).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] private Color m_Color = Color.white;
+        [SerializeField] private bool m_RaycastTarget = true;
+
+        public virtual Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public virtual bool raycastTarget
+        {
+            get { return m_RaycastTarget; }
+            set { m_RaycastTarget = value; }
+        }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+
+        // The nearest enabled Canvas above (or on) this object.
+        public Canvas canvas
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Canvas c = t.GetComponent<Canvas>();
+                    if (c != null && c.enabled)
+                    {
+                        return c;
+                    }
+                }
+                return null;
+            }
+        }
+
+        public virtual void SetNativeSize()
+        {
+        }
+
+        protected float CanvasPixelsPerUnit()
+        {
+            Canvas c = canvas;
+            return c != null ? c.referencePixelsPerUnit : 100f;
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+        [SerializeField] private bool m_Maskable = true;
+
+        public bool maskable
+        {
+            get { return m_Maskable; }
+            set { m_Maskable = value; }
+        }
+    }
+}

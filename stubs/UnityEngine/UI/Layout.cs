@@ -1,0 +1,358 @@
+// Stand-in for Unity UI: RectOffset, LayoutGroup, Horizontal/VerticalLayoutGroup, ContentSizeFitter, LayoutElement, LayoutRebuilder.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class RectOffset
+    {
+        public int left;
+        public int right;
+        public int top;
+        public int bottom;
+
+        public RectOffset()
+        {
+        }
+
+        public RectOffset(int left, int right, int top, int bottom)
+        {
+            this.left = left;
+            this.right = right;
+            this.top = top;
+            this.bottom = bottom;
+        }
+
+        public int horizontal
+        {
+            get { return left + right; }
+        }
+
+        public int vertical
+        {
+            get { return top + bottom; }
+        }
+
+        public override string ToString()
+        {
+            return string.Format("RectOffset (l:{0} r:{1} t:{2} b:{3})", left, right, top, bottom);
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    // Lays out its active children; done again when they, the settings or its own size change (checked each LateUpdate).
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        [SerializeField] protected RectOffset m_Padding = new RectOffset();
+        [SerializeField] protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
+
+        [NonSerialized] private List<RectTransform> m_LastChildren;
+        [NonSerialized] private Vector2 m_LastSize;
+        [NonSerialized] private bool m_Dirty = true;
+
+        public RectOffset padding
+        {
+            get { return m_Padding; }
+            set { m_Padding = value; SetDirty(); }
+        }
+
+        public TextAnchor childAlignment
+        {
+            get { return m_ChildAlignment; }
+            set { m_ChildAlignment = value; SetDirty(); }
+        }
+
+        protected RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+
+        protected void SetDirty()
+        {
+            m_Dirty = true;
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            SetDirty();
+            RebuildIfChanged();
+        }
+
+        protected virtual void LateUpdate()
+        {
+            RebuildIfChanged();
+        }
+
+        // The active children that take part in the layout, in sibling order.
+        protected List<RectTransform> RectChildren()
+        {
+            List<RectTransform> result = new List<RectTransform>();
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                RectTransform child = transform.GetChild(i) as RectTransform;
+                if (child == null || !child.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                LayoutElement element = child.GetComponent<LayoutElement>();
+                if (element != null && element.enabled && element.ignoreLayout)
+                {
+                    continue;
+                }
+                result.Add(child);
+            }
+            return result;
+        }
+
+        internal void RebuildIfChanged()
+        {
+            if (!isActiveAndEnabled || rectTransform == null)
+            {
+                return;
+            }
+            List<RectTransform> children = RectChildren();
+            bool same = !m_Dirty && m_LastChildren != null && children.Count == m_LastChildren.Count && rectTransform.rect.size == m_LastSize;
+            for (int i = 0; same && i < children.Count; i++)
+            {
+                same = children[i] == m_LastChildren[i];
+            }
+            if (!same)
+            {
+                Rebuild();
+            }
+        }
+
+        internal void Rebuild()
+        {
+            RectTransform rt = rectTransform;
+            if (rt == null)
+            {
+                return;
+            }
+            List<RectTransform> children = RectChildren();
+            ContentSizeFitter fitter = GetComponent<ContentSizeFitter>();
+            for (int axis = 0; axis < 2; axis++)
+            {
+                if (fitter != null && fitter.enabled)
+                {
+                    ContentSizeFitter.FitMode mode = axis == 0 ? fitter.horizontalFit : fitter.verticalFit;
+                    if (mode != ContentSizeFitter.FitMode.Unconstrained)
+                    {
+                        rt.SetSizeWithCurrentAnchors((RectTransform.Axis)axis, mode == ContentSizeFitter.FitMode.MinSize ? GetMinSize(children, axis) : GetPreferredSize(children, axis));
+                    }
+                }
+                SetLayout(children, axis);
+            }
+            m_LastChildren = children;
+            m_LastSize = rt.rect.size;
+            m_Dirty = false;
+        }
+
+        protected abstract float GetMinSize(List<RectTransform> children, int axis);
+
+        protected abstract float GetPreferredSize(List<RectTransform> children, int axis);
+
+        protected abstract void SetLayout(List<RectTransform> children, int axis);
+
+        protected float GetAlignmentOnAxis(int axis)
+        {
+            return axis == 0 ? ((int)m_ChildAlignment % 3) * 0.5f : ((int)m_ChildAlignment / 3) * 0.5f;
+        }
+
+        protected float GetStartOffset(int axis, float requiredSpaceWithoutPadding)
+        {
+            float requiredSpace = requiredSpaceWithoutPadding + (axis == 0 ? m_Padding.horizontal : m_Padding.vertical);
+            float surplusSpace = rectTransform.rect.size[axis] - requiredSpace;
+            return (axis == 0 ? m_Padding.left : m_Padding.top) + surplusSpace * GetAlignmentOnAxis(axis);
+        }
+
+        // Anchors the child to the top-left corner and puts it pos units from the left (x) or top (y) edge.
+        protected static void SetChildAlongAxis(RectTransform rect, int axis, float pos, float size)
+        {
+            rect.anchorMin = Vector2.up;
+            rect.anchorMax = Vector2.up;
+            Vector2 sizeDelta = rect.sizeDelta;
+            sizeDelta[axis] = size;
+            rect.sizeDelta = sizeDelta;
+            Vector2 anchoredPosition = rect.anchoredPosition;
+            anchoredPosition[axis] = axis == 0 ? pos + size * rect.pivot[axis] : -pos - size * (1f - rect.pivot[axis]);
+            rect.anchoredPosition = anchoredPosition;
+        }
+    }
+
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        [SerializeField] protected float m_Spacing;
+
+        public float spacing
+        {
+            get { return m_Spacing; }
+            set { m_Spacing = value; SetDirty(); }
+        }
+
+        protected abstract int MainAxis { get; }
+
+        // A child's size: its LayoutElement's preferred size when set, else its current size.
+        private static float ChildSize(RectTransform child, int axis)
+        {
+            LayoutElement element = child.GetComponent<LayoutElement>();
+            float preferred = element == null || !element.enabled ? -1f : axis == 0 ? element.preferredWidth : element.preferredHeight;
+            return preferred >= 0f ? preferred : child.rect.size[axis];
+        }
+
+        protected override float GetMinSize(List<RectTransform> children, int axis)
+        {
+            return GetPreferredSize(children, axis);
+        }
+
+        protected override float GetPreferredSize(List<RectTransform> children, int axis)
+        {
+            float total = 0f;
+            foreach (RectTransform child in children)
+            {
+                float size = ChildSize(child, axis);
+                total = axis == MainAxis ? total + size : Mathf.Max(total, size);
+            }
+            if (axis == MainAxis && children.Count > 1)
+            {
+                total += m_Spacing * (children.Count - 1);
+            }
+            return total + (axis == 0 ? m_Padding.horizontal : m_Padding.vertical);
+        }
+
+        protected override void SetLayout(List<RectTransform> children, int axis)
+        {
+            float inner = rectTransform.rect.size[axis] - (axis == 0 ? m_Padding.horizontal : m_Padding.vertical);
+            float pos = GetStartOffset(axis, GetPreferredSize(children, axis) - (axis == 0 ? m_Padding.horizontal : m_Padding.vertical));
+            foreach (RectTransform child in children)
+            {
+                float size = ChildSize(child, axis);
+                if (axis == MainAxis)
+                {
+                    SetChildAlongAxis(child, axis, pos, size);
+                    pos += size + m_Spacing;
+                }
+                else
+                {
+                    float start = axis == 0 ? m_Padding.left : m_Padding.top;
+                    SetChildAlongAxis(child, axis, start + (inner - size) * GetAlignmentOnAxis(axis), size);
+                }
+            }
+        }
+    }
+
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        protected override int MainAxis
+        {
+            get { return 0; }
+        }
+    }
+
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        protected override int MainAxis
+        {
+            get { return 1; }
+        }
+    }
+
+    // Sizes its RectTransform to the LayoutGroup on the same object (when that group lays out).
+    [RequireComponent(typeof(RectTransform))]
+    public class ContentSizeFitter : UIBehaviour
+    {
+        public enum FitMode
+        {
+            Unconstrained,
+            MinSize,
+            PreferredSize
+        }
+
+        [SerializeField] protected FitMode m_HorizontalFit = FitMode.Unconstrained;
+        [SerializeField] protected FitMode m_VerticalFit = FitMode.Unconstrained;
+
+        public FitMode horizontalFit
+        {
+            get { return m_HorizontalFit; }
+            set { m_HorizontalFit = value; }
+        }
+
+        public FitMode verticalFit
+        {
+            get { return m_VerticalFit; }
+            set { m_VerticalFit = value; }
+        }
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class LayoutElement : UIBehaviour
+    {
+        [SerializeField] private bool m_IgnoreLayout;
+        [SerializeField] private float m_PreferredWidth = -1f;
+        [SerializeField] private float m_PreferredHeight = -1f;
+
+        public bool ignoreLayout
+        {
+            get { return m_IgnoreLayout; }
+            set { m_IgnoreLayout = value; }
+        }
+
+        public float preferredWidth
+        {
+            get { return m_PreferredWidth; }
+            set { m_PreferredWidth = value; }
+        }
+
+        public float preferredHeight
+        {
+            get { return m_PreferredHeight; }
+            set { m_PreferredHeight = value; }
+        }
+    }
+
+    public class LayoutRebuilder
+    {
+        // Lays out every layout group under the rect now, the deepest first.
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
+        {
+            if (layoutRoot == null)
+            {
+                return;
+            }
+            LayoutGroup[] groups = layoutRoot.GetComponentsInChildren<LayoutGroup>();
+            for (int i = groups.Length - 1; i >= 0; i--)
+            {
+                if (groups[i].isActiveAndEnabled)
+                {
+                    groups[i].Rebuild();
+                }
+            }
+        }
+
+        internal static void RebuildChanged(RectTransform layoutRoot)
+        {
+            LayoutGroup[] groups = layoutRoot.GetComponentsInChildren<LayoutGroup>();
+            for (int i = groups.Length - 1; i >= 0; i--)
+            {
+                groups[i].RebuildIfChanged();
+            }
+        }
+
+        internal static void RebuildChanged()
+        {
+            foreach (GameObject go in new List<GameObject>(EngineLoop.AllGameObjects))
+            {
+                foreach (LayoutGroup group in go.GetComponents<LayoutGroup>())
+                {
+                    group.RebuildIfChanged();
+                }
+            }
+        }
+    }
+}
