@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using TabTale;
 using TabTale.Zenmenia;
+using TabTale.Plugins.Ads;
 
 /// <summary>
 /// Lock overlay of an item button. InitRVInfo(product, rvKey) reads the lock: the item is open
@@ -13,6 +14,9 @@ public class ButtonStateControl : GameView
 {
     [Inject]
     public StoreUpdatePriceSignal m_UpdatePriceSignal { get; set; }
+
+    [Inject]
+    public RewardedVideoService m_VideoService { get; set; }
 
     public bool foreverLock;
 
@@ -122,12 +126,21 @@ public class ButtonStateControl : GameView
     }
 
     /// <summary>
-    /// The rewarded-video offer. The video service is not in the game yet: the offer is logged
-    /// and the item stays locked (no video was watched).
+    /// The rewarded-video offer: a watched video releases the item for the session.
     /// </summary>
     private void OfferVideo()
     {
         Debug.Log("ShowRV video: " + m_ProductID + " " + m_RVKey);
+        m_VideoService.ShowRV(m_RVKey, OnVideoDone);
+    }
+
+    private void OnVideoDone(bool pWatched)
+    {
+        if (pWatched)
+        {
+            GameData.Instance.TempRelease(m_RVKey);
+            Refresh();
+        }
     }
 }
 

@@ -81,7 +81,7 @@ public class CCFlurry
 	// Log
 	public static void Count(string pEventName, params object[] strArray)
 	{
-		int len = strArray.Length;
+		int len = strArray == null ? 0 : strArray.Length;
 		// An odd-length list has a key without a value, so the whole event is dropped without a
 		// log line.
 		if(len % 2 != 0)

@@ -4,6 +4,8 @@ using UnityEngine;
 using strange.extensions.context.impl;
 using strange.extensions.signal.impl;
 using TabTale.Zenmenia;
+using TabTale.Analytics;
+using TabTale.Plugins.Ads;
 
 namespace TabTale
 {
@@ -43,6 +45,22 @@ namespace TabTale
         /// </summary>
         private void MapStoreBindings()
         {
+            injectionBinder.Bind<AnalyticsService>().ToSingleton();
+            injectionBinder.Bind<IBillingService>().To<BillingService>().ToSingleton();
+            injectionBinder.Bind<NetworkCheck>().ToSingleton();
+            injectionBinder.Bind<RewardedVideoService>().ToSingleton();
+            injectionBinder.Bind<ItemConfigModel>().ToSingleton();
+            injectionBinder.Bind<IAPConfigModel>().ToSingleton();
+            injectionBinder.Bind<InventoryStateModel>().ToSingleton();
+            injectionBinder.Bind<GameGoldModel>().ToSingleton();
+            injectionBinder.Bind<StoreManager>().ToSingleton();
+
+            GameObject tStoreObject = new GameObject("StoreData");
+            UnityEngine.Object.DontDestroyOnLoad(tStoreObject);
+            StoreData tStore = tStoreObject.AddComponent<StoreData>();
+            injectionBinder.Bind<StoreData>().ToValue(tStore);
+            StoreLockRules.SceneLocked = tStore.IsSceneLocked;
+            StoreLockRules.ItemLocked = tStore.IsItemLocked;
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ public static class FingerGestures
         remove { s_OnTap -= value; }
     }
 
-    // Re-subscribing each time keeps one subscription, and survives an engine reset.
+    // Unsubscribing first keeps exactly one subscription.
     private static void Hook()
     {
         InputSim.Pointer -= OnPointer;

@@ -107,7 +107,7 @@ public static class LeanTween
 
     private static LTDescr Add(LTDescr descr)
     {
-        // Re-subscribing each time keeps one subscription, and survives an engine reset.
+        // Unsubscribing first keeps exactly one subscription.
         EngineLoop.AfterUpdate -= Update;
         EngineLoop.AfterUpdate += Update;
         s_Tweens.Add(descr);

@@ -33,14 +33,14 @@ namespace strange.extensions.injector.impl
 
     public class InjectionBinding : IInjectionBinding
     {
-        public Type key { get; private set; }
-        public Type concrete { get; private set; }
-        public object value { get; private set; }
-        public bool isSingleton { get; private set; }
-        public bool isValue { get; private set; }
+        internal Type key { get; private set; }
+        internal Type concrete { get; private set; }
+        internal object value { get; private set; }
+        internal bool isSingleton { get; private set; }
+        internal bool isValue { get; private set; }
         internal bool valueInjected;
 
-        public InjectionBinding(Type pKey)
+        internal InjectionBinding(Type pKey)
         {
             key = pKey;
             concrete = pKey;
@@ -107,7 +107,7 @@ namespace strange.extensions.injector.impl
             m_Bindings.Remove(typeof(T));
         }
 
-        public InjectionBinding GetBinding(Type key)
+        private InjectionBinding GetBinding(Type key)
         {
             InjectionBinding binding;
             m_Bindings.TryGetValue(key, out binding);

@@ -74,10 +74,11 @@ namespace UnityEngine
             Debug.Log("OpenURL: " + url);
         }
 
-        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        // False when nobody listens, so the log goes to the console instead.
+        internal static bool RaiseLog(string condition, string stackTrace, LogType type)
         {
             if (logMessageReceived == null || s_InLog)
-                return;
+                return false;
             s_InLog = true;
             try
             {
@@ -91,6 +92,7 @@ namespace UnityEngine
             {
                 s_InLog = false;
             }
+            return true;
         }
     }
 

@@ -66,8 +66,8 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message.ToString();
             string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "WARNING: " : "ERROR: ";
-            Console.Out.WriteLine(prefix + text);
-            Application.RaiseLog(text, stackTrace, type);
+            if (!Application.RaiseLog(text, stackTrace, type))
+                Console.Out.WriteLine(prefix + text);
         }
     }
 }

@@ -1,0 +1,41 @@
+// Stand-in for the analytics service (a plain stand-in): keeps and logs the events that it is given.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace TabTale.Analytics
+{
+    public class AnalyticsService
+    {
+        public class LoggedEvent
+        {
+            public string Name;
+            public Dictionary<string, object> Data;
+            public bool Timed;
+            public bool Ended;
+        }
+
+        public readonly List<LoggedEvent> Events = new List<LoggedEvent>();
+
+        public void LogEvent(string pEventName, Dictionary<string, object> pData, bool pTimed)
+        {
+            Events.Add(new LoggedEvent { Name = pEventName, Data = pData, Timed = pTimed });
+            Debug.Log("Analytics: " + pEventName + Describe(pData));
+        }
+
+        public void EndLogEvent(string pEventName, Dictionary<string, object> pData)
+        {
+            Events.Add(new LoggedEvent { Name = pEventName, Data = pData, Ended = true });
+            Debug.Log("Analytics end: " + pEventName + Describe(pData));
+        }
+
+        private static string Describe(Dictionary<string, object> pData)
+        {
+            if (pData == null || pData.Count == 0)
+                return "";
+            var tParts = new List<string>();
+            foreach (KeyValuePair<string, object> tPair in pData)
+                tParts.Add(tPair.Key + "=" + tPair.Value);
+            return " {" + string.Join(", ", tParts) + "}";
+        }
+    }
+}
