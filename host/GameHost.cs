@@ -190,7 +190,8 @@ namespace Host
                 case Slider slider:
                     return slider.value.ToString("0.##", CultureInfo.InvariantCulture);
                 case SkinnedMeshRenderer skinned:
-                    return MaterialOf(skinned);
+                    string look = MaterialOf(skinned) + Shapes(skinned);
+                    return look.Length > 0 ? look : null;
                 case Renderer renderer:
                     return MaterialOf(renderer);
                 case Animator animator:
@@ -200,12 +201,23 @@ namespace Host
             }
         }
 
+        // The blend shapes that are not zero, as index=weight.
+        private static string Shapes(SkinnedMeshRenderer r)
+        {
+            var set = new List<string>();
+            for (int i = 0; r.sharedMesh != null && i < r.sharedMesh.blendShapeCount; i++)
+                if (r.GetBlendShapeWeight(i) != 0)
+                    set.Add(i + "=" + r.GetBlendShapeWeight(i).ToString(CultureInfo.InvariantCulture));
+            return set.Count > 0 ? " shapes " + string.Join(" ", set) : "";
+        }
+
         private static string MaterialOf(Renderer r)
         {
             Material m = r.sharedMaterial;
             if (m == null)
                 return null;
-            return m.name + (m.mainTexture != null ? " " + m.mainTexture.name : "") + Col(m.color);
+            string fabric = m is ProceduralMaterial p && p.GetProceduralFloat("Input_Selection") != 0 ? " Input_Selection=" + p.GetProceduralFloat("Input_Selection") : "";
+            return m.name + (m.mainTexture != null ? " " + m.mainTexture.name : "") + Col(m.color) + fabric;
         }
 
         private static string Col(Color c)

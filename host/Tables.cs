@@ -13,8 +13,8 @@ namespace Host
         public SceneAttribute(string name) { Name = name; }
     }
 
-    // Marks a method that builds a prefab: static GameObject M(string name). A name ending in '*'
-    // serves every name with that start.
+    // Marks a method that builds a prefab: static GameObject M(string name) (or another asset such
+    // as a Texture2D). A name ending in '*' serves every name with that start.
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public class PrefabAttribute : Attribute
     {
@@ -69,9 +69,12 @@ namespace Host
                 bool match = p.Key.EndsWith("*") ? name.StartsWith(p.Key.Substring(0, p.Key.Length - 1)) : name == p.Key;
                 if (!match)
                     continue;
-                go = (GameObject)p.Value.Invoke(null, new object[] { name });
-                if (go == null)
+                UnityEngine.Object asset = (UnityEngine.Object)p.Value.Invoke(null, new object[] { name });
+                if (asset == null)
                     continue;
+                go = asset as GameObject;
+                if (go == null)
+                    return asset; // an asset such as a texture, made anew for each load
                 go.name = name.Substring(name.LastIndexOf('/') + 1);
                 EngineLoop.MarkPrefab(go);
                 s_Built[name] = go;

@@ -7,7 +7,7 @@ using TabTale.Plugins.Ads;
 /// <summary>
 /// Lock overlay of an item button. InitRVInfo(product, rvKey) reads the lock: the item is open
 /// when its product is owned or its rewarded-video key was released. While locked the overlay
-/// shows; ShowRV offers the way to unlock it: the store for purchase-only (foreverLock, gold)
+/// shows; ShowRV offers the way to unlock it: the store for purchase-only (foreverLock)
 /// items, a rewarded video for the others.
 /// </summary>
 public class ButtonStateControl : GameView
@@ -88,7 +88,7 @@ public class ButtonStateControl : GameView
         {
             return false;
         }
-        if (foreverLock || isGoldLock)
+        if (foreverLock)
         {
             OfferPurchase();
         }

@@ -71,7 +71,7 @@ public class CCPopupView : GameView
     protected override void Start()
     {
         base.Start();
-        CCButton[] tButtons = GetComponentsInChildren<CCButton>();
+        CCButton[] tButtons = GetComponentsInChildren<CCButton>(true);
         foreach (CCButton tButton in tButtons)
         {
             tButton.onClick = OnButtonClick;

@@ -105,8 +105,8 @@ public class DressColorButton : CCButton
 	}
 
 	/// <summary>
-	/// Writes this button's colorIndex into the shared item data, so the last button to run Init
-	/// sets the item's colour, and the equality check below always selects.
+	/// Keeps its own copy of the item (a struct) with this button's colorIndex, so each swatch
+	/// applies its own colour and only the swatch of the worn colour is selected.
 	/// </summary>
 	public void Init(CCDressItemData data)
 	{
@@ -134,6 +134,7 @@ public class DressColorButton : CCButton
 			}
 			string text = string.Format("{0}_index_{1}_color_{2}", dressItemData.category.ToString(), dressItemData.itemIndex, dressItemData.colorIndex);
 			string productID = string.Format("{0}_{1:D3}_{2:D3}", dressItemData.category.ToString(), dressItemData.itemIndex, dressItemData.colorIndex);
+			m_StateControl.InitRVInfo(GameProductID.AllItems, text);
 		}
 	}
 }

@@ -235,7 +235,8 @@ public class DressUIControl : GameView
         if (m_DressCategory == DressCategory.Bouquets)
         {
             GameObject obj = m_CharacterControl.Dress.GetDressObject(DressCategory.Bouquets);
-            obj.GetComponentInChildren<ParticleSystem>().Play();
+            if (obj != null)
+                obj.GetComponentInChildren<ParticleSystem>().Play();
         }
 
         m_CharacterControl.Dress.AddBasic();

@@ -246,6 +246,7 @@ public class GameCoverShootSceneManager : CCSceneBase
             item.Value.Photo.gameObject.SetActive(false);
         }
         m_CameraControl.MoveIn(0);
+        m_ShotButton.SetActive(true);
         m_MainController.ShowPopup("cover_start");
     }
 

@@ -55,3 +55,8 @@ public class CakeColorSingal : Signal<int, int, Vector2>
 public class CakeColorEndSingal : Signal
 {
 }
+
+// Cake item chosen from the list (shape, topper).
+public class CakeItemSingal : Signal<CakeItemInfo>
+{
+}

@@ -27,6 +27,9 @@ public class GownDesignToolDrag : CCDragButton
 	[Inject]
 	public GownDesignStepUIControlSignal stepSignal{ get; set;}
 
+	[Inject]
+	public GownDesignMeasureStepFinishSignal measureFinishSignal{ get; set;}
+
 	private Image baseImg;
 	private Sprite baseSp;
 
@@ -170,6 +173,7 @@ public class GownDesignToolDrag : CCDragButton
 				canDrag = false;
 				animSignal.Dispatch (curAnimData);
 				MoveBack ();
+				measureFinishSignal.Dispatch (curStep);
 			}
 
 		} else {

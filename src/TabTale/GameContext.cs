@@ -36,6 +36,8 @@ namespace TabTale
         {
             base.postBindings();
             injectionBinder.InjectInto(GameMainController.Instance);
+            injectionBinder.GetInstance<SaveImageSignal>().AddListener(PhotoAlbum.SaveImage);
+            injectionBinder.GetInstance<ShowOrHideMoreAppsSignal>().AddListener(MoreAppsButton.ShowOrHide);
         }
 
         /// <summary>

@@ -168,6 +168,11 @@ namespace UnityEngine
             Type vt = v.GetType();
             if (vt.IsValueType || depth > 8)
                 return v;
+            // A listener wired in a prefab (Unity's persistent listener) calls the clone's component.
+            Delegate d = v as Delegate;
+            object target;
+            if (d != null && d.Target != null && map != null && map.TryGetValue(d.Target, out target))
+                return Delegate.CreateDelegate(vt, target, d.Method);
             Array a = v as Array;
             if (a != null)
             {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Kinds of colour swatch sprite (DressColorButton.SetSprite).
+/// </summary>
+public enum CCColorType
+{
+}

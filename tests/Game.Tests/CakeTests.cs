@@ -1,0 +1,157 @@
+using System.IO;
+using Host;
+using TabTale.Zenmenia;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CakeTests
+    {
+        static HostSession Enter()
+        {
+            var s = new HostSession();
+            GameMainController.EnterScene(GameSceneID.Cakedesign);
+            s.Run("wait 2");
+            return s;
+        }
+
+        static string At(Vector3 world)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(world);
+            return (int)p.x + " " + (int)p.y;
+        }
+
+        static string CakeSide
+        {
+            get { return At(new Vector3(0, 0.12f, 0.3f)); }
+        }
+
+        static void Next(HostSession s, int times)
+        {
+            for (int i = 0; i < times; i++)
+                s.Run("tap Btn_Next", "wait 1.5");
+        }
+
+        static int Painted(string layer, string prop = "_MainTex")
+        {
+            Texture2D tex = (Texture2D)GameHost.Find(layer).GetComponent<MeshRenderer>().material.GetTexture(prop);
+            int n = 0;
+            foreach (Color32 c in tex.GetPixels32())
+                if (c.a > 0 && c.a != 128)
+                    n++;
+            return n;
+        }
+
+        [Fact]
+        public void EnteringShowsShapeOneOnTheStandAndTheShapeList()
+        {
+            using var s = Enter();
+            Assert.NotNull(GameHost.Find("Rotate/cake_shape_001").transform.parent.GetComponent<CCRotate>());
+            Assert.NotNull(GameHost.Find("Shape_8"));
+            Assert.NotNull(GameHost.Find("Shape_1/Selected"));
+            Assert.Null(GameHost.Find("Shape_2/Selected"));
+        }
+
+        [Fact]
+        public void ALockedShapeOffersTheVideoAndAnOpenOneSwapsTheCake()
+        {
+            using var s = Enter();
+            Assert.Contains("ShowRV video: AllItems cakedesign_shape_002", s.Run("tap Shape_2"));
+            Assert.NotNull(GameHost.Find("cake_shape_001"));
+            GameData.Instance.TempRelease("cakedesign_shape_002");
+            s.Run("drag Shape_2 " + CakeSide, "wait 1");
+            Assert.NotNull(GameHost.Find("Rotate/cake_shape_002"));
+            Assert.Null(GameHost.Find("cake_shape_001"));
+            s.Run("tap Shape_1");
+            Assert.NotNull(GameHost.Find("Rotate/cake_shape_001"));
+        }
+
+        [Fact]
+        public void FrostingPaintsTheLayerItIsDraggedOver()
+        {
+            using var s = Enter();
+            Next(s, 1);
+            s.Run("drag Frosting_1 " + CakeSide, "wait 1");
+            int painted = Painted("layer_01");
+            Assert.InRange(painted, 1, 256 * 256 / 2);
+            Assert.True(Painted("layer_01", "_PropertyTex") > 0);
+            Assert.Equal(0, Painted("layer_02"));
+        }
+
+        [Fact]
+        public void APatternIsPaintedAndTheEraserTakesItOff()
+        {
+            using var s = Enter();
+            Next(s, 2);
+            Assert.Equal(CakeCategory.Patten, CakeData.CakeUI.CurCategory);
+            s.Run("drag Patten_101 " + CakeSide, "wait 1");
+            int painted = Painted("patten_01");
+            Assert.True(painted > 0);
+            s.Run("drag Patten_0 " + CakeSide, "wait 1");
+            Assert.True(Painted("patten_01") < painted);
+        }
+
+        [Fact]
+        public void RibbonTopperAndDecorationAreAddedWhereDropped()
+        {
+            using var s = Enter();
+            Next(s, 3);
+            s.Run("drag Ribbon_1 " + CakeSide, "wait 1");
+            Assert.NotNull(GameHost.Find("cake_shape_001/ribbon_001_001_001"));
+            Next(s, 1);
+            s.Run("drag Topper_1 " + At(new Vector3(0, 0.45f, 0)), "wait 1");
+            Assert.NotNull(GameHost.Find("cake_shape_001/cake_topper_001"));
+            Next(s, 1);
+            s.Run("drag Decoration3d_1 " + CakeSide, "wait 1");
+            GameObject deco = GameHost.Find("cake_decoration_001");
+            foreach (GameObject g in EngineLoop.AllGameObjects) if (g != null && g.name.StartsWith("cake_deco")) File.WriteAllText("/tmp/cake/deco.txt", g.activeSelf + " " + (g.transform.parent == null ? "none" : g.transform.parent.name) + " " + g.transform.position + "\n" + s.Output);
+            Assert.True(deco.transform.IsChildOf(GameHost.Find("cake_shape_001").transform));
+            s.Run("drag Decoration3d_2 100 600", "wait 1");
+            Assert.Null(GameHost.Find("cake_decoration_002"));
+            // A placed decoration dragged off the cake is removed.
+            s.Run("swipe " + At(deco.transform.position) + " 100 600", "wait 1");
+            Assert.Null(GameHost.Find("cake_decoration_001"));
+        }
+
+        [Fact]
+        public void NextAndPreviousWalkTheStepsAndDragsSpinAndTilt()
+        {
+            using var s = Enter();
+            SceneStepControl steps = Object.FindObjectOfType<SceneStepControl>();
+            for (int i = 1; i <= 5; i++)
+            {
+                Next(s, 1);
+                Assert.Equal((CakeCategory)i, CakeData.CakeUI.CurCategory);
+                Assert.Equal(i - 1, steps.CurStep);
+            }
+            s.Run("tap Btn_Previous", "wait 1.5");
+            Assert.Equal(CakeCategory.Topper, CakeData.CakeUI.CurCategory);
+            Transform rotate = GameHost.Find("Rotate").transform;
+            float yaw = rotate.localEulerAngles.y;
+            float pitch = Camera.main.transform.eulerAngles.x;
+            s.Run("swipe 500 300 800 300");
+            Assert.NotEqual(yaw, rotate.localEulerAngles.y);
+            s.Run("swipe 500 200 500 400");
+            Assert.NotEqual(pitch, Camera.main.transform.eulerAngles.x);
+            while (CakeData.CakeUI.CurCategory != CakeCategory.Frosting)
+                s.Run("tap Btn_Previous", "wait 1.5");
+            s.Run("tap Btn_Previous", "wait 1.5");
+            Assert.Equal(CakeCategory.Frosting, CakeData.CakeUI.CurCategory);
+        }
+
+        [Fact]
+        public void ThePhotoIsSavedToTheAlbumAndClosingEntersTheSpa()
+        {
+            using var s = Enter();
+            Next(s, 5);
+            s.Run("tap Btn_Next", "wait 2");
+            string shot = Application.temporaryCachePath + "/wedding_cake_shot.png";
+            Assert.NotNull(GameHost.Find("Cake_Shot"));
+            Assert.True(new Texture2D(2, 2).LoadImage(File.ReadAllBytes(shot)));
+            Assert.Contains("Photo album: saved wedding_cake_shot.png", s.Run("tap Btn_Download", "wait 2"));
+            Assert.True(File.Exists(Path.Combine(s.DataPath, "Pictures", "wedding_cake_shot.png")));
+            Assert.Equal(GameSceneID.Spa, GameData.Instance.CurSceneID);
+        }
+    }
+}

@@ -1,0 +1,178 @@
+using System.Linq;
+using Host;
+using strange.extensions.context.impl;
+using TabTale;
+using TabTale.Plugins.Ads;
+using TabTale.Zenmenia;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class HairSalonTests
+    {
+        private static T Get<T>()
+        {
+            return MVCSContext.Current.injectionBinder.GetInstance<T>();
+        }
+
+        private static bool Shown(string name)
+        {
+            return GameHost.Find(name) != null;
+        }
+
+        // The salon, bought by the test's own call to the billing stand-in.
+        private static HostSession Enter()
+        {
+            var s = new HostSession();
+            ((BillingService)Get<IBillingService>()).SetPurchased(StoreData.Instance.GetProductKey(GameProductID.HairSalon));
+            GameMainController.EnterScene(GameSceneID.HairSalon);
+            s.Run("wait 1");
+            return s;
+        }
+
+        // The files hold no shampoo or shower tool: the test ends those steps as their tools would.
+        private static void Done(HostSession s, params HairSalonStepType[] steps)
+        {
+            foreach (HairSalonStepType step in steps)
+            {
+                Get<HairSalonToNextStepSignal>().Dispatch(step);
+                s.Run("wait 1.2");
+            }
+        }
+
+        private static Vector2 At(string name)
+        {
+            return EventSystem.ScreenCenterOf(GameHost.Find(name));
+        }
+
+        // Drags a tool onto a point (a short first move starts the drag, as a finger does) and rubs
+        // it there for some frames.
+        private static void Rub(HostSession s, string tool, Vector2 to, int frames)
+        {
+            Vector2 from = At(tool);
+            InputSim.Down(from);
+            EngineLoop.Step();
+            InputSim.Move(from + new Vector2(0, 6));
+            for (int i = 1; i <= frames; i++)
+            {
+                InputSim.Move(i <= 4 ? Vector2.Lerp(from, to, i / 4f) : to + new Vector2(i % 2 == 0 ? 4 : -4, 0));
+                EngineLoop.Step();
+            }
+            InputSim.Up(to);
+            s.Run("wait 0.5");
+        }
+
+        private static Renderer Hair()
+        {
+            return CCCharacterManager.Instance.MainCharacter.Dress.GetDressObject(DressCategory.Hair).GetComponentInChildren<Renderer>();
+        }
+
+        [Fact]
+        public void EnteringMakesTheHairMessyShowsTheFirstToolAndHidesNext()
+        {
+            using var s = Enter();
+            Assert.Contains("messyhair_001", Hair().sharedMaterial.name);
+            Assert.True(CCCharacterManager.Instance.MainCharacter.Dress.body.m_MessyHair.activeSelf);
+            Assert.True(Shown("ItemPanel/Shampoo"));
+            Assert.False(Shown("Dryer"));
+            Assert.False(Shown("Btn_Next"));
+            Assert.Null(GameHost.Find("Panel_SceneLock"));
+        }
+
+        [Fact]
+        public void TheDryerClearsTheWaterDropsAndThenTheBugCombShows()
+        {
+            using var s = Enter();
+            Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower);
+            Assert.True(Shown("Dryer"));
+            Rub(s, "Dryer", At("Pao0"), 20);
+            Assert.False(Shown("Pao0"));
+            Assert.False(Shown("water0"));
+            Assert.True(Shown("water1"));
+            Rub(s, "Dryer", At("Pao1"), 20);
+            Rub(s, "Dryer", At("Pao2"), 20);
+            s.Run("wait 1.5");
+            Assert.False(Shown("Dryer"));
+            Assert.True(Shown("BugComb"));
+            Assert.True(Hair().gameObject.activeInHierarchy);
+            System.IO.File.WriteAllText("/tmp/hair/dryer.txt", s.Output);
+        }
+
+        [Fact]
+        public void TheBugCombOpensTheHuntAndTappingTheFourBugsEndsTheStep()
+        {
+            using var s = Enter();
+            Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower, HairSalonStepType.Direr);
+            Rub(s, "BugComb", At("HairCollider"), 40);
+            Assert.True(Shown("HairSalonFindBug"));
+            for (int i = 1; i <= 4; i++)
+                s.Run("tap Bug" + i + "/bug", "wait 0.5");
+            Assert.Equal(4, HairSalonData.Instance.hitBugs);
+            s.Run("wait 1.5");
+            Assert.False(Shown("HairSalonFindBug"));
+            Assert.False(Shown("BugComb"));
+            Assert.True(Shown("Dye_2"));
+            Assert.True(Shown("Tab_Dye/On"));
+            System.IO.File.WriteAllText("/tmp/hair/bug.txt", s.Output);
+        }
+
+        [Fact]
+        public void ALockedDyeOffersTheVideoAndAWatchedOneDyesTheHairThenTheTabsSwitchTools()
+        {
+            using var s = Enter();
+            Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower, HairSalonStepType.Direr, HairSalonStepType.Bacteria_comb);
+            s.Run("tap Dye_3");
+            Assert.Contains("ShowRV video: AllItems HairSalonDye_index_3", s.Output);
+            Assert.True(Shown("Dye_3/Lock"));
+            Get<RewardedVideoService>().WatchNextVideo();
+            s.Run("tap Dye_3");
+            Assert.False(Shown("Dye_3/Lock"));
+            Rub(s, "Dye_3", At("HairCollider"), 50);
+            Color c = CCCharacterManager.Instance.MainCharacter.Dress.GetDressItem(DressCategory.Hair).hairColor;
+            Assert.True(c.r > 0.7f && c.g < 0.1f && c.b < 0.1f);
+            Assert.Equal(c, Hair().sharedMaterial.GetColor("_Discolor"));
+            s.Run("wait 1.5");
+            Assert.True(Shown("Comb_1"));
+            Assert.False(Shown("Dye_3"));
+            s.Run("tap Tab_Dye", "wait 1.5");
+            Assert.True(Shown("Dye_3"));
+            s.Run("tap Tab_Comb", "wait 1.5");
+            Assert.True(Shown("Comb_2"));
+            System.IO.File.WriteAllText("/tmp/hair/dye.txt", s.Output);
+        }
+
+        private static HostSession Combed()
+        {
+            var s = Enter();
+            Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower, HairSalonStepType.Direr, HairSalonStepType.Bacteria_comb, HairSalonStepType.Dye);
+            Rub(s, "Comb_2", At("HairCollider"), 40);
+            return s;
+        }
+
+        [Fact]
+        public void CombingSetsTheHairstyleAndCompletesTheSalon()
+        {
+            using var s = Combed();
+            Assert.Equal(2, CCCharacterManager.Instance.MainCharacter.Dress.GetDressItem(DressCategory.Hair).itemIndex);
+            Assert.Equal(2, HairSalonData.Instance.currentHireType);
+            Assert.True(Shown("Btn_Next"));
+            Assert.Equal(HairSalonData.baseWinIncrease, HairSalonData.Instance.winIncrease);
+        }
+
+        [Fact]
+        public void NextRecordsTheProgressRestoresTheHairAndEntersMakeUp()
+        {
+            using var s = Combed();
+            s.Run("tap Btn_Next", "wait 1");
+            System.IO.File.WriteAllText("/tmp/hair/next.txt", s.Output);
+            Assert.Equal(GameSceneID.MakeUp, GameData.Instance.CurSceneID);
+            Assert.True(Shown("MakeUp"));
+            Assert.Equal(1f / 6f, WeddingScoreData.Instance.GetProgress(GameSceneID.HairSalon), 3);
+            Assert.DoesNotContain("messyhair", Hair().sharedMaterial.name);
+            Assert.True(Hair().gameObject.activeInHierarchy);
+            Assert.False(CCCharacterManager.Instance.MainCharacter.Dress.body.m_MessyHair.activeSelf);
+        }
+    }
+}
