@@ -102,22 +102,23 @@ public class CCScrollDragButton : CCDragButton
     }
 
     /// <summary>
-    /// True when the button's centre is outside the scroll list's visible frame.
+    /// True while the button's centre is still over the scroll list, out of the scene's frame
+    /// (callers show the icon there and the dragged world object once it leaves the list).
     /// </summary>
     public bool IsOutFrame()
     {
         FindScrollRect();
         if (m_ScrollRect == null)
         {
-            return true;
+            return false;
         }
         RectTransform tFrame = m_ScrollRect.viewport != null ? m_ScrollRect.viewport : m_ScrollRect.transform as RectTransform;
         if (tFrame == null)
         {
-            return true;
+            return false;
         }
         Vector3 tLocal = tFrame.InverseTransformPoint(transform.position);
-        return !tFrame.rect.Contains(new Vector2(tLocal.x, tLocal.y));
+        return tFrame.rect.Contains(new Vector2(tLocal.x, tLocal.y));
     }
 
     private void Recognise(PointerEventData eventData)

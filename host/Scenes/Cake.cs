@@ -88,7 +88,6 @@ namespace Host
             Image icon = Build.Ui("Icon", root).GetComponent<Image>();
             icon.raycastTarget = false;
             GameObject selected = Build.Ui("Selected", root);
-            selected.GetComponent<Image>().raycastTarget = false;
             CakeItemButton b;
             switch (name.Substring(18))
             {
@@ -101,8 +100,7 @@ namespace Host
                 case "patten": b = root.AddComponent<CakePattenButtom>(); break;
                 case "ribbon": b = root.AddComponent<CakeRibbonButton>(); break;
                 case "topper": b = root.AddComponent<CakeTopperButton>(); break;
-                case "decoration": b = root.AddComponent<CakeDecorationButton>(); break;
-                default: b = root.AddComponent<CakeItemButton>(); break;
+                default: b = root.AddComponent<CakeDecorationButton>(); break;
             }
             Build.Set(b, "m_Icon", icon);
             Build.Set(b, "m_Selected", selected);

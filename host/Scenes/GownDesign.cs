@@ -124,7 +124,7 @@ namespace Host
             return go;
         }
 
-        // A grid of the given columns with its top at the parent's centre.
+        // A grid of the given columns, pivot at its top.
         static GameObject Grid(GameObject parent, Vector2 cell, int columns)
         {
             GameObject grid = Rect("Grid", parent, 0, 0);
@@ -138,7 +138,7 @@ namespace Host
             return grid;
         }
 
-        // A vertical list whose grid slides in from above to its top at the view's centre.
+        // A vertical list: the grid is the ScrollRect's content.
         static CCScrollControl Scroll(string name, GameObject parent, float x, float width, Vector2 cell, int columns)
         {
             GameObject go = Build.Ui(name, parent, x, 0, width, 768, typeof(ScrollRect), typeof(RectMask2D));

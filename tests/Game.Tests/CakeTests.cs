@@ -105,7 +105,6 @@ namespace Game.Tests
             Next(s, 1);
             s.Run("drag Decoration3d_1 " + CakeSide, "wait 1");
             GameObject deco = GameHost.Find("cake_decoration_001");
-            foreach (GameObject g in EngineLoop.AllGameObjects) if (g != null && g.name.StartsWith("cake_deco")) File.WriteAllText("/tmp/cake/deco.txt", g.activeSelf + " " + (g.transform.parent == null ? "none" : g.transform.parent.name) + " " + g.transform.position + "\n" + s.Output);
             Assert.True(deco.transform.IsChildOf(GameHost.Find("cake_shape_001").transform));
             s.Run("drag Decoration3d_2 100 600", "wait 1");
             Assert.Null(GameHost.Find("cake_decoration_002"));

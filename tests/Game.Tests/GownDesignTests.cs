@@ -72,7 +72,7 @@ namespace Game.Tests
         {
             using var s = Enter();
             Measure(new Vector2(200, 100));
-            Assert.False(GameHost.Find("MeasureBoard/Measure1") != null);
+            Assert.Null(GameHost.Find("MeasureBoard/Measure1"));
             for (int i = 1; i <= 5; i++)
             {
                 GameObject target = GameHost.Find("Targets/Target" + i);
@@ -96,8 +96,7 @@ namespace Game.Tests
             Tap(s, "gowndesign_top_002_color_001");
             Assert.Equal(2, Worn(DressCategory.Top).itemIndex);
             Assert.True(NextGrey);
-            Assert.Contains("> wait", s.Run("tap Btn_Next", "wait 1"));
-            Assert.NotNull(GameHost.Find("gowndesign_category_Bottom"));
+            Assert.DoesNotContain("Stage_3_start", s.Run("tap Btn_Next", "wait 1"));
             s.Run("tap gowndesign_category_Bottom", "wait 1.5");
             Tap(s, "gowndesign_bottom_002_color_001");
             Assert.Equal(2, Worn(DressCategory.Bottom).itemIndex);

@@ -1,4 +1,3 @@
-using System.Linq;
 using Host;
 using strange.extensions.context.impl;
 using TabTale;
@@ -78,7 +77,7 @@ namespace Game.Tests
             Assert.True(Shown("ItemPanel/Shampoo"));
             Assert.False(Shown("Dryer"));
             Assert.False(Shown("Btn_Next"));
-            Assert.Null(GameHost.Find("Panel_SceneLock"));
+            Assert.False(GameMainController.Instance.isPopupShowing);
         }
 
         [Fact]
@@ -97,7 +96,6 @@ namespace Game.Tests
             Assert.False(Shown("Dryer"));
             Assert.True(Shown("BugComb"));
             Assert.True(Hair().gameObject.activeInHierarchy);
-            System.IO.File.WriteAllText("/tmp/hair/dryer.txt", s.Output);
         }
 
         [Fact]
@@ -115,7 +113,20 @@ namespace Game.Tests
             Assert.False(Shown("BugComb"));
             Assert.True(Shown("Dye_2"));
             Assert.True(Shown("Tab_Dye/On"));
-            System.IO.File.WriteAllText("/tmp/hair/bug.txt", s.Output);
+        }
+
+        [Fact]
+        public void AHuntLeftByTheBackKeyStartsAgainWithAllFourBugs()
+        {
+            using var s = Enter();
+            Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower, HairSalonStepType.Direr);
+            Rub(s, "BugComb", At("HairCollider"), 40);
+            s.Run("tap Bug1/bug", "tap Bug2/bug", "wait 1", "back", "wait 1");
+            Assert.False(Shown("HairSalonFindBug"));
+            Rub(s, "BugComb", At("HairCollider"), 40);
+            s.Run("tap Bug1/bug", "tap Bug2/bug", "wait 1.5");
+            Assert.True(Shown("HairSalonFindBug"));
+            Assert.True(Shown("BugComb"));
         }
 
         [Fact]
@@ -140,7 +151,6 @@ namespace Game.Tests
             Assert.True(Shown("Dye_3"));
             s.Run("tap Tab_Comb", "wait 1.5");
             Assert.True(Shown("Comb_2"));
-            System.IO.File.WriteAllText("/tmp/hair/dye.txt", s.Output);
         }
 
         private static HostSession Combed()
@@ -166,7 +176,6 @@ namespace Game.Tests
         {
             using var s = Combed();
             s.Run("tap Btn_Next", "wait 1");
-            System.IO.File.WriteAllText("/tmp/hair/next.txt", s.Output);
             Assert.Equal(GameSceneID.MakeUp, GameData.Instance.CurSceneID);
             Assert.True(Shown("MakeUp"));
             Assert.Equal(1f / 6f, WeddingScoreData.Instance.GetProgress(GameSceneID.HairSalon), 3);

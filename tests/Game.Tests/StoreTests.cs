@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using Host;
 using strange.extensions.context.impl;
 using TabTale;
@@ -27,11 +28,12 @@ namespace Game.Tests
             return GameHost.Find(item + "/Price").GetComponent<Text>().text;
         }
 
-        // Boots into the map past the first guide, with the daily free ceremony used up.
+        // Boots into the map past the first guide and its popups, with the daily free ceremony used up.
         private static HostSession AtMap()
         {
             var s = new HostSession();
             SceneLockManager.ClearShowTime();
+            WeddingBookPopup.HadSceneFinished = false;
             DailySceneLockData.Instance.SaveTime();
             for (int i = 1; i <= 3; i++)
                 GameData.Instance.recordStateModel.SetData("first_guide_step_00" + i + "_finished", true);
@@ -42,17 +44,22 @@ namespace Game.Tests
         [Fact]
         public void ALockedSceneShowsItsLockThenTheMiniStoreOnceAndBackLeavesForTheMap()
         {
-            using var s = AtMap();
-            s.Run("tap House_HairSalon", "wait 1.2");
-            Assert.Equal(GameSceneID.HairSalon, GameData.Instance.CurSceneID);
-            Assert.NotNull(GameHost.Find("Panel_SceneLock"));
-            Assert.Null(GameHost.Find("TimeCountDown"));
+            using var s = new HostSession();
+            SceneLockManager.ClearShowTime();
+            DailySceneLockData.Instance.SaveTime();
+            GameMainController.EnterScene(GameSceneID.WeddingCeremony);
+            s.Run("wait 1.2");
+            Assert.Equal(GameSceneID.WeddingCeremony, GameData.Instance.CurSceneID);
+            string left = GameHost.Find("Panel_SceneLock/TimeCountDown/Text").GetComponent<Text>().text;
+            Assert.Matches(@"^23:59:\d\d$", left);
             s.Run("wait 1");
             Assert.Null(GameHost.Find("Panel_SceneLock"));
-            Assert.NotNull(GameHost.Find("Panel_MiniStore/Item_HairSalon"));
+            Assert.NotNull(GameHost.Find("Panel_MiniStore/Item_WeddingCeremony"));
             s.Run("tap Btn_Close", "wait 3");
-            Assert.NotNull(GameHost.Find("Panel_SceneLock"));
             Assert.Null(GameHost.Find("Panel_MiniStore"));
+            Thread.Sleep(1100);
+            s.Run("wait 1");
+            Assert.True(string.CompareOrdinal(GameHost.Find("Panel_SceneLock/TimeCountDown/Text").GetComponent<Text>().text, left) < 0);
             s.Run("back", "wait 2");
             Assert.Equal(GameSceneID.Map, GameData.Instance.CurSceneID);
         }
@@ -64,6 +71,7 @@ namespace Game.Tests
             s.Run("tap Btn_Store", "wait 1");
             Assert.Equal("US$1.99", Price("Item_Spa"));
             string bought = s.Run("tap Item_Spa", "tap Btn_Restore");
+            Assert.Contains("Billing: restore", bought);
             Assert.Contains(Get<NetworkCheck>().HasInternetConnection() ? "purchase com.zenmenia.weddingplanner.spa -> Cancelled" : "no internet", bought);
             Assert.Equal("US$1.99", Price("Item_Spa"));
             Assert.True(StoreData.Instance.IsSceneLocked(GameSceneID.Spa));
@@ -166,7 +174,7 @@ namespace Game.Tests
                 GameData.TestMode = false;
             }
         }
-    
+
         [Fact]
         public void StoreItemTestShowsTheBillingPriceAndGrantsWhatItIsHanded()
         {

@@ -11,9 +11,17 @@ namespace Game.Tests
         public void WeddingExplore()
         {
             using var s = new HostSession();
-            GameMainController.EnterScene(GameSceneID.WeddingCeremony);
-            s.Run("wait 3", "tree Canvas_Venue", "tap Arches_001", "wait 1", "tree Arches", "tap Arches_002", "tap Category_Musics", "tree Content", "tap Btn_Next", "tap Btn_Next", "wait 3", "tap Dress_001", "tap Dress_003", "tree FlowerGirlRoot", "tap Btn_Next", "wait 8", "tree Canvas_SelectRing", "tap Ring_002", "tap Ring_003", "tap Btn_Next", "wait 4", "tree MainCharacterRoot", "wait 3");
-            File.WriteAllText("/tmp/wedding/out.txt", s.Output);
+            try
+            {
+                GameMainController.EnterScene(GameSceneID.WeddingCeremony);
+                s.Run("wait 3", "tap Btn_Next", "wait 2", "tap Dress_003", "tap Btn_Next", "wait 8", "tap Ring_003", "tap Btn_Next", "wait 7");
+                s.Run("swipe 683 384 480 100", "wait 2", "swipe 683 384 880 100", "wait 1.5", "tree Canvas_Shot", "tap Btn_Shot", "wait 3", "tree Canvas_Shot");
+                Debug.Log("ts " + Time.timeScale);
+                s.Run("tap Btn_Download", "wait 1");
+                Debug.Log("ts " + Time.timeScale);
+                s.Run("wait 6", "tree Wedding_Score", "tap Btn_Sure", "wait 2");
+            }
+            finally { File.WriteAllText("/tmp/wedding/out.txt", s.Output); }
         }
     }
 }
