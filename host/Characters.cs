@@ -25,9 +25,9 @@ namespace Host
             GameObject bone = Build.Go("Bone", root);
             GameObject main = Build.Go("MainBone", bone);
             GameObject neck = Build.Go("Neck", main, new Vector3(0, 1.5f, 0));
-            Build.Go("HandBone", main, new Vector3(-0.3f, 1f, 0));
+            GameObject hand = Build.Go("HandBone", main, new Vector3(-0.3f, 1f, 0));
             GameObject right = Build.Go("rightHand", main, new Vector3(0.3f, 1f, 0));
-            Build.Go("RingFingerBone", right);
+            Build.Go("RingFingerBone", hand);
             bone.AddComponent<CCCharacterBoneControl>();
             GameObject body = Build.Go("body", root);
             CCCharacterBody b = body.AddComponent<CCCharacterBody>();

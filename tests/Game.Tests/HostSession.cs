@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Host;
 using Xunit;
 
@@ -17,9 +20,44 @@ namespace Game.Tests
         public HostSession(string dataPath = null, bool boot = true)
         {
             DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            ResetGameStatics();
             Host = new GameHost(DataPath, m_Log);
             if (boot)
                 Host.Boot();
+        }
+
+        private static Dictionary<FieldInfo, object> s_Initial;
+
+        // Each session starts as a fresh run of the game would: the game's static fields hold what the
+        // process started them with (collections as copies of their first contents).
+        private static void ResetGameStatics()
+        {
+            if (s_Initial == null)
+            {
+                s_Initial = new Dictionary<FieldInfo, object>();
+                foreach (Type type in typeof(GameMainController).Assembly.GetTypes())
+                {
+                    if (type.ContainsGenericParameters)
+                        continue;
+                    foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!f.IsLiteral && !f.IsInitOnly)
+                            s_Initial[f] = Copy(f.GetValue(null));
+                    }
+                }
+                return;
+            }
+            foreach (KeyValuePair<FieldInfo, object> p in s_Initial)
+                p.Key.SetValue(null, Copy(p.Value));
+        }
+
+        private static object Copy(object value)
+        {
+            if (value is Array array)
+                return array.Clone();
+            if (value is IEnumerable && !(value is string))
+                return Activator.CreateInstance(value.GetType(), value);
+            return value;
         }
 
         public string Output

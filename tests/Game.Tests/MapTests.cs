@@ -74,16 +74,19 @@ namespace Game.Tests
             s.Run("tap Btn_Gift", "wait 1.5");
             Assert.Equal(GameSceneID.WeddingCeremony, Scene);
 
+            // Leaving the first wedding finishes the first flow, so rate-us follows on the map once.
+            EnterMap(s);
+            Assert.Null(GameHost.Find("DailyGiftCard"));
+            s.Run("tap RateUsPopup/Btn_Close", "wait 0.5");
             foreach (var id in new[] { GameSceneID.GownDesign, GameSceneID.Dress_Bride, GameSceneID.Dress_Groom, GameSceneID.Cakedesign,
                 GameSceneID.HairSalon, GameSceneID.Spa, GameSceneID.MakeUp, GameSceneID.CoverShoot })
             {
-                EnterMap(s);
-                Assert.Null(GameHost.Find("DailyGiftCard"));
                 s.Run("tap House_" + id, "wait 1");
                 Assert.Equal(id, Scene);
+                GameMainController.EnterScene(GameSceneID.Map);
+                s.Run(id == GameSceneID.CoverShoot ? "wait 0.1" : "wait 2");
+                Assert.Null(GameHost.Find("RateUsPopup"));
             }
-            GameMainController.EnterScene(GameSceneID.Map);
-            s.Run("wait 0.1");
             Assert.True(Map.localScale.x > 1.6f && Map.localPosition.x < -500 && Map.localPosition.y > 80);
             s.Run("wait 1.5");
             Assert.Equal(Vector3.one, Map.localScale);
