@@ -20,14 +20,22 @@ public class IAPConfigModel
     [Inject]
     public ItemConfigModel m_ItemConfigModel { get; set; }
 
-    private readonly Dictionary<string, IAPConfigData> m_IAPs = new Dictionary<string, IAPConfigData>();
+    private Dictionary<string, IAPConfigData> m_IAPs;
 
-    public IAPConfigModel()
+    private Dictionary<string, IAPConfigData> IAPs
     {
-        foreach (StoreConfigData tProduct in ItemConfigModel.Products)
+        get
         {
-            IAPConfigData tIAP = JsonMapper.ToObject<IAPConfigData>(tProduct.GetDBIAPData());
-            m_IAPs[tIAP.id] = tIAP;
+            if (m_IAPs == null || m_IAPs.Count == 0)
+            {
+                m_IAPs = new Dictionary<string, IAPConfigData>();
+                foreach (StoreConfigData tProduct in ItemConfigModel.Products)
+                {
+                    IAPConfigData tIAP = JsonMapper.ToObject<IAPConfigData>(tProduct.GetDBIAPData());
+                    m_IAPs[tIAP.id] = tIAP;
+                }
+            }
+            return m_IAPs;
         }
     }
 
@@ -35,6 +43,6 @@ public class IAPConfigModel
     {
         IAPConfigData tIAP;
         string tConfigId = m_ItemConfigModel.GetIAPConfigID(itemId);
-        return m_IAPs.TryGetValue(tConfigId, out tIAP) ? tIAP.iapId : string.Empty;
+        return IAPs.TryGetValue(tConfigId, out tIAP) ? tIAP.iapId : string.Empty;
     }
 }

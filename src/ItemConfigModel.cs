@@ -14,32 +14,35 @@ public class ItemConfigData
 /// </summary>
 public class ItemConfigModel
 {
-    public static readonly StoreConfigData[] Products =
-    {
-        new StoreConfigData("com.zenmenia.weddingplanner.fullversion", "fullversion", true),
-        new StoreConfigData("com.zenmenia.weddingplanner.hairsalon", "hairsalon"),
-        new StoreConfigData("com.zenmenia.weddingplanner.covershoot", "covershoot"),
-        new StoreConfigData("com.zenmenia.weddingplanner.fullversion.ceremony", "ceremory"),
-        new StoreConfigData("com.zenmenia.weddingplanner.spa", "Spa"),
-        new StoreConfigData("com.zenmenia.weddingplanner.allitems", "allitems"),
-        new StoreConfigData("com.zenmenia.weddingplanner.noads", "noads", true),
-    };
+    private Dictionary<string, ItemConfigData> m_Items;
 
-    private readonly Dictionary<string, ItemConfigData> m_Items = new Dictionary<string, ItemConfigData>();
-
-    public ItemConfigModel()
+    // Read from StoreData's products once it has them.
+    public static IEnumerable<StoreConfigData> Products
     {
-        foreach (StoreConfigData tProduct in Products)
+        get { return StoreData.Instance != null ? StoreData.Instance.m_ConfigData.Values : new StoreConfigData[0]; }
+    }
+
+    private Dictionary<string, ItemConfigData> Items
+    {
+        get
         {
-            ItemConfigData tItem = JsonMapper.ToObject<ItemConfigData>(tProduct.GetDBItemData());
-            m_Items[tItem.id] = tItem;
+            if (m_Items == null || m_Items.Count == 0)
+            {
+                m_Items = new Dictionary<string, ItemConfigData>();
+                foreach (StoreConfigData tProduct in Products)
+                {
+                    ItemConfigData tItem = JsonMapper.ToObject<ItemConfigData>(tProduct.GetDBItemData());
+                    m_Items[tItem.id] = tItem;
+                }
+            }
+            return m_Items;
         }
     }
 
     public ItemConfigData GetItem(string id)
     {
         ItemConfigData tItem;
-        return id != null && m_Items.TryGetValue(id, out tItem) ? tItem : null;
+        return id != null && Items.TryGetValue(id, out tItem) ? tItem : null;
     }
 
     public string GetIAPConfigID(string itemId)
