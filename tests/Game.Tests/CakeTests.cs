@@ -98,7 +98,14 @@ namespace Game.Tests
             using var s = Enter();
             Next(s, 3);
             s.Run("drag Ribbon_1 " + CakeSide, "wait 1");
-            Assert.NotNull(GameHost.Find("cake_shape_001/ribbon_001_001_001"));
+            GameObject ribbon = GameHost.Find("cake_shape_001/ribbon_001_001_001");
+            string band = At(new Vector3(0, 0.02f, 0.3f));
+            // A ribbon picked up comes back only over its own layer; elsewhere it is taken off.
+            s.Run("swipe " + band + " " + At(new Vector3(0, 0.15f, 0.3f)), "wait 1");
+            Assert.True(ribbon.activeSelf);
+            s.Run("swipe " + band + " " + At(new Vector3(0, 0.35f, 0.2f)), "wait 1");
+            Assert.False(ribbon.activeSelf);
+            Assert.Null(GameHost.Find("cake_shape_001/ribbon_001_001_002"));
             Next(s, 1);
             s.Run("drag Topper_1 " + At(new Vector3(0, 0.45f, 0)), "wait 1");
             Assert.NotNull(GameHost.Find("cake_shape_001/cake_topper_001"));
@@ -106,6 +113,10 @@ namespace Game.Tests
             s.Run("drag Decoration3d_1 " + CakeSide, "wait 1");
             GameObject deco = GameHost.Find("cake_decoration_001");
             Assert.True(deco.transform.IsChildOf(GameHost.Find("cake_shape_001").transform));
+            // A placed decoration dragged to another spot on the cake moves there.
+            s.Run("swipe " + At(deco.transform.position) + " " + At(new Vector3(0, 0.35f, 0.2f)), "wait 1");
+            Assert.True(deco.transform.IsChildOf(GameHost.Find("cake_shape_001").transform));
+            Assert.InRange(deco.transform.position.y, 0.3f, 0.4f);
             s.Run("drag Decoration3d_2 100 600", "wait 1");
             Assert.Null(GameHost.Find("cake_decoration_002"));
             // A placed decoration dragged off the cake is removed.
