@@ -38,16 +38,6 @@ public class ButtonStateControl : GameView
 
     public bool IsLocked { get; protected set; }
 
-    protected GameProductID ProductID
-    {
-        get { return m_ProductID; }
-    }
-
-    protected string RVKey
-    {
-        get { return m_RVKey; }
-    }
-
     protected override void AddListeners()
     {
         base.AddListeners();

@@ -3,7 +3,6 @@
 /// </summary>
 public enum CharacterPart
 {
-    None = 0,
     Head = 1,
     Body = 2,
     Hand = 3,

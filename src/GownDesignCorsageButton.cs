@@ -12,7 +12,6 @@ public class GownDesignCorsageButton : CCScrollDragButton
 
 	private CCDressItemData m_ItemData;
 	private DressButtonState m_StateControl;
-	public bool InSelected;
 
 	public Action<GownDesignCorsageButton> onDressItemClick = delegate (GownDesignCorsageButton t) { };
 
@@ -51,12 +50,10 @@ public class GownDesignCorsageButton : CCScrollDragButton
 	public void SetSelected()
 	{
 		m_Selected.SetActive(true);
-		InSelected = true;
 	}
 
 	public void SetUnSelected()
 	{
 		m_Selected.SetActive(false);
-		InSelected = false;
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 // One finger: down raises OnFingerDown; once it has moved more than DragThreshold pixels from
 // where it went down, OnDrag raises Started, then Updated for every further move; on release
-// OnDrag raises Ended (DeltaMove zero) or, if it never became a drag, OnTap; then OnFingerUp.
+// OnDrag raises Ended (DeltaMove zero) if it was a drag; then OnFingerUp.
 // Events are raised at once, from inside InputSim's Down / Move / Up.
 // OnPinch needs two fingers down at once, which the engine's single pointer never gives.
 public static class FingerGestures
@@ -15,7 +15,6 @@ public static class FingerGestures
     private static Action<FingerUpEvent> s_OnFingerUp;
     private static Action<DragGesture> s_OnDrag;
     private static Action<PinchGesture> s_OnPinch;
-    private static Action<TapGesture> s_OnTap;
 
     private static bool s_Down;
     private static bool s_Dragging;
@@ -46,12 +45,6 @@ public static class FingerGestures
         remove { s_OnPinch -= value; }
     }
 
-    public static event Action<TapGesture> OnTap
-    {
-        add { Hook(); s_OnTap += value; }
-        remove { s_OnTap -= value; }
-    }
-
     // Unsubscribing first keeps exactly one subscription.
     private static void Hook()
     {
@@ -70,7 +63,7 @@ public static class FingerGestures
                 s_LastPosition = position;
                 if (s_OnFingerDown != null)
                 {
-                    s_OnFingerDown(new FingerDownEvent { Position = position });
+                    s_OnFingerDown(new FingerDownEvent());
                 }
                 break;
             case TouchPhase.Moved:
@@ -90,15 +83,11 @@ public static class FingerGestures
                 if (s_Dragging)
                 {
                     s_Dragging = false;
-                    RaiseDrag(ContinuousGesturePhase.Ended, position, Vector2.zero);
-                }
-                else if (s_OnTap != null)
-                {
-                    s_OnTap(new TapGesture { Position = position });
+                    RaiseDrag(ContinuousGesturePhase.Ended, Vector2.zero);
                 }
                 if (s_OnFingerUp != null)
                 {
-                    s_OnFingerUp(new FingerUpEvent { Position = position });
+                    s_OnFingerUp(new FingerUpEvent());
                 }
                 break;
         }
@@ -113,24 +102,22 @@ public static class FingerGestures
                 return;
             }
             s_Dragging = true;
-            RaiseDrag(ContinuousGesturePhase.Started, position, position - s_StartPosition);
+            RaiseDrag(ContinuousGesturePhase.Started, position - s_StartPosition);
         }
         else if (position != s_LastPosition)
         {
-            RaiseDrag(ContinuousGesturePhase.Updated, position, position - s_LastPosition);
+            RaiseDrag(ContinuousGesturePhase.Updated, position - s_LastPosition);
         }
         s_LastPosition = position;
     }
 
-    private static void RaiseDrag(ContinuousGesturePhase phase, Vector2 position, Vector2 delta)
+    private static void RaiseDrag(ContinuousGesturePhase phase, Vector2 delta)
     {
         if (s_OnDrag != null)
         {
             s_OnDrag(new DragGesture
             {
                 Phase = phase,
-                Position = position,
-                StartPosition = s_StartPosition,
                 DeltaMove = delta
             });
         }

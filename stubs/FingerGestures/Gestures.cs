@@ -10,12 +10,10 @@ public enum ContinuousGesturePhase
 }
 
 // A one-finger drag. DeltaMove is the move since the last event; on Started it is the whole move
-// from StartPosition that made the touch a drag.
+// from the touch's start point that made the touch a drag.
 public class DragGesture
 {
     public ContinuousGesturePhase Phase { get; internal set; }
-    public Vector2 Position { get; internal set; }
-    public Vector2 StartPosition { get; internal set; }
     public Vector2 DeltaMove { get; internal set; }
 }
 
@@ -28,15 +26,12 @@ public class PinchGesture
 
 public class TapGesture
 {
-    public Vector2 Position { get; internal set; }
 }
 
 public class FingerDownEvent
 {
-    public Vector2 Position { get; internal set; }
 }
 
 public class FingerUpEvent
 {
-    public Vector2 Position { get; internal set; }
 }

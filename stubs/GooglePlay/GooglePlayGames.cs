@@ -13,7 +13,6 @@ namespace GooglePlayGames.BasicApi
 {
     public enum CommonStatusCodes
     {
-        Success
     }
 }
 

@@ -22,34 +22,6 @@ namespace TabTale.UI
     }
 }
 
-namespace TabTale.Analytics
-{
-    public static class NamespaceAnchor
-    {
-    }
-}
-
-namespace TabTale.Plugins
-{
-    public static class NamespaceAnchor
-    {
-    }
-}
-
-namespace TabTale.Plugins.Ads
-{
-    public static class NamespaceAnchor
-    {
-    }
-}
-
-namespace TabTale.Zenmenia.TexturePaint
-{
-    public static class NamespaceAnchor
-    {
-    }
-}
-
 namespace ModularFramework.Core
 {
     public static class NamespaceAnchor

@@ -6,26 +6,22 @@ namespace TabTale.Analytics
 {
     public class AnalyticsService
     {
-        public class LoggedEvent
-        {
-            public string Name;
-            public Dictionary<string, object> Data;
-            public bool Timed;
-            public bool Ended;
-        }
-
-        public readonly List<LoggedEvent> Events = new List<LoggedEvent>();
+        public readonly List<string> Events = new List<string>();
 
         public void LogEvent(string pEventName, Dictionary<string, object> pData, bool pTimed)
         {
-            Events.Add(new LoggedEvent { Name = pEventName, Data = pData, Timed = pTimed });
-            Debug.Log("Analytics: " + pEventName + Describe(pData));
+            Keep("Analytics: " + pEventName + Describe(pData));
         }
 
         public void EndLogEvent(string pEventName, Dictionary<string, object> pData)
         {
-            Events.Add(new LoggedEvent { Name = pEventName, Data = pData, Ended = true });
-            Debug.Log("Analytics end: " + pEventName + Describe(pData));
+            Keep("Analytics end: " + pEventName + Describe(pData));
+        }
+
+        private void Keep(string pEvent)
+        {
+            Events.Add(pEvent);
+            Debug.Log(pEvent);
         }
 
         private static string Describe(Dictionary<string, object> pData)

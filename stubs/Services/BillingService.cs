@@ -9,7 +9,6 @@ namespace TabTale
     {
         Success,
         Cancelled,
-        Failed,
     }
 
     public interface IBillingService

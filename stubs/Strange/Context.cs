@@ -8,7 +8,6 @@ namespace strange.extensions.context.api
 {
     public interface IContext
     {
-        IContext Start();
     }
 }
 
@@ -22,7 +21,6 @@ namespace strange.extensions.context.impl
         public static MVCSContext firstContext;
 
         public ICrossContextInjectionBinder injectionBinder { get; set; }
-        public object contextView { get; set; }
 
         public MVCSContext()
         {
@@ -31,7 +29,6 @@ namespace strange.extensions.context.impl
 
         public MVCSContext(MonoBehaviour view) : this()
         {
-            contextView = view;
         }
 
         public virtual MVCSContext Start()
@@ -45,11 +42,6 @@ namespace strange.extensions.context.impl
             mapBindings();
             postBindings();
             return this;
-        }
-
-        IContext IContext.Start()
-        {
-            return Start();
         }
 
         // Binds the binder and the context themselves.

@@ -10,9 +10,7 @@ namespace strange.extensions.injector.api
     {
         IInjectionBinding Bind<T>();
         T GetInstance<T>();
-        object GetInstance(Type key);
         void InjectInto(object target);
-        void Unbind<T>();
     }
 
     public interface ICrossContextInjectionBinder : IInjectionBinder
@@ -100,11 +98,6 @@ namespace strange.extensions.injector.impl
             InjectionBinding binding = new InjectionBinding(typeof(T));
             m_Bindings[typeof(T)] = binding;
             return binding;
-        }
-
-        public void Unbind<T>()
-        {
-            m_Bindings.Remove(typeof(T));
         }
 
         private InjectionBinding GetBinding(Type key)

@@ -1,4 +1,4 @@
-// Stand-in for strange-ioc: Signal, Signal<T>, Signal<T,U>, Signal<T,U,V>, Signal<T,U,V,W>.
+// Stand-in for strange-ioc: Signal, Signal<T>, Signal<T,U>, Signal<T,U,V>.
 using System;
 using System.Collections.Generic;
 
@@ -12,18 +12,17 @@ namespace strange.extensions.signal.impl
         private struct Entry
         {
             public Delegate Callback;
-            public bool Once;
         }
 
         private readonly List<Entry> m_Listeners = new List<Entry>();
 
-        protected void Add(Delegate callback, bool once)
+        protected void Add(Delegate callback)
         {
             if (callback == null || IndexOf(callback) >= 0)
             {
                 return;
             }
-            m_Listeners.Add(new Entry { Callback = callback, Once = once });
+            m_Listeners.Add(new Entry { Callback = callback });
         }
 
         protected void Remove(Delegate callback)
@@ -35,7 +34,7 @@ namespace strange.extensions.signal.impl
             }
         }
 
-        // The listeners of one dispatch; AddOnce listeners are dropped from the list here.
+        // The listeners of one dispatch.
         protected Delegate[] TakeSnapshot()
         {
             Delegate[] result = new Delegate[m_Listeners.Count];
@@ -43,7 +42,6 @@ namespace strange.extensions.signal.impl
             {
                 result[i] = m_Listeners[i].Callback;
             }
-            m_Listeners.RemoveAll(e => e.Once);
             return result;
         }
 
@@ -64,12 +62,7 @@ namespace strange.extensions.signal.impl
     {
         public void AddListener(Action callback)
         {
-            Add(callback, false);
-        }
-
-        public void AddOnce(Action callback)
-        {
-            Add(callback, true);
+            Add(callback);
         }
 
         public void RemoveListener(Action callback)
@@ -90,12 +83,7 @@ namespace strange.extensions.signal.impl
     {
         public void AddListener(Action<T> callback)
         {
-            Add(callback, false);
-        }
-
-        public void AddOnce(Action<T> callback)
-        {
-            Add(callback, true);
+            Add(callback);
         }
 
         public void RemoveListener(Action<T> callback)
@@ -116,12 +104,7 @@ namespace strange.extensions.signal.impl
     {
         public void AddListener(Action<T, U> callback)
         {
-            Add(callback, false);
-        }
-
-        public void AddOnce(Action<T, U> callback)
-        {
-            Add(callback, true);
+            Add(callback);
         }
 
         public void RemoveListener(Action<T, U> callback)
@@ -142,12 +125,7 @@ namespace strange.extensions.signal.impl
     {
         public void AddListener(Action<T, U, V> callback)
         {
-            Add(callback, false);
-        }
-
-        public void AddOnce(Action<T, U, V> callback)
-        {
-            Add(callback, true);
+            Add(callback);
         }
 
         public void RemoveListener(Action<T, U, V> callback)
@@ -160,32 +138,6 @@ namespace strange.extensions.signal.impl
             foreach (Delegate listener in TakeSnapshot())
             {
                 ((Action<T, U, V>)listener)(type1, type2, type3);
-            }
-        }
-    }
-
-    public class Signal<T, U, V, W> : BaseSignal
-    {
-        public void AddListener(Action<T, U, V, W> callback)
-        {
-            Add(callback, false);
-        }
-
-        public void AddOnce(Action<T, U, V, W> callback)
-        {
-            Add(callback, true);
-        }
-
-        public void RemoveListener(Action<T, U, V, W> callback)
-        {
-            Remove(callback);
-        }
-
-        public void Dispatch(T type1, U type2, V type3, W type4)
-        {
-            foreach (Delegate listener in TakeSnapshot())
-            {
-                ((Action<T, U, V, W>)listener)(type1, type2, type3, type4);
             }
         }
     }

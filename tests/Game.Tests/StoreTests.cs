@@ -155,7 +155,8 @@ namespace Game.Tests
             Assert.Contains("Analytics: MainStore {Click=Close", s.Output);
 
             CCFlurry.Count("CakeDesign_part2_click_on_paste_brush", null);
-            Assert.Contains("Analytics: CakeDesign_part2_click_on_paste_brush", s.Output);
+            var analytics = MVCSContext.Current.injectionBinder.GetInstance<TabTale.Analytics.AnalyticsService>();
+            Assert.Contains("Analytics: CakeDesign_part2_click_on_paste_brush", analytics.Events);
 
             GameData.TestMode = true;
             try

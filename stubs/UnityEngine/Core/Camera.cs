@@ -3,15 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4,
-    }
-
     public sealed class Camera : Behaviour
     {
         float m_Aspect = -1f;
@@ -23,9 +14,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public RenderTexture targetTexture { get; set; }
 
         public static Camera main
@@ -41,23 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (Camera c in EngineLoop.s_Cameras)
-                {
-                    if (c.IsLive())
-                        list.Add(c);
-                }
-                list.Sort((a, b) => a.depth.CompareTo(b.depth));
-                return list.ToArray();
-            }
-        }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
         bool IsLive()
         {
             return !m_Destroyed && !m_Disabled && m_GameObject.activeInHierarchy && !EngineLoop.IsPrefabTree(m_GameObject);
@@ -67,11 +38,6 @@ namespace UnityEngine
         {
             get { return m_Aspect > 0f ? m_Aspect : pixelWidth / (float)pixelHeight; }
             set { m_Aspect = value; }
-        }
-
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
         }
 
         public Rect pixelRect
@@ -105,8 +71,6 @@ namespace UnityEngine
                 return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(t.position, t.rotation, Vector3.one).inverse;
             }
         }
-
-        public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
 
         public Matrix4x4 projectionMatrix
         {

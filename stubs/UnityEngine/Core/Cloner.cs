@@ -84,7 +84,6 @@ namespace UnityEngine
             dst.m_ActiveSelf = src.m_ActiveSelf;
             dst.tag = src.tag;
             dst.layer = src.layer;
-            dst.hideFlags = src.hideFlags;
             Transform dt = dst.m_Transform;
             dt.m_LocalPosition = st.m_LocalPosition;
             dt.m_LocalRotation = st.m_LocalRotation;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Collider, BoxCollider, SphereCollider, MeshCollider, CapsuleCollider, Rigidbody
+// Stand-in for the Unity engine: Collider, BoxCollider, MeshCollider
 // (ray tests only; no simulation).
 using System;
 
@@ -10,11 +10,6 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isTrigger { get; set; }
-
-        public Rigidbody attachedRigidbody
-        {
-            get { return m_GameObject != null ? m_GameObject.GetComponentInParent<Rigidbody>(true) : null; }
-        }
 
         public virtual Bounds bounds
         {
@@ -83,54 +78,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-
-        float WorldRadius()
-        {
-            Vector3 s = transform.lossyScale;
-            return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-        }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                float r = WorldRadius();
-                return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
-            }
-        }
-
-        internal override bool LocalRaycast(Ray worldRay, Vector3 origin, Vector3 dir, ref RaycastHit hit, out float distance)
-        {
-            distance = 0f;
-            Vector3 c = transform.TransformPoint(center);
-            float r = WorldRadius();
-            Vector3 oc = worldRay.origin - c;
-            float b = Vector3.Dot(oc, worldRay.direction);
-            float cc = Vector3.Dot(oc, oc) - r * r;
-            float disc = b * b - cc;
-            if (disc < 0f || cc <= 0f)
-                return false;
-            float t = -b - (float)Math.Sqrt(disc);
-            if (t < 0f)
-                return false;
-            distance = t;
-            hit.normal = (worldRay.GetPoint(t) - c).normalized;
-            return true;
-        }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
-    }
-
     public class MeshCollider : Collider
     {
         static readonly Vector3[] s_QuadVertices =
@@ -141,7 +88,6 @@ namespace UnityEngine
         static readonly int[] s_QuadTriangles = { 0, 3, 1, 3, 0, 2 };
 
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
 
         void MeshData(out Vector3[] vertices, out Vector2[] uv, out int[] triangles)
         {
@@ -228,13 +174,5 @@ namespace UnityEngine
                 hit.textureCoord = uv[triangles[bestTri]] * w + uv[triangles[bestTri + 1]] * bestU + uv[triangles[bestTri + 2]] * bestV;
             return true;
         }
-    }
-
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public Vector3 velocity { get; set; }
     }
 }

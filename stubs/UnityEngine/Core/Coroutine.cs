@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine: coroutines, yield instructions and Invoke, run by the player loop.
+// Stand-in for the Unity engine: coroutines and yield instructions, run by the player loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -45,10 +44,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -85,30 +80,6 @@ namespace UnityEngine
         {
             m_WaitUntil = -1.0;
         }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting { get { return m_Predicate(); } }
     }
 
     internal static class Coroutines
@@ -289,84 +260,6 @@ namespace UnityEngine
             foreach (Coroutine c in s_Active)
                 c.m_Done = true;
             s_Active.Clear();
-        }
-    }
-
-    internal static class Invokes
-    {
-        class Entry
-        {
-            public MonoBehaviour owner;
-            public string name;
-            public MethodInfo method;
-            public double due;
-            public float rate;
-            public bool cancelled;
-        }
-
-        static List<Entry> s_List = new List<Entry>();
-
-        internal static void Add(MonoBehaviour owner, string name, float time, float rate)
-        {
-            MethodInfo m = Messages.FindMethod(owner.GetType(), name, 0);
-            if (m == null)
-            {
-                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
-                return;
-            }
-            Entry e = new Entry();
-            e.owner = owner;
-            e.name = name;
-            e.method = m;
-            e.due = EngineLoop.s_Time + time;
-            e.rate = rate;
-            s_List.Add(e);
-        }
-
-        internal static void Cancel(MonoBehaviour owner, string name)
-        {
-            foreach (Entry e in s_List)
-            {
-                if (ReferenceEquals(e.owner, owner) && (name == null || e.name == name))
-                    e.cancelled = true;
-            }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            foreach (Entry e in s_List)
-            {
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (name == null || e.name == name))
-                    return true;
-            }
-            return false;
-        }
-
-        internal static void Process()
-        {
-            foreach (Entry e in s_List.ToArray())
-            {
-                if (e.cancelled)
-                    continue;
-                if (!Object.IsAlive(e.owner))
-                {
-                    e.cancelled = true;
-                    continue;
-                }
-                if (EngineLoop.s_Time < e.due - 1e-5)
-                    continue;
-                if (e.rate > 0f)
-                    e.due += e.rate;
-                else
-                    e.cancelled = true;
-                Messages.Invoke(e.owner, e.method, null);
-            }
-            s_List.RemoveAll(e => e.cancelled);
-        }
-
-        internal static void Clear()
-        {
-            s_List.Clear();
         }
     }
 }

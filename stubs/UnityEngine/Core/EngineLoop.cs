@@ -96,7 +96,6 @@ namespace UnityEngine
                 s_FrameDeltaTime = FrameTime * s_TimeScale;
                 s_Time += s_FrameDeltaTime;
                 s_UnscaledTime += FrameTime;
-                InputSim.BeginFrame();
 
                 for (int pass = 0; pass < 10 && RunStarts(); pass++)
                 {
@@ -104,7 +103,6 @@ namespace UnityEngine
                 Raise(BeforeUpdate);
                 CallAll("Update");
                 Coroutines.Process(false);
-                Invokes.Process();
                 Raise(AfterUpdate);
                 CallAll("LateUpdate");
                 Coroutines.Process(true);
@@ -142,7 +140,6 @@ namespace UnityEngine
             s_Colliders.Clear();
             s_PendingDestroy.Clear();
             Coroutines.Clear();
-            Invokes.Clear();
             s_FrameCount = 0;
             s_Time = 0.0;
             s_UnscaledTime = 0.0;

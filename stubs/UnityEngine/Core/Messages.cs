@@ -83,24 +83,6 @@ namespace UnityEngine
                 Coroutines.Start(mb, routine, null);
         }
 
-        // Calls the named method on every MonoBehaviour of the object; true if one had it.
-        internal static bool Send(GameObject go, string name, object value)
-        {
-            bool received = false;
-            foreach (Component c in go.m_Components.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null || mb.m_Destroyed)
-                    continue;
-                MethodInfo m = FindMethod(mb.GetType(), name, 1);
-                if (m == null)
-                    continue;
-                received = true;
-                Invoke(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
-            }
-            return received;
-        }
-
         // The object and its descendants, parent first (only those active in the hierarchy unless includeInactive).
         internal static List<GameObject> CollectTree(GameObject root, bool includeInactive)
         {
@@ -264,7 +246,6 @@ namespace UnityEngine
             if (mb != null)
             {
                 Coroutines.Stop(mb, x => true);
-                Invokes.Cancel(mb, null);
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: MonoBehaviour (messages by name, coroutines, Invoke).
+// Stand-in for the Unity engine: MonoBehaviour (messages by name, coroutines).
 using System;
 using System.Collections;
 using System.Reflection;
@@ -62,46 +62,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             Coroutines.Stop(this, c => c.m_MethodName == methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutines.Stop(this, c => true);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            Invokes.Add(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Invokes.Add(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Invokes.Cancel(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Invokes.Cancel(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Invokes.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

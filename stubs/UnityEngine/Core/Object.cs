@@ -18,8 +18,6 @@ namespace UnityEngine
             set { SetName(value); }
         }
 
-        public HideFlags hideFlags { get; set; }
-
         internal virtual string GetName() { return m_Name ?? ""; }
         internal virtual void SetName(string value) { m_Name = value; }
 
@@ -33,11 +31,6 @@ namespace UnityEngine
         internal static bool IsAlive(Object o)
         {
             return !ReferenceEquals(o, null) && !o.m_Destroyed;
-        }
-
-        public static implicit operator bool(Object exists)
-        {
-            return IsAlive(exists);
         }
 
         public static bool operator ==(Object x, Object y)
@@ -82,21 +75,6 @@ namespace UnityEngine
             return Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
@@ -105,21 +83,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         public static void Destroy(Object obj)
@@ -138,22 +101,6 @@ namespace UnityEngine
         public static void DestroyObject(Object obj)
         {
             Destroy(obj, 0f);
-        }
-
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj, float t)
-        {
-            Destroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            EngineLoop.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            EngineLoop.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -189,11 +136,6 @@ namespace UnityEngine
             for (int i = 0; i < all.Length; i++)
                 result[i] = (T)all[i];
             return result;
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return FindObjectsOfType(type, false);
         }
 
         static Object[] FindObjectsOfType(Type type, bool firstOnly)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Physics raycasts, Ray, RaycastHit, LayerMask.
+// Stand-in for the Unity engine: Physics raycasts, Ray, RaycastHit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         UseGlobal = 0,
         Ignore = 1,
-        Collide = 2,
     }
 
     public struct Ray
@@ -47,76 +46,14 @@ namespace UnityEngine
         public Vector3 barycentricCoordinate { get; set; }
         public int triangleIndex { get; internal set; }
         public Vector2 textureCoord { get; internal set; }
-        public Vector2 textureCoord2 { get { return textureCoord; } }
         public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-    }
-
-    public struct LayerMask
-    {
-        static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask m = new LayerMask();
-            m.m_Mask = intVal;
-            return m;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
-        }
-
-        public static int NameToLayer(string layerName)
-        {
-            if (string.IsNullOrEmpty(layerName))
-                return -1;
-            return Array.IndexOf(s_Names, layerName);
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0)
-                    mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit hit;
-            return Cast(new Ray(origin, direction), out hit, maxDistance, layerMask, queryTriggerInteraction, null);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Cast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, queryTriggerInteraction, null);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit hit;
-            return Cast(ray, out hit, maxDistance, layerMask, queryTriggerInteraction, null);
-        }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
@@ -129,11 +66,6 @@ namespace UnityEngine
             RaycastHit hit;
             Cast(ray, out hit, maxDistance, layerMask, queryTriggerInteraction, all);
             return all.ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask, queryTriggerInteraction);
         }
 
         // Nearest hit among the live colliders; with a list, every hit, nearest first.

@@ -23,9 +23,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float fraction;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics2D
@@ -45,7 +42,7 @@ namespace UnityEngine
                     if (box.enabled && Clip(box.WorldRect(), start, end, out t) && t < bestT)
                     {
                         bestT = t;
-                        best = new RaycastHit2D { collider = box, point = Vector2.Lerp(start, end, t), fraction = t };
+                        best = new RaycastHit2D { collider = box };
                     }
                 }
             }

@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         static System.Random s_Rng = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            s_Rng = new System.Random(seed);
-        }
-
         public static float value
         {
             get { return s_Rng.Next(0, 0x1000001) / (float)0x1000000; }

@@ -9,21 +9,6 @@ namespace UnityEngine
         Action<AsyncOperation> m_Completed;
 
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone)
-                    value(this);
-                else
-                    m_Completed += value;
-            }
-            remove { m_Completed -= value; }
-        }
 
         internal void Complete()
         {
@@ -33,11 +18,6 @@ namespace UnityEngine
             if (handlers != null)
                 handlers(this);
         }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 
     public static class Resources
@@ -77,39 +57,6 @@ namespace UnityEngine
                 s_Placeholders[(path, type)] = placeholder;
             }
             return placeholder;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return new T[0];
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return new Object[0];
-        }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            return new Object[0];
-        }
-
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest r = new ResourceRequest();
-            r.asset = Load(path, type);
-            r.Complete();
-            return r;
         }
 
         public static void UnloadAsset(Object assetToUnload)

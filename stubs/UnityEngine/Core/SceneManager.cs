@@ -8,35 +8,12 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single = 0,
-        Additive = 1,
     }
 
     public struct Scene
     {
         internal string m_Name;
         internal int m_BuildIndex;
-
-        public string name { get { return m_Name ?? ""; } }
-        public string path { get { return m_Name == null ? "" : "Assets/Scenes/" + m_Name + ".unity"; } }
-        public int buildIndex { get { return m_Name == null ? -1 : m_BuildIndex; } }
-        public bool isLoaded { get { return m_Name != null; } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
-
-        public bool IsValid()
-        {
-            return m_Name != null;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.s_Roots)
-            {
-                if (!go.m_IsPrefabRoot && !go.m_Destroyed && !go.m_DontDestroyOnLoad)
-                    roots.Add(go);
-            }
-            return roots.ToArray();
-        }
 
         public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_Name == rhs.m_Name; }
         public static bool operator !=(Scene lhs, Scene rhs) { return lhs.m_Name != rhs.m_Name; }
@@ -54,45 +31,14 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCount { get { return s_Active.IsValid() ? 1 : 0; } }
-
-        public static Scene GetActiveScene()
-        {
-            return s_Active;
-        }
-
         public static void LoadScene(string sceneName)
         {
             LoadScene(sceneName, LoadSceneMode.Single);
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Request(sceneBuildIndex.ToString(CultureInfo.InvariantCulture), sceneBuildIndex, LoadSceneMode.Single, null);
-        }
-
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             Request(sceneName, -1, mode, null);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            AsyncOperation op = new AsyncOperation();
-            Request(sceneName, -1, mode, op);
-            return op;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            AsyncOperation op = new AsyncOperation();
-            Request(sceneBuildIndex.ToString(CultureInfo.InvariantCulture), sceneBuildIndex, LoadSceneMode.Single, op);
-            return op;
         }
 
         // During a frame the load happens at its end, as in Unity; between frames (the host) it happens at once.

@@ -3,27 +3,16 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float s_FixedDeltaTime = 0.02f;
-
         public static float time { get { return (float)EngineLoop.s_Time; } }
-        public static float timeSinceLevelLoad { get { return (float)(EngineLoop.s_Time - EngineLoop.s_LevelLoadTime); } }
         public static float deltaTime { get { return EngineLoop.s_InStep ? EngineLoop.s_FrameDeltaTime : EngineLoop.FrameTime * EngineLoop.s_TimeScale; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
         public static float unscaledTime { get { return (float)EngineLoop.s_UnscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)EngineLoop.s_UnscaledTime; } }
-        public static int frameCount { get { return EngineLoop.s_FrameCount; } }
 
         public static float timeScale
         {
             get { return EngineLoop.s_TimeScale; }
             set { EngineLoop.s_TimeScale = Mathf.Clamp(value, 0f, 100f); }
-        }
-
-        public static float fixedDeltaTime
-        {
-            get { return s_FixedDeltaTime; }
-            set { s_FixedDeltaTime = value; }
         }
     }
 
@@ -31,6 +20,5 @@ namespace UnityEngine
     {
         public static int width { get { return 1366; } }
         public static int height { get { return 768; } }
-        public static float dpi { get { return 160f; } }
     }
 }

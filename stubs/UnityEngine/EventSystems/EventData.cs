@@ -3,29 +3,8 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData
     {
-        private readonly EventSystem m_EventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_EventSystem = eventSystem;
-        }
-
-        public bool used { get; private set; }
-
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
-
-        public void Use()
-        {
-            used = true;
-        }
-
-        public void Reset()
-        {
-            used = false;
         }
     }
 
@@ -34,14 +13,11 @@ namespace UnityEngine.EventSystems
         public enum InputButton
         {
             Left = 0,
-            Right = 1,
-            Middle = 2
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
             eligibleForClick = false;
-            pointerId = -1;
         }
 
         public GameObject pointerEnter { get; set; }
@@ -51,7 +27,6 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public bool eligibleForClick { get; set; }
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
@@ -60,11 +35,6 @@ namespace UnityEngine.EventSystems
         public bool useDragThreshold { get; set; }
         public bool dragging { get; set; }
         public InputButton button { get; set; }
-
-        public Camera enterEventCamera
-        {
-            get { return pointerCurrentRaycast.eventCamera; }
-        }
 
         public Camera pressEventCamera
         {
@@ -82,14 +52,6 @@ namespace UnityEngine.EventSystems
         private GameObject m_GameObject;
 
         public BaseRaycaster module;
-        public float distance;
-        public float index;
-        public int depth;
-        public int sortingLayer;
-        public int sortingOrder;
-        public Vector3 worldPosition;
-        public Vector3 worldNormal;
-        public Vector2 screenPosition;
 
         // The camera the hit was seen through (null for a screen-space overlay canvas).
         internal Camera m_Camera;
@@ -100,19 +62,9 @@ namespace UnityEngine.EventSystems
             set { m_GameObject = value; }
         }
 
-        public bool isValid
-        {
-            get { return m_GameObject != null; }
-        }
-
         internal Camera eventCamera
         {
             get { return module != null ? module.eventCamera : m_Camera; }
-        }
-
-        public void Clear()
-        {
-            this = default(RaycastResult);
         }
     }
 }

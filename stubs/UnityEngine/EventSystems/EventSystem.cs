@@ -14,7 +14,6 @@ namespace UnityEngine.EventSystems
             public Canvas sortingCanvas;
             public Camera camera;
             public int order;
-            public Vector3 worldPosition;
         }
 
         private static EventSystem s_Current;
@@ -50,17 +49,6 @@ namespace UnityEngine.EventSystems
             set { s_Current = value; }
         }
 
-        public int pixelDragThreshold
-        {
-            get { return m_DragThreshold; }
-            set { m_DragThreshold = value; }
-        }
-
-        public GameObject currentSelectedGameObject
-        {
-            get { return m_CurrentSelected; }
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -73,11 +61,6 @@ namespace UnityEngine.EventSystems
             base.OnDisable();
         }
 
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            m_CurrentSelected = selected;
-        }
-
         public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
         {
             m_CurrentSelected = selected;
@@ -86,11 +69,6 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject()
         {
             return RaycastTop(Input.mousePosition) != null;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return IsPointerOverGameObject();
         }
 
         private static void OnBeforeUpdate()
@@ -133,7 +111,6 @@ namespace UnityEngine.EventSystems
                 m_Pointer = new PointerEventData(this);
             }
             PointerEventData p = m_Pointer;
-            p.Reset();
             p.position = screen;
             p.delta = Vector2.zero;
             p.pressPosition = screen;
@@ -184,7 +161,6 @@ namespace UnityEngine.EventSystems
                 return;
             }
             PointerEventData p = m_Pointer;
-            p.Reset();
             p.delta = screen - p.position;
             p.position = screen;
             p.pointerCurrentRaycast = FirstHit(screen);
@@ -219,7 +195,6 @@ namespace UnityEngine.EventSystems
             }
             m_Pressed = false;
             PointerEventData p = m_Pointer;
-            p.Reset();
             p.delta = screen - p.position;
             p.position = screen;
             p.pointerCurrentRaycast = FirstHit(screen);
@@ -267,14 +242,7 @@ namespace UnityEngine.EventSystems
                 {
                     gameObject = hit.graphic.gameObject,
                     module = root.GetComponent<GraphicRaycaster>(),
-                    m_Camera = hit.camera,
-                    distance = hit.camera != null ? Vector3.Distance(hit.camera.transform.position, hit.worldPosition) : 0f,
-                    index = raycastResults.Count,
-                    depth = hit.order,
-                    sortingOrder = hit.sortingCanvas.sortingOrder,
-                    worldPosition = hit.worldPosition,
-                    worldNormal = -hit.graphic.transform.forward,
-                    screenPosition = point
+                    m_Camera = hit.camera
                 });
             }
             if (hits.Count > 0)
@@ -295,12 +263,7 @@ namespace UnityEngine.EventSystems
                     raycastResults.Add(new RaycastResult
                     {
                         gameObject = hit.collider.gameObject,
-                        module = raycaster,
-                        distance = hit.distance,
-                        index = raycastResults.Count,
-                        worldPosition = hit.point,
-                        worldNormal = hit.normal,
-                        screenPosition = point
+                        module = raycaster
                     });
                 }
             }
@@ -374,10 +337,9 @@ namespace UnityEngine.EventSystems
                 {
                     foreach (Graphic graphic in go.GetComponents<Graphic>())
                     {
-                        Vector3 world;
-                        if (graphic.enabled && graphic.raycastTarget && rt != null && Contains(rt, point, cam, out world) && InsideClips(clips, point, cam))
+                        if (graphic.enabled && graphic.raycastTarget && rt != null && Contains(rt, point, cam, out _) && InsideClips(clips, point, cam))
                         {
-                            hits.Add(new UIHit { graphic = graphic, sortingCanvas = sorting, camera = cam, order = order++, worldPosition = world });
+                            hits.Add(new UIHit { graphic = graphic, sortingCanvas = sorting, camera = cam, order = order++ });
                         }
                     }
                 }

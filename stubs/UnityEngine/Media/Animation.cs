@@ -9,15 +9,11 @@ namespace UnityEngine
     {
         Default = 0,
         Once = 1,
-        Clamp = 1,
         Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
     }
 
     public class AnimationClip : Object
     {
-        private float m_FrameRate = 60f;
         private WrapMode m_WrapMode = WrapMode.Default;
 
         // Also the blank placeholder (what Resources.Load gives for missing art).
@@ -29,12 +25,6 @@ namespace UnityEngine
         public float length
         {
             get { return 1f; }
-        }
-
-        public float frameRate
-        {
-            get { return m_FrameRate; }
-            set { m_FrameRate = value; }
         }
 
         public WrapMode wrapMode
@@ -56,7 +46,6 @@ namespace UnityEngine
         private string m_Name;
         private WrapMode m_WrapMode;
         private float m_Speed = 1f;
-        private float m_Weight;
         private bool m_Enabled;
         private float m_Time;
         private float m_Mark;
@@ -99,22 +88,6 @@ namespace UnityEngine
             set { m_WrapMode = value; }
         }
 
-        public float speed
-        {
-            get { return m_Speed; }
-            set
-            {
-                Advance();
-                m_Speed = value;
-            }
-        }
-
-        public float weight
-        {
-            get { return m_Weight; }
-            set { m_Weight = value; }
-        }
-
         public bool enabled
         {
             get
@@ -130,26 +103,6 @@ namespace UnityEngine
             }
         }
 
-        public float time
-        {
-            get
-            {
-                Advance();
-                return m_Time;
-            }
-            set
-            {
-                Advance();
-                m_Time = value;
-            }
-        }
-
-        public float normalizedTime
-        {
-            get { return time / length; }
-            set { time = value * length; }
-        }
-
         internal void Start()
         {
             Advance();
@@ -159,7 +112,6 @@ namespace UnityEngine
                 m_Enabled = true;
                 m_Mark = Time.time;
             }
-            m_Weight = 1f;
         }
 
         // Counts the playing time from an earlier moment.
@@ -172,7 +124,6 @@ namespace UnityEngine
         {
             m_Enabled = false;
             m_Time = 0f;
-            m_Weight = 0f;
         }
 
         // Time runs while enabled; a Once clip that reaches its end stops and rewinds, as in Unity.
@@ -252,15 +203,6 @@ namespace UnityEngine
                     }
                 }
                 return false;
-            }
-        }
-
-        public AnimationState this[string name]
-        {
-            get
-            {
-                AutoPlay();
-                return FindState(name);
             }
         }
 
@@ -396,27 +338,10 @@ namespace UnityEngine
             Play(animation);
         }
 
-        public bool IsPlaying(string name)
-        {
-            AutoPlay();
-            AnimationState s = FindState(name);
-            return s != null && s.enabled;
-        }
-
         public void Stop()
         {
             m_AutoPlayed = true;
             foreach (AnimationState s in States)
-            {
-                s.Stop();
-            }
-        }
-
-        public void Stop(string name)
-        {
-            m_AutoPlayed = true;
-            AnimationState s = FindState(name);
-            if (s != null)
             {
                 s.Stop();
             }

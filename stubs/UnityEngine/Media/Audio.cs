@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioSource, AudioClip, AudioListener (silent; what plays is kept,
+// Stand-in for the Unity engine: AudioSource, AudioClip (silent; what plays is kept,
 // in real time).
 namespace UnityEngine
 {
@@ -16,20 +16,11 @@ namespace UnityEngine
         }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-
-        public static bool pause { get; set; }
-    }
-
     public class AudioSource : Behaviour
     {
         private AudioClip m_Clip;
         private bool m_Loop;
-        private float m_Volume = 1f;
         private float m_Pitch = 1f;
-        private bool m_Mute;
         private bool m_PlayOnAwake = true;
         // Playback is not copied by Instantiate, as in Unity.
         [System.NonSerialized] private bool m_Playing;
@@ -52,28 +43,6 @@ namespace UnityEngine
             set { m_Loop = value; }
         }
 
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = Mathf.Clamp01(value); }
-        }
-
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set
-            {
-                Advance();
-                m_Pitch = value;
-            }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
         public bool playOnAwake
         {
             get { return m_PlayOnAwake; }
@@ -87,20 +56,6 @@ namespace UnityEngine
                 AutoPlay();
                 Advance();
                 return (m_Playing && !m_Paused) || Time.unscaledTime < m_OneShotsEnd;
-            }
-        }
-
-        public float time
-        {
-            get
-            {
-                Advance();
-                return m_Time;
-            }
-            set
-            {
-                Advance();
-                m_Time = value;
             }
         }
 
@@ -152,18 +107,6 @@ namespace UnityEngine
             m_Paused = false;
             m_Time = 0f;
             m_OneShotsEnd = 0f;
-        }
-
-        public void Pause()
-        {
-            Advance();
-            m_Paused = true;
-        }
-
-        public void UnPause()
-        {
-            Advance();
-            m_Paused = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)

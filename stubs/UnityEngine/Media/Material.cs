@@ -108,12 +108,6 @@ namespace UnityEngine
             get { return Props.procedural; }
         }
 
-        public Shader shader
-        {
-            get { return m_Shader; }
-            set { m_Shader = value; }
-        }
-
         public int renderQueue
         {
             get { return m_RenderQueue >= 0 ? m_RenderQueue : (m_Shader != null ? m_Shader.renderQueue : 2000); }
@@ -138,18 +132,6 @@ namespace UnityEngine
             set { SetTextureOffset("_MainTex", value); }
         }
 
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
-        public bool HasProperty(string name)
-        {
-            Properties p = Props;
-            return p.floats.ContainsKey(name) || p.vectors.ContainsKey(name) || p.textures.ContainsKey(name);
-        }
-
         public Color GetColor(string name)
         {
             Vector4 v;
@@ -162,38 +144,9 @@ namespace UnityEngine
             Props.vectors[name] = new Vector4(value.r, value.g, value.b, value.a);
         }
 
-        public Vector4 GetVector(string name)
-        {
-            Vector4 v;
-            Props.vectors.TryGetValue(name, out v);
-            return v;
-        }
-
-        public void SetVector(string name, Vector4 value)
-        {
-            Props.vectors[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float v;
-            Props.floats.TryGetValue(name, out v);
-            return v;
-        }
-
         public void SetFloat(string name, float value)
         {
             Props.floats[name] = value;
-        }
-
-        public int GetInt(string name)
-        {
-            return (int)GetFloat(name);
-        }
-
-        public void SetInt(string name, int value)
-        {
-            SetFloat(name, value);
         }
 
         public Texture GetTexture(string name)
@@ -228,23 +181,6 @@ namespace UnityEngine
         {
             Vector4 st = ScaleOffset(name);
             Props.scaleOffsets[name] = new Vector4(st.x, st.y, value.x, value.y);
-        }
-
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector4 st = ScaleOffset(name);
-            return new Vector2(st.x, st.y);
-        }
-
-        public void SetTextureScale(string name, Vector2 value)
-        {
-            Vector4 st = ScaleOffset(name);
-            Props.scaleOffsets[name] = new Vector4(value.x, value.y, st.z, st.w);
-        }
-
-        public void CopyPropertiesFromMaterial(Material mat)
-        {
-            m_Properties = mat.Props.Copy(this);
         }
     }
 }

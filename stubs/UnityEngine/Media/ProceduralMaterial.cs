@@ -29,11 +29,6 @@ namespace UnityEngine
             ProceduralFloats[inputName] = value;
         }
 
-        // Textures are not generated, so a rebuild has nothing to do.
-        public void RebuildTextures()
-        {
-        }
-
         public void RebuildTexturesImmediately()
         {
         }

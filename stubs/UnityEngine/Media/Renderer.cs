@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Renderer, MeshRenderer, SpriteRenderer (keep their materials; nothing drawn).
+// Stand-in for the Unity engine: Renderer, MeshRenderer (keep their materials; nothing drawn).
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -6,30 +6,11 @@ namespace UnityEngine
         // Replaced, never written in place: a clone made by Instantiate may share the array.
         private Material[] m_Materials = new Material[0];
         private bool m_Enabled = true;
-        private int m_SortingOrder;
-        private string m_SortingLayerName = "Default";
 
         public bool enabled
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public bool isVisible
-        {
-            get { return m_Enabled && gameObject.activeInHierarchy; }
-        }
-
-        public int sortingOrder
-        {
-            get { return m_SortingOrder; }
-            set { m_SortingOrder = value; }
-        }
-
-        public string sortingLayerName
-        {
-            get { return m_SortingLayerName; }
-            set { m_SortingLayerName = value; }
         }
 
         public Material sharedMaterial
@@ -142,35 +123,6 @@ namespace UnityEngine
             if (filter != null && filter.sharedMesh != null)
             {
                 local = filter.sharedMesh.bounds;
-                return true;
-            }
-            local = new Bounds();
-            return false;
-        }
-    }
-
-    public class SpriteRenderer : Renderer
-    {
-        private Sprite m_Sprite;
-        private Color m_Color = Color.white;
-
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
-
-        public Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
-
-        internal override bool GetLocalBounds(out Bounds local)
-        {
-            if (m_Sprite != null)
-            {
-                local = m_Sprite.bounds;
                 return true;
             }
             local = new Bounds();

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         private Texture2D m_Texture;
         private Rect m_Rect;
-        private Vector2 m_Pivot;
         private float m_PixelsPerUnit;
 
         // Blank placeholder (what Resources.Load gives for missing art): over a 4x4 white texture.
@@ -18,7 +17,6 @@ namespace UnityEngine
         {
             m_Texture = texture;
             m_Rect = rect;
-            m_Pivot = pivotPixels;
             m_PixelsPerUnit = pixelsPerUnit;
         }
 
@@ -49,31 +47,9 @@ namespace UnityEngine
             get { return m_Rect; }
         }
 
-        public Rect textureRect
-        {
-            get { return m_Rect; }
-        }
-
-        // In pixels from the rect's bottom-left corner, as in Unity.
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-        }
-
         public float pixelsPerUnit
         {
             get { return m_PixelsPerUnit; }
-        }
-
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 size = new Vector3(m_Rect.width / m_PixelsPerUnit, m_Rect.height / m_PixelsPerUnit, 0f);
-                Vector3 center = new Vector3((m_Rect.width * 0.5f - m_Pivot.x) / m_PixelsPerUnit,
-                    (m_Rect.height * 0.5f - m_Pivot.y) / m_PixelsPerUnit, 0f);
-                return new Bounds(center, size);
-            }
         }
     }
 }

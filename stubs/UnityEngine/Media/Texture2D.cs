@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         private static Texture2D s_WhiteTexture;
-        private static Texture2D s_BlackTexture;
 
         private TextureFormat m_Format;
         private Color32[] m_Pixels;
@@ -37,11 +36,6 @@ namespace UnityEngine
             Fill(new Color32(0, 0, 0, 0));
         }
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
-            : this(width, height, textureFormat, mipChain)
-        {
-        }
-
         public static Texture2D whiteTexture
         {
             get
@@ -53,25 +47,6 @@ namespace UnityEngine
                 }
                 return s_WhiteTexture;
             }
-        }
-
-        public static Texture2D blackTexture
-        {
-            get
-            {
-                if (s_BlackTexture == null)
-                {
-                    s_BlackTexture = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-                    s_BlackTexture.Fill(new Color32(0, 0, 0, 255));
-                    s_BlackTexture.name = "UnityBlack";
-                }
-                return s_BlackTexture;
-            }
-        }
-
-        public TextureFormat format
-        {
-            get { return m_Format; }
         }
 
         private bool HasAlpha
@@ -148,15 +123,6 @@ namespace UnityEngine
             return m_Pixels[Wrap(y, m_Height, wrapMode) * m_Width + Wrap(x, m_Width, wrapMode)];
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
-            {
-                return;
-            }
-            m_Pixels[y * m_Width + x] = Store(color);
-        }
-
         public Color GetPixelBilinear(float u, float v)
         {
             float fx = u * m_Width - 0.5f;
@@ -175,43 +141,6 @@ namespace UnityEngine
         private static Color Mix(Color a, Color b, float t)
         {
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
-
-        public Color[] GetPixels()
-        {
-            return GetPixels(0, 0, m_Width, m_Height);
-        }
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            CheckBlock(x, y, blockWidth, blockHeight, "GetPixels");
-            Color[] result = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-            {
-                for (int i = 0; i < blockWidth; i++)
-                {
-                    result[j * blockWidth + i] = m_Pixels[(y + j) * m_Width + x + i];
-                }
-            }
-            return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            SetPixels(0, 0, m_Width, m_Height, colors);
-        }
-
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            CheckBlock(x, y, blockWidth, blockHeight, "SetPixels");
-            CheckLength(colors.Length, blockWidth * blockHeight, "SetPixels");
-            for (int j = 0; j < blockHeight; j++)
-            {
-                for (int i = 0; i < blockWidth; i++)
-                {
-                    m_Pixels[(y + j) * m_Width + x + i] = Store(colors[j * blockWidth + i]);
-                }
-            }
         }
 
         public Color32[] GetPixels32()
@@ -239,14 +168,6 @@ namespace UnityEngine
 
         // Pixels live on the CPU only, so there is nothing to upload.
         public void Apply()
-        {
-        }
-
-        public void Apply(bool updateMipmaps)
-        {
-        }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
         {
         }
 
@@ -331,19 +252,6 @@ namespace UnityEngine
             m_Format = TextureFormat.ARGB32;
             m_Pixels = pixels;
             return true;
-        }
-    }
-
-    public static class ImageConversion
-    {
-        public static byte[] EncodeToPNG(this Texture2D tex)
-        {
-            return tex.EncodeToPNG();
-        }
-
-        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable = false)
-        {
-            return tex.LoadImage(data, markNonReadable);
         }
     }
 }

@@ -34,12 +34,6 @@ namespace UnityEngine
             set { m_Camera = value; UpdateScreenTransform(); }
         }
 
-        public float planeDistance
-        {
-            get { return m_PlaneDistance; }
-            set { m_PlaneDistance = value; UpdateScreenTransform(); }
-        }
-
         public int sortingOrder
         {
             get { return m_SortingOrder; }
@@ -50,12 +44,6 @@ namespace UnityEngine
         {
             get { return m_OverrideSorting; }
             set { m_OverrideSorting = value; }
-        }
-
-        public float scaleFactor
-        {
-            get { return m_ScaleFactor; }
-            set { m_ScaleFactor = value > 0f ? value : 1f; UpdateScreenTransform(); }
         }
 
         public float referencePixelsPerUnit
@@ -172,15 +160,8 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        [SerializeField] private float m_Alpha = 1f;
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private bool m_BlocksRaycasts = true;
-
-        public float alpha
-        {
-            get { return m_Alpha; }
-            set { m_Alpha = Mathf.Clamp01(value); }
-        }
 
         public bool interactable
         {

@@ -10,7 +10,6 @@ namespace UnityEngine.UI
         {
             ConstantPixelSize,
             ScaleWithScreenSize,
-            ConstantPhysicalSize
         }
 
         public enum ScreenMatchMode
@@ -25,36 +24,6 @@ namespace UnityEngine.UI
         [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
         [SerializeField] private ScreenMatchMode m_ScreenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
         [SerializeField] private float m_MatchWidthOrHeight;
-
-        public ScaleMode uiScaleMode
-        {
-            get { return m_UiScaleMode; }
-            set { m_UiScaleMode = value; Refresh(); }
-        }
-
-        public float scaleFactor
-        {
-            get { return m_ScaleFactor; }
-            set { m_ScaleFactor = Mathf.Max(0.01f, value); Refresh(); }
-        }
-
-        public Vector2 referenceResolution
-        {
-            get { return m_ReferenceResolution; }
-            set { m_ReferenceResolution = value; Refresh(); }
-        }
-
-        public ScreenMatchMode screenMatchMode
-        {
-            get { return m_ScreenMatchMode; }
-            set { m_ScreenMatchMode = value; Refresh(); }
-        }
-
-        public float matchWidthOrHeight
-        {
-            get { return m_MatchWidthOrHeight; }
-            set { m_MatchWidthOrHeight = value; Refresh(); }
-        }
 
         protected override void OnEnable()
         {

@@ -18,18 +18,6 @@ namespace UnityEngine.Events
             m_Listeners = new List<UnityAction>(m_Listeners) { call };
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            List<UnityAction> listeners = new List<UnityAction>(m_Listeners);
-            listeners.Remove(call);
-            m_Listeners = listeners;
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners = new List<UnityAction>();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in m_Listeners)
@@ -43,23 +31,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0>
     {
         private List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call)
-        {
-            m_Listeners = new List<UnityAction<T0>>(m_Listeners) { call };
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            List<UnityAction<T0>> listeners = new List<UnityAction<T0>>(m_Listeners);
-            listeners.Remove(call);
-            m_Listeners = listeners;
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners = new List<UnityAction<T0>>();
-        }
 
         public void Invoke(T0 arg0)
         {

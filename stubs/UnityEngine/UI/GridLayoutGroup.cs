@@ -8,15 +8,11 @@ namespace UnityEngine.UI
         public enum Corner
         {
             UpperLeft = 0,
-            UpperRight = 1,
-            LowerLeft = 2,
-            LowerRight = 3
         }
 
         public enum Axis
         {
             Horizontal = 0,
-            Vertical = 1
         }
 
         public enum Constraint
@@ -32,18 +28,6 @@ namespace UnityEngine.UI
         [SerializeField] protected Vector2 m_Spacing = Vector2.zero;
         [SerializeField] protected Constraint m_Constraint = Constraint.Flexible;
         [SerializeField] protected int m_ConstraintCount = 2;
-
-        public Corner startCorner
-        {
-            get { return m_StartCorner; }
-            set { m_StartCorner = value; SetDirty(); }
-        }
-
-        public Axis startAxis
-        {
-            get { return m_StartAxis; }
-            set { m_StartAxis = value; SetDirty(); }
-        }
 
         public Vector2 cellSize
         {

@@ -22,11 +22,8 @@ namespace UnityEngine.UI
 
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Type m_Type = Type.Simple;
-        [SerializeField] private bool m_PreserveAspect;
         [SerializeField] private FillMethod m_FillMethod = FillMethod.Radial360;
         [SerializeField] private float m_FillAmount = 1f;
-        [SerializeField] private bool m_FillClockwise = true;
-        [SerializeField] private int m_FillOrigin;
 
         public Sprite sprite
         {
@@ -40,12 +37,6 @@ namespace UnityEngine.UI
             set { m_Type = value; }
         }
 
-        public bool preserveAspect
-        {
-            get { return m_PreserveAspect; }
-            set { m_PreserveAspect = value; }
-        }
-
         public FillMethod fillMethod
         {
             get { return m_FillMethod; }
@@ -56,18 +47,6 @@ namespace UnityEngine.UI
         {
             get { return m_FillAmount; }
             set { m_FillAmount = Mathf.Clamp01(value); }
-        }
-
-        public bool fillClockwise
-        {
-            get { return m_FillClockwise; }
-            set { m_FillClockwise = value; }
-        }
-
-        public int fillOrigin
-        {
-            get { return m_FillOrigin; }
-            set { m_FillOrigin = value; }
         }
 
         // The sprite's pixel size (at the canvas's reference pixels per unit).
@@ -93,12 +72,6 @@ namespace UnityEngine.UI
         {
             get { return m_Texture; }
             set { m_Texture = value; }
-        }
-
-        public Rect uvRect
-        {
-            get { return m_UVRect; }
-            set { m_UVRect = value; }
         }
 
         public override void SetNativeSize()

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI: RectOffset, LayoutGroup, Horizontal/VerticalLayoutGroup, ContentSizeFitter, LayoutElement, LayoutRebuilder.
+// Stand-in for Unity UI: RectOffset, LayoutGroup, ContentSizeFitter, LayoutElement, LayoutRebuilder.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -59,12 +59,6 @@ namespace UnityEngine.UI
         {
             get { return m_Padding; }
             set { m_Padding = value; SetDirty(); }
-        }
-
-        public TextAnchor childAlignment
-        {
-            get { return m_ChildAlignment; }
-            set { m_ChildAlignment = value; SetDirty(); }
         }
 
         protected RectTransform rectTransform
@@ -186,83 +180,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        [SerializeField] protected float m_Spacing;
-
-        public float spacing
-        {
-            get { return m_Spacing; }
-            set { m_Spacing = value; SetDirty(); }
-        }
-
-        protected abstract int MainAxis { get; }
-
-        // A child's size: its LayoutElement's preferred size when set, else its current size.
-        private static float ChildSize(RectTransform child, int axis)
-        {
-            LayoutElement element = child.GetComponent<LayoutElement>();
-            float preferred = element == null || !element.enabled ? -1f : axis == 0 ? element.preferredWidth : element.preferredHeight;
-            return preferred >= 0f ? preferred : child.rect.size[axis];
-        }
-
-        protected override float GetMinSize(List<RectTransform> children, int axis)
-        {
-            return GetPreferredSize(children, axis);
-        }
-
-        protected override float GetPreferredSize(List<RectTransform> children, int axis)
-        {
-            float total = 0f;
-            foreach (RectTransform child in children)
-            {
-                float size = ChildSize(child, axis);
-                total = axis == MainAxis ? total + size : Mathf.Max(total, size);
-            }
-            if (axis == MainAxis && children.Count > 1)
-            {
-                total += m_Spacing * (children.Count - 1);
-            }
-            return total + (axis == 0 ? m_Padding.horizontal : m_Padding.vertical);
-        }
-
-        protected override void SetLayout(List<RectTransform> children, int axis)
-        {
-            float inner = rectTransform.rect.size[axis] - (axis == 0 ? m_Padding.horizontal : m_Padding.vertical);
-            float pos = GetStartOffset(axis, GetPreferredSize(children, axis) - (axis == 0 ? m_Padding.horizontal : m_Padding.vertical));
-            foreach (RectTransform child in children)
-            {
-                float size = ChildSize(child, axis);
-                if (axis == MainAxis)
-                {
-                    SetChildAlongAxis(child, axis, pos, size);
-                    pos += size + m_Spacing;
-                }
-                else
-                {
-                    float start = axis == 0 ? m_Padding.left : m_Padding.top;
-                    SetChildAlongAxis(child, axis, start + (inner - size) * GetAlignmentOnAxis(axis), size);
-                }
-            }
-        }
-    }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override int MainAxis
-        {
-            get { return 0; }
-        }
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override int MainAxis
-        {
-            get { return 1; }
-        }
-    }
-
     // Sizes its RectTransform to the LayoutGroup on the same object (when that group lays out).
     [RequireComponent(typeof(RectTransform))]
     public class ContentSizeFitter : UIBehaviour
@@ -271,7 +188,6 @@ namespace UnityEngine.UI
         {
             Unconstrained,
             MinSize,
-            PreferredSize
         }
 
         [SerializeField] protected FitMode m_HorizontalFit = FitMode.Unconstrained;
@@ -294,47 +210,16 @@ namespace UnityEngine.UI
     public class LayoutElement : UIBehaviour
     {
         [SerializeField] private bool m_IgnoreLayout;
-        [SerializeField] private float m_PreferredWidth = -1f;
-        [SerializeField] private float m_PreferredHeight = -1f;
 
         public bool ignoreLayout
         {
             get { return m_IgnoreLayout; }
             set { m_IgnoreLayout = value; }
         }
-
-        public float preferredWidth
-        {
-            get { return m_PreferredWidth; }
-            set { m_PreferredWidth = value; }
-        }
-
-        public float preferredHeight
-        {
-            get { return m_PreferredHeight; }
-            set { m_PreferredHeight = value; }
-        }
     }
 
     public class LayoutRebuilder
     {
-        // Lays out every layout group under the rect now, the deepest first.
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
-        {
-            if (layoutRoot == null)
-            {
-                return;
-            }
-            LayoutGroup[] groups = layoutRoot.GetComponentsInChildren<LayoutGroup>();
-            for (int i = groups.Length - 1; i >= 0; i--)
-            {
-                if (groups[i].isActiveAndEnabled)
-                {
-                    groups[i].Rebuild();
-                }
-            }
-        }
-
         internal static void RebuildChanged(RectTransform layoutRoot)
         {
             LayoutGroup[] groups = layoutRoot.GetComponentsInChildren<LayoutGroup>();

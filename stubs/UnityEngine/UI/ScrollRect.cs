@@ -11,7 +11,6 @@ namespace UnityEngine.UI
         {
             Unrestricted,
             Elastic,
-            Clamped
         }
 
         [Serializable]
@@ -56,40 +55,10 @@ namespace UnityEngine.UI
             set { m_Vertical = value; }
         }
 
-        public MovementType movementType
-        {
-            get { return m_MovementType; }
-            set { m_MovementType = value; }
-        }
-
-        public bool inertia
-        {
-            get { return m_Inertia; }
-            set { m_Inertia = value; }
-        }
-
-        public float decelerationRate
-        {
-            get { return m_DecelerationRate; }
-            set { m_DecelerationRate = value; }
-        }
-
         public RectTransform viewport
         {
             get { return m_Viewport; }
             set { m_Viewport = value; }
-        }
-
-        public ScrollRectEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public Vector2 velocity
-        {
-            get { return m_Velocity; }
-            set { m_Velocity = value; }
         }
 
         protected RectTransform viewRect
@@ -133,11 +102,6 @@ namespace UnityEngine.UI
             m_Dragging = false;
             m_Velocity = Vector2.zero;
             base.OnDisable();
-        }
-
-        public virtual void StopMovement()
-        {
-            m_Velocity = Vector2.zero;
         }
 
         public virtual void OnInitializePotentialDrag(PointerEventData eventData)

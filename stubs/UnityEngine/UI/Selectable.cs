@@ -10,24 +10,6 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set { m_TargetGraphic = value; }
-        }
-
-        public Image image
-        {
-            get { return m_TargetGraphic as Image; }
-            set { m_TargetGraphic = value; }
-        }
-
         protected override void Awake()
         {
             base.Awake();
@@ -55,11 +37,6 @@ namespace UnityEngine.UI
                 }
             }
             return true;
-        }
-
-        public virtual void Select()
-        {
-            EventSystem.current.SetSelectedGameObject(gameObject);
         }
 
         public virtual void OnPointerDown(PointerEventData eventData)

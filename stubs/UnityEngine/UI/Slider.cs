@@ -1,4 +1,4 @@
-// Stand-in for Unity UI: Slider (value set by pressing or dragging along its rect) and Scrollbar (value and size).
+// Stand-in for Unity UI: Slider (value set by pressing or dragging along its rect).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -27,30 +27,6 @@ namespace UnityEngine.UI
         [SerializeField] protected float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public Direction direction
-        {
-            get { return m_Direction; }
-            set { m_Direction = value; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value, true); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value, true); }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { m_WholeNumbers = value; Set(m_Value, true); }
-        }
-
         public virtual float value
         {
             get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
@@ -61,12 +37,6 @@ namespace UnityEngine.UI
         {
             get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
             set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        }
-
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         protected virtual void Set(float input, bool sendCallback)
@@ -123,45 +93,6 @@ namespace UnityEngine.UI
         public virtual void OnInitializePotentialDrag(PointerEventData eventData)
         {
             eventData.useDragThreshold = false;
-        }
-    }
-
-    public class Scrollbar : Selectable
-    {
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float>
-        {
-        }
-
-        [SerializeField] private float m_Value;
-        [SerializeField] private float m_Size = 0.2f;
-        [SerializeField] private ScrollEvent m_OnValueChanged = new ScrollEvent();
-
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp01(value);
-                if (m_Value == v)
-                {
-                    return;
-                }
-                m_Value = v;
-                m_OnValueChanged.Invoke(v);
-            }
-        }
-
-        public float size
-        {
-            get { return m_Size; }
-            set { m_Size = Mathf.Clamp01(value); }
-        }
-
-        public ScrollEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
     }
 }

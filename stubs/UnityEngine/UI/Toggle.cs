@@ -122,28 +122,5 @@ namespace UnityEngine.UI
         {
             return Members().Exists(t => t.isOn);
         }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return Members().FindAll(t => t.isOn);
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle toggle in Members())
-            {
-                if (sendCallback)
-                {
-                    toggle.isOn = false;
-                }
-                else
-                {
-                    toggle.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = oldAllowSwitchOff;
-        }
     }
 }
