@@ -150,6 +150,7 @@ namespace Host
         // A list icon, named after its path's last part.
         [Prefab("UI/bridge/*")]
         [Prefab("UI/bridegroom/*")]
+        [Prefab("UI/gowndesign/*")]
         static GameObject Icon(string name)
         {
             if (!name.Contains("/DUICON_"))

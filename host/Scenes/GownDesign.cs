@@ -185,15 +185,5 @@ namespace Host
             return root;
         }
 
-        // A list icon, named after its path's last part.
-        [Prefab("UI/gowndesign/*")]
-        static GameObject Icon(string name)
-        {
-            if (!name.Contains("/DUICON_"))
-                return null;
-            GameObject root = Build.Prefab(name, true);
-            root.AddComponent<Image>().raycastTarget = false;
-            return root;
-        }
     }
 }

@@ -18,10 +18,7 @@ namespace Game.Tests
         {
             var s = new HostSession();
             if (buy)
-            {
-                var billing = (BillingService)MVCSContext.Current.injectionBinder.GetInstance<IBillingService>();
-                billing.SetPurchased(StoreData.Instance.GetProductKey(GameProductID.CoverShoot));
-            }
+                HostSession.Pay(GameProductID.CoverShoot);
             GameMainController.EnterScene(GameSceneID.CoverShoot);
             s.Run("wait 1");
             return s;

@@ -11,11 +11,6 @@ namespace Game.Tests
 {
     public class HairSalonTests
     {
-        private static T Get<T>()
-        {
-            return MVCSContext.Current.injectionBinder.GetInstance<T>();
-        }
-
         private static bool Shown(string name)
         {
             return GameHost.Find(name) != null;
@@ -25,7 +20,7 @@ namespace Game.Tests
         private static HostSession Enter()
         {
             var s = new HostSession();
-            ((BillingService)Get<IBillingService>()).SetPurchased(StoreData.Instance.GetProductKey(GameProductID.HairSalon));
+            HostSession.Pay(GameProductID.HairSalon);
             GameMainController.EnterScene(GameSceneID.HairSalon);
             s.Run("wait 1");
             return s;
@@ -36,7 +31,7 @@ namespace Game.Tests
         {
             foreach (HairSalonStepType step in steps)
             {
-                Get<HairSalonToNextStepSignal>().Dispatch(step);
+                HostSession.Get<HairSalonToNextStepSignal>().Dispatch(step);
                 s.Run("wait 1.2");
             }
         }
@@ -137,7 +132,7 @@ namespace Game.Tests
             s.Run("tap Dye_3");
             Assert.Contains("ShowRV video: AllItems HairSalonDye_index_3", s.Output);
             Assert.True(Shown("Dye_3/Lock"));
-            Get<RewardedVideoService>().WatchNextVideo();
+            HostSession.Get<RewardedVideoService>().WatchNextVideo();
             s.Run("tap Dye_3");
             Assert.False(Shown("Dye_3/Lock"));
             Rub(s, "Dye_3", At("HairCollider"), 50);

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Host;
+using strange.extensions.context.impl;
+using TabTale;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -58,6 +60,18 @@ namespace Game.Tests
             if (value is IEnumerable && !(value is string))
                 return Activator.CreateInstance(value.GetType(), value);
             return value;
+        }
+
+        // What the game's context hands out for T.
+        public static T Get<T>()
+        {
+            return MVCSContext.Current.injectionBinder.GetInstance<T>();
+        }
+
+        // The test's own purchase: the billing stand-in marks the product paid.
+        public static void Pay(GameProductID id)
+        {
+            ((BillingService)Get<IBillingService>()).SetPurchased(StoreData.Instance.GetProductKey(id));
         }
 
         public string Output

@@ -13,24 +13,14 @@ namespace Game.Tests
     {
         private readonly List<SpaCategory> m_Next = new List<SpaCategory>();
 
-        private static T Get<T>()
-        {
-            return MVCSContext.Current.injectionBinder.GetInstance<T>();
-        }
-
-        private static void PaySpa()
-        {
-            ((BillingService)Get<IBillingService>()).SetPurchased(StoreData.Instance.GetProductKey(GameProductID.Spa));
-        }
-
         // Bought by the test, entered directly; the steps the tools report are collected.
         private HostSession Enter()
         {
             var s = new HostSession();
-            PaySpa();
+            HostSession.Pay(GameProductID.Spa);
             GameMainController.EnterScene(GameSceneID.Spa);
             s.Run("wait 1");
-            Get<SpaNextSignal>().AddListener(m_Next.Add);
+            HostSession.Get<SpaNextSignal>().AddListener(m_Next.Add);
             return s;
         }
 
@@ -80,7 +70,7 @@ namespace Game.Tests
             GameMainController.EnterScene(GameSceneID.Spa);
             s.Run("wait 1");
             Assert.NotNull(GameHost.Find("Panel_SceneLock"));
-            PaySpa();
+            HostSession.Pay(GameProductID.Spa);
             s.Run("back", "wait 1");
             GameMainController.EnterScene(GameSceneID.Spa);
             s.Run("wait 1");

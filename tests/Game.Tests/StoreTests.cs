@@ -13,16 +13,6 @@ namespace Game.Tests
 {
     public class StoreTests
     {
-        private static T Get<T>()
-        {
-            return MVCSContext.Current.injectionBinder.GetInstance<T>();
-        }
-
-        private static void Pay(GameProductID id)
-        {
-            ((BillingService)Get<IBillingService>()).SetPurchased(StoreData.Instance.GetProductKey(id));
-        }
-
         private static string Price(string item)
         {
             return GameHost.Find(item + "/Price").GetComponent<Text>().text;
@@ -72,7 +62,7 @@ namespace Game.Tests
             Assert.Equal("US$1.99", Price("Item_Spa"));
             string bought = s.Run("tap Item_Spa", "tap Btn_Restore");
             Assert.Contains("Billing: restore", bought);
-            Assert.Contains(Get<NetworkCheck>().HasInternetConnection() ? "purchase com.zenmenia.weddingplanner.spa -> Cancelled" : "no internet", bought);
+            Assert.Contains(HostSession.Get<NetworkCheck>().HasInternetConnection() ? "purchase com.zenmenia.weddingplanner.spa -> Cancelled" : "no internet", bought);
             Assert.Equal("US$1.99", Price("Item_Spa"));
             Assert.True(StoreData.Instance.IsSceneLocked(GameSceneID.Spa));
             s.Run("tap Btn_Close", "wait 1");
@@ -82,7 +72,7 @@ namespace Game.Tests
             Assert.NotNull(GameHost.Find("Panel_SceneLock"));
             Assert.Null(GameHost.Find("cover_start"));
 
-            Pay(GameProductID.CoverShoot);
+            HostSession.Pay(GameProductID.CoverShoot);
             s.Run("tap Btn_MiniStore", "wait 1");
             Assert.Equal("Unlocked", Price("Item_CoverShoot"));
             s.Run("tap Btn_Close", "wait 1");
@@ -109,9 +99,9 @@ namespace Game.Tests
                 Assert.False(store.IsItemLocked(GameProductID.AllItems, "dress_001"));
 
                 foreach (GameProductID id in new[] { GameProductID.HairSalon, GameProductID.CoverShoot, GameProductID.Spa, GameProductID.WeddingCeremony, GameProductID.AllItems })
-                    Pay(id);
+                    HostSession.Pay(id);
                 Assert.False(store.IsPurchased(GameProductID.FullVersion));
-                Pay(GameProductID.NoAds);
+                HostSession.Pay(GameProductID.NoAds);
                 Assert.True(store.IsPurchased(GameProductID.FullVersion));
             }
             using (var s = new HostSession(data))
@@ -122,7 +112,7 @@ namespace Game.Tests
             }
             using (var s = new HostSession())
             {
-                Pay(GameProductID.FullVersion);
+                HostSession.Pay(GameProductID.FullVersion);
                 Assert.False(StoreData.Instance.IsSceneLocked(GameSceneID.HairSalon));
                 Assert.False(StoreData.Instance.IsItemLocked(GameProductID.HairSalon, "comb_001"));
             }
@@ -136,7 +126,7 @@ namespace Game.Tests
             s.Run("wait 2");
             Assert.Contains("RewardedVideo: Bridgeroom_Hair_3 not watched", s.Run("tap bridegroom_hair_003_color_002"));
             Assert.NotNull(GameHost.Find("bridegroom_hair_003_color_002/dress_button_state"));
-            Get<RewardedVideoService>().WatchNextVideo();
+            HostSession.Get<RewardedVideoService>().WatchNextVideo();
             s.Run("tap bridegroom_hair_003_color_002");
             Assert.False(StoreData.Instance.IsItemLocked(GameProductID.AllItems, "Bridgeroom_Hair_3"));
             Assert.Null(GameHost.Find("bridegroom_hair_003_color_002/dress_button_state"));
@@ -186,9 +176,9 @@ namespace Game.Tests
             Build.Set(view, "m_StoreItemID", GameProductID.Spa);
             s.Run("wait 1");
             Assert.Equal("US$ 1.99", price.text);
-            view.OnPurchase(Get<ItemConfigModel>().GetItem(StoreData.Instance.GetProductKey(GameProductID.CoverShoot)));
+            view.OnPurchase(HostSession.Get<ItemConfigModel>().GetItem(StoreData.Instance.GetProductKey(GameProductID.CoverShoot)));
             Assert.True(StoreData.Instance.IsSceneLocked(GameSceneID.Spa));
-            view.OnPurchase(Get<ItemConfigModel>().GetItem(StoreData.Instance.GetProductKey(GameProductID.Spa)));
+            view.OnPurchase(HostSession.Get<ItemConfigModel>().GetItem(StoreData.Instance.GetProductKey(GameProductID.Spa)));
             Assert.False(StoreData.Instance.IsSceneLocked(GameSceneID.Spa));
             Assert.Equal("Unlocked", price.text);
         }
