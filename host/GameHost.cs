@@ -11,7 +11,7 @@ using UnityEngine.UI;
 namespace Host
 {
     // Does Unity's part and no more: the scene and prefab tables, the player loop, and the commands
-    // tap NAME, drag NAME X Y, swipe X1 Y1 X2 Y2, wait SECONDS, back, tree [NAME], quit.
+    // tap NAME, drag NAME X Y, swipe X1 Y1 X2 Y2, pinch X Y FROM TO, wait SECONDS, back, tree [NAME], quit.
     public class GameHost
     {
         public const string FirstScene = "Boot";
@@ -69,8 +69,11 @@ namespace Host
                 case "swipe":
                     Swipe(new Vector2(Num(parts[1]), Num(parts[2])), new Vector2(Num(parts[3]), Num(parts[4])));
                     break;
+                case "pinch":
+                    Pinch(new Vector2(Num(parts[1]), Num(parts[2])), Num(parts[3]), Num(parts[4]));
+                    break;
                 case "back":
-                    GameMainController.Instance.OnBackButton();
+                    InputSim.PressKey(KeyCode.Escape);
                     EngineLoop.Run(0.5f);
                     break;
                 case "tree":
@@ -153,12 +156,31 @@ namespace Host
             EngineLoop.Run(0.5f);
         }
 
+        // Two fingers side by side around the point, their gap going from one spread to the other.
+        public static void Pinch(Vector2 at, float from, float to)
+        {
+            Vector2 half = new Vector2(from / 2, 0);
+            InputSim.Down(at - half);
+            InputSim.Second(TouchPhase.Began, at + half);
+            EngineLoop.Step();
+            for (int i = 1; i <= DragSteps; i++)
+            {
+                half.x = Mathf.Lerp(from, to, (float)i / DragSteps) / 2;
+                InputSim.Move(at - half);
+                InputSim.Second(TouchPhase.Moved, at + half);
+                EngineLoop.Step();
+            }
+            InputSim.Up(at - half);
+            InputSim.Second(TouchPhase.Ended, at + half);
+            EngineLoop.Run(0.5f);
+        }
+
         private void Print(Transform t, int depth)
         {
             if (!t.gameObject.activeInHierarchy)
                 return;
             var sb = new StringBuilder();
-            sb.Append(' ', depth * 2).Append(t.name);
+            sb.Append(' ', depth * 2).Append(t.name).Append(t.localScale == Vector3.zero ? " (scale 0)" : "");
             var parts = new List<string>();
             foreach (Component c in t.GetComponents<Component>())
             {
@@ -182,7 +204,8 @@ namespace Host
                 case Text text:
                     return "\"" + text.text + "\"";
                 case Image image:
-                    return (image.sprite != null ? image.sprite.name : "none") + Col(image.color);
+                    string fill = image.type == Image.Type.Filled || image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "";
+                    return (image.sprite != null ? image.sprite.name : "none") + Col(image.color) + fill;
                 case RawImage raw:
                     return (raw.texture != null ? raw.texture.name : "none") + Col(raw.color);
                 case Toggle toggle:
@@ -217,13 +240,17 @@ namespace Host
             if (m == null)
                 return null;
             string fabric = m is ProceduralMaterial p && p.GetProceduralFloat("Input_Selection") != 0 ? " Input_Selection=" + p.GetProceduralFloat("Input_Selection") : "";
-            return m.name + (m.mainTexture != null ? " " + m.mainTexture.name : "") + Col(m.color) + fabric;
+            Color dye = m.GetColor("_Discolor");
+            return m.name + (m.mainTexture != null ? " " + m.mainTexture.name : "") + Col(m.color) + fabric + (dye.a > 0 ? " _Discolor" + Rgba(dye) : "");
         }
 
         private static string Col(Color c)
         {
-            if (c == Color.white)
-                return "";
+            return c == Color.white ? "" : Rgba(c);
+        }
+
+        private static string Rgba(Color c)
+        {
             return string.Format(CultureInfo.InvariantCulture, " rgba({0:0.##},{1:0.##},{2:0.##},{3:0.##})", c.r, c.g, c.b, c.a);
         }
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -26,6 +27,15 @@ namespace Host
             DressChangeSceneButton start = Build.Ui<DressChangeSceneButton>("Start", coverUi, 0, -250, 300, 120);
             Build.Set(start, "sceneID", GameSceneID.Map);
             Build.Set(manager, "m_StartBtnAnim", Build.Clips(start.gameObject, "cover_start_button"));
+        }
+
+        // The guide's hand: a blank image that takes no touches.
+        [Prefab("GuideHand")]
+        static GameObject GuideHand(string name)
+        {
+            GameObject root = Build.Prefab(name, true);
+            Build.Ui("hand", root).GetComponent<Image>().raycastTarget = false;
+            return root;
         }
     }
 }

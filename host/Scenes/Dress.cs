@@ -37,7 +37,7 @@ namespace Host
             if (type == DressType.Bridge)
                 ColorBar(uiRoot);
             GameObject next = Build.Button<CCButton>("Btn_Next", uiRoot, GameButtonID.Scene_Next, 600, -330).gameObject;
-            Build.Button<CCButton>("Btn_Back", uiRoot, GameButtonID.Scene_Back, -600, 330);
+            Build.Button<CCButton>("Btn_Back", uiRoot, GameButtonID.Scene_Back, -470, 330);
             DressSceneManager manager = scene.AddComponent<DressSceneManager>();
             Build.Set(manager, "m_SceneType", type);
             Build.Set(manager, "m_NextSceneButton", next);

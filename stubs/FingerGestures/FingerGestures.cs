@@ -5,8 +5,10 @@ using UnityEngine;
 // One finger: down raises OnFingerDown; once it has moved more than DragThreshold pixels from
 // where it went down, OnDrag raises Started, then Updated for every further move; on release
 // OnDrag raises Ended (DeltaMove zero) if it was a drag; then OnFingerUp.
-// Events are raised at once, from inside InputSim's Down / Move / Up.
-// OnPinch needs two fingers down at once, which the engine's single pointer never gives.
+// A second finger (InputSim.Second) down with the first makes a pinch and no drag: once the gap between
+// them has changed by more than DragThreshold pixels, OnPinch raises Started, then Updated for every
+// further change, and Ended when either finger lifts.
+// Events are raised at once, from inside InputSim's Down / Move / Up / Second.
 public static class FingerGestures
 {
     public const float DragThreshold = 5f;
@@ -20,6 +22,10 @@ public static class FingerGestures
     private static bool s_Dragging;
     private static Vector2 s_StartPosition;
     private static Vector2 s_LastPosition;
+    private static bool s_SecondDown;
+    private static bool s_Pinching;
+    private static Vector2 s_SecondPosition;
+    private static float s_Gap;
 
     public static event Action<FingerDownEvent> OnFingerDown
     {
@@ -50,6 +56,8 @@ public static class FingerGestures
     {
         InputSim.Pointer -= OnPointer;
         InputSim.Pointer += OnPointer;
+        InputSim.SecondPointer -= OnSecondPointer;
+        InputSim.SecondPointer += OnSecondPointer;
     }
 
     private static void OnPointer(TouchPhase phase, Vector2 position)
@@ -67,7 +75,11 @@ public static class FingerGestures
                 }
                 break;
             case TouchPhase.Moved:
-                if (s_Down)
+                if (s_SecondDown)
+                {
+                    Pinch();
+                }
+                else if (s_Down)
                 {
                     MoveTo(position);
                 }
@@ -78,7 +90,11 @@ public static class FingerGestures
                     break;
                 }
                 // A release away from the last point moves the finger there first.
-                MoveTo(position);
+                if (!s_SecondDown)
+                {
+                    MoveTo(position);
+                }
+                EndPinch();
                 s_Down = false;
                 if (s_Dragging)
                 {
@@ -90,6 +106,76 @@ public static class FingerGestures
                     s_OnFingerUp(new FingerUpEvent());
                 }
                 break;
+        }
+    }
+
+    private static void OnSecondPointer(TouchPhase phase, Vector2 position)
+    {
+        s_SecondPosition = position;
+        switch (phase)
+        {
+            case TouchPhase.Began:
+                s_SecondDown = true;
+                s_Gap = Gap();
+                break;
+            case TouchPhase.Moved:
+                Pinch();
+                break;
+            case TouchPhase.Ended:
+                s_SecondDown = false;
+                EndPinch();
+                break;
+        }
+    }
+
+    // The first finger is the mouse position.
+    private static float Gap()
+    {
+        return (s_SecondPosition - (Vector2)Input.mousePosition).magnitude;
+    }
+
+    // Delta is the change of the gap since the last event; zero on Started.
+    private static void Pinch()
+    {
+        if (!s_Down)
+        {
+            return;
+        }
+        float gap = Gap();
+        if (!s_Pinching)
+        {
+            if (Mathf.Abs(gap - s_Gap) <= DragThreshold)
+            {
+                return;
+            }
+            s_Pinching = true;
+            RaisePinch(ContinuousGesturePhase.Started, 0f);
+        }
+        else if (gap != s_Gap)
+        {
+            RaisePinch(ContinuousGesturePhase.Updated, gap - s_Gap);
+        }
+        s_Gap = gap;
+    }
+
+    private static void EndPinch()
+    {
+        if (s_Pinching)
+        {
+            s_Pinching = false;
+            RaisePinch(ContinuousGesturePhase.Ended, 0f);
+        }
+    }
+
+    private static void RaisePinch(ContinuousGesturePhase phase, float delta)
+    {
+        if (s_OnPinch != null)
+        {
+            s_OnPinch(new PinchGesture
+            {
+                Phase = phase,
+                Delta = delta
+            });
         }
     }
 

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using Host;
-using strange.extensions.context.impl;
 using TabTale.Zenmenia;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -86,6 +85,8 @@ namespace Game.Tests
             Transform first = grid.GetChild(0);
             Tab(2);
             Assert.Same(first, Grid("ItemScroll").GetChild(0));
+            Tab(0);
+            Assert.Equal(50, Grid("ItemScroll").childCount);
         }
 
         [Fact]
@@ -153,27 +154,14 @@ namespace Game.Tests
             Assert.Null(GameHost.Find("character_rotate_arrow"));
             s.Run("swipe 500 300 500 600");
             Assert.Equal(1.497f, cam.position.y, 3);
-            Pinch(1000f);
+            s.Run("pinch 683 384 100 900");
             Assert.Equal(new Vector3(0.34f, 1.55f, -1.12f), cam.position);
             s.Run("swipe 500 300 500 400");
             Assert.Equal(1.55f - 87.5f * EngineLoop.FrameTime * 0.08f, cam.position.y, 3);
             s.Run("swipe 500 100 500 700");
             Assert.Equal(0.44f, cam.position.y, 3);
-            Pinch(-1000f);
+            s.Run("pinch 683 384 900 100");
             Assert.Equal(new Vector3(0.241f, 1.497f, 0.67f), cam.position);
-        }
-
-        // The stand-in has one pointer, so no pinch is raised: the signal is dispatched as GameMainController does.
-        private static void Pinch(float delta)
-        {
-            var signal = MVCSContext.Current.injectionBinder.GetInstance<PinchGestureSignal>();
-            foreach (var phase in new[] { ContinuousGesturePhase.Started, ContinuousGesturePhase.Updated, ContinuousGesturePhase.Ended })
-            {
-                var g = new PinchGesture();
-                Build.Set(g, "Phase", phase);
-                Build.Set(g, "Delta", delta);
-                signal.Dispatch(g);
-            }
         }
 
         [Fact]

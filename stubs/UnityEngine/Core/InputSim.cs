@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, TouchPhase and KeyCode, driven by the host's touches through InputSim.
+// Stand-in for the Unity engine: Input, TouchPhase and KeyCode, driven by the host's touches and keys through InputSim.
 using System;
 
 namespace UnityEngine
@@ -11,36 +11,52 @@ namespace UnityEngine
         Canceled = 4,
     }
 
-    // The host's single pointer: one finger that is also mouse button 0.
+    // The host's pointers: the first finger, which is also mouse button 0, and a second finger that only
+    // two-finger gestures hear; and a key that is down for one frame.
     public static class InputSim
     {
         internal static Vector2 s_Position;
+        internal static KeyCode s_Key;
+        internal static int s_KeyFrame = -1;
 
         public static event Action<TouchPhase, Vector2> Pointer;
+        public static event Action<TouchPhase, Vector2> SecondPointer;
 
         public static void Down(Vector2 screen)
         {
             s_Position = screen;
-            Raise(TouchPhase.Began, screen);
+            Raise(TouchPhase.Began, screen, Pointer);
         }
 
         public static void Move(Vector2 screen)
         {
             s_Position = screen;
-            Raise(TouchPhase.Moved, screen);
+            Raise(TouchPhase.Moved, screen, Pointer);
         }
 
         public static void Up(Vector2 screen)
         {
             s_Position = screen;
-            Raise(TouchPhase.Ended, screen);
+            Raise(TouchPhase.Ended, screen, Pointer);
         }
 
-        static void Raise(TouchPhase phase, Vector2 screen)
+        public static void Second(TouchPhase phase, Vector2 screen)
         {
-            if (Pointer == null)
+            Raise(phase, screen, SecondPointer);
+        }
+
+        // Input.GetKeyDown reports the key during the next frame.
+        public static void PressKey(KeyCode key)
+        {
+            s_Key = key;
+            s_KeyFrame = EngineLoop.FrameCount + 1;
+        }
+
+        static void Raise(TouchPhase phase, Vector2 screen, Action<TouchPhase, Vector2> handlers)
+        {
+            if (handlers == null)
                 return;
-            foreach (Delegate d in Pointer.GetInvocationList())
+            foreach (Delegate d in handlers.GetInvocationList())
             {
                 try
                 {
@@ -56,6 +72,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             s_Position = Vector2.zero;
+            s_KeyFrame = -1;
         }
     }
 
@@ -66,7 +83,7 @@ namespace UnityEngine
             get { return new Vector3(InputSim.s_Position.x, InputSim.s_Position.y, 0f); }
         }
 
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return key == InputSim.s_Key && EngineLoop.FrameCount == InputSim.s_KeyFrame; }
     }
 
     public enum KeyCode
