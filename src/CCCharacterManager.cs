@@ -75,7 +75,8 @@ public class CCCharacterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Dresses a character in its saved outfit, with its basic items on the slots left empty.
+    /// Dresses a character in its saved outfit, the worn design's top and bottom in its fabric,
+    /// with its basic items on the slots left empty.
     /// </summary>
     public void SetDress(CCCharacterControl character)
     {
@@ -83,7 +84,18 @@ public class CCCharacterManager : MonoBehaviour
         {
             return;
         }
-        character.Dress.AddDress(GetDressData(character.CharacterID));
+        GownDesignDressData design = GownDesignData.Instance.curDress;
+        foreach (CCDressItemData data in GetDressData(character.CharacterID))
+        {
+            if (data == design.topItemData || data == design.bottomItemData)
+            {
+                character.Dress.AddDress(data, design.texID, design.colorID);
+            }
+            else
+            {
+                character.Dress.AddDress(data);
+            }
+        }
         character.Dress.AddBasic();
     }
 

@@ -32,7 +32,23 @@ public class CakeData
 
     public static CakeUIControl CakeUI { get; set; }
 
-    public CakeControl Cake { get; set; }
+    private CakeControl m_Cake;
+
+    // The finished cake outlives its scene: unparented, kept across loads and hidden until shown.
+    public CakeControl Cake
+    {
+        get { return m_Cake; }
+        set
+        {
+            m_Cake = value;
+            if (value != null)
+            {
+                value.transform.SetParent(null);
+                Object.DontDestroyOnLoad(value.gameObject);
+                value.gameObject.SetActive(false);
+            }
+        }
+    }
 
     public CakeFrostingRecord m_FrostingRecord = new CakeFrostingRecord();
 

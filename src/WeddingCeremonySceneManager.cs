@@ -708,7 +708,7 @@ public class WeddingCeremonySceneManager : CCSceneBase
         }
         if (mCakeCtrl != null)
         {
-            Destroy(mCakeCtrl);
+            Destroy(mCakeCtrl.gameObject);
             mCakeCtrl = null;
         }
         Resources.UnloadUnusedAssets();

@@ -183,5 +183,25 @@ namespace Game.Tests
             Assert.Equal(new CCDressItemData(DressType.Bridge, DressCategory.Dress, 1, 1), Worn(DressCategory.Dress));
             Assert.Empty(GownDesignData.Instance.dressDataList);
         }
+
+        [Fact]
+        public void AWornDesignKeepsItsFabricInANewSession()
+        {
+            string data;
+            using (var s = AtFabric())
+            {
+                TapCell("EmbroideryScroll", 4);
+                s.Run("tap Btn_Next", "wait 2", "tap Btn_Next", "wait 2", "tap Btn_Next", "wait 5");
+                data = s.DataPath;
+            }
+            using var again = new HostSession(data);
+            GameMainController.EnterScene(GameSceneID.Dress_Bride);
+            again.Run("wait 2");
+            foreach (DressCategory c in new[] { DressCategory.Top, DressCategory.Bottom })
+            {
+                var mat = (ProceduralMaterial)Bride.Dress.GetDressObject(c).GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial;
+                Assert.Equal(5f, mat.GetProceduralFloat("Input_Selection"));
+            }
+        }
     }
 }

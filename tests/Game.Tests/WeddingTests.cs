@@ -172,5 +172,26 @@ namespace Game.Tests
             Assert.Equal(GameSceneID.Map, GameData.Instance.CurSceneID);
             Assert.Null(GameHost.Find("_ring_003"));
         }
+
+        [Fact]
+        public void TheDesignedCakeIsCutAtTheWeddingAndGoneAfter()
+        {
+            using var s = new HostSession();
+            GameMainController.EnterScene(GameSceneID.Cakedesign);
+            s.Run("wait 2");
+            HostSession.Get<TabTale.Plugins.Ads.RewardedVideoService>().WatchNextVideo();
+            s.Run("tap Shape_2", "tap Shape_2", "wait 1");
+            for (int i = 0; i < 4; i++)
+                s.Run("tap Btn_Next", "wait 1.5");
+            Vector3 top = Camera.main.WorldToScreenPoint(new Vector3(0, 0.45f, 0));
+            s.Run("drag Topper_1 " + (int)top.x + " " + (int)top.y, "wait 1", "tap Btn_Next", "wait 1.5", "tap Btn_Next", "wait 2", "tap Btn_Close", "wait 2");
+            GameMainController.EnterScene(GameSceneID.WeddingCeremony);
+            s.Run("wait 3");
+            ToCake(s);
+            Assert.NotNull(GameHost.Find("cake_shape_002/cake_topper_001"));
+            Assert.Null(GameHost.Find("SceneCakeControl"));
+            s.Run("swipe 683 384 480 100", "wait 2", "swipe 683 384 880 100", "wait 10");
+            Assert.Null(GameHost.Find("cake_shape_002"));
+        }
     }
 }
