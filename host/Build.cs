@@ -17,6 +17,15 @@ namespace Host
             return go;
         }
 
+        // A full-screen popup root that keeps touches off the scene under it.
+        public static GameObject Popup(string name)
+        {
+            GameObject root = Prefab(name, true);
+            ((RectTransform)root.transform).sizeDelta = new Vector2(1366, 768);
+            root.AddComponent<Image>();
+            return root;
+        }
+
         // A child (parented before its components, so it wakes with its root).
         public static GameObject Go(string name, Transform parent, params Type[] components)
         {

@@ -91,7 +91,7 @@ public class ButtonStateControl : GameView
 
     protected virtual void UpdateLockState()
     {
-        IsLocked = StoreLockRules.IsItemLocked(m_ProductID, m_RVKey);
+        IsLocked = StoreData.Instance.IsItemLocked(m_ProductID, m_RVKey);
     }
 
     private void Refresh()
@@ -112,6 +112,7 @@ public class ButtonStateControl : GameView
     private void OfferPurchase()
     {
         Debug.Log("ShowRV store: " + m_ProductID + " " + m_RVKey);
+        MiniStoreManager.MiniStoreType = CCStoreType.ItemMini;
         GameMainController.Instance.ShowPopup("Panel_MiniStore");
     }
 
@@ -131,35 +132,5 @@ public class ButtonStateControl : GameView
             GameData.Instance.TempRelease(m_RVKey);
             Refresh();
         }
-    }
-}
-
-/// <summary>
-/// The lock questions the views ask. StoreData answers them; GameContext connects it (see
-/// GameContext.MapStoreBindings). Until then an item is open only when its product is None or its
-/// video key was released, and no scene is locked.
-/// </summary>
-public static class StoreLockRules
-{
-    public static Func<GameSceneID, bool> SceneLocked;
-
-    public static Func<GameProductID, string, bool> ItemLocked;
-
-    public static bool IsSceneLocked(GameSceneID pSceneID)
-    {
-        return SceneLocked != null && SceneLocked(pSceneID);
-    }
-
-    public static bool IsItemLocked(GameProductID pProductID, string pRVKey)
-    {
-        if (ItemLocked != null)
-        {
-            return ItemLocked(pProductID, pRVKey);
-        }
-        if (pProductID == GameProductID.None)
-        {
-            return false;
-        }
-        return !GameData.Instance.IsTempReleased(pRVKey);
     }
 }

@@ -29,9 +29,6 @@ public class CCDragButton : CCButton, IBeginDragHandler, IDragHandler, IEndDragH
     private bool m_InMoveBack;
 
     [NonSerialized]
-    private bool m_Stopped;
-
-    [NonSerialized]
     private bool m_Dragged;
 
     [NonSerialized]
@@ -86,7 +83,6 @@ public class CCDragButton : CCButton, IBeginDragHandler, IDragHandler, IEndDragH
     public virtual void OnBeginDrag(PointerEventData eventData)
     {
         m_Dragged = true;
-        m_Stopped = false;
         if (m_CurDrag != null && m_CurDrag != this && m_CurDrag.InDrag)
         {
             return;
@@ -114,7 +110,7 @@ public class CCDragButton : CCButton, IBeginDragHandler, IDragHandler, IEndDragH
     public virtual void OnDrag(PointerEventData eventData)
     {
         // Moves stop once the drag has ended, also when a subclass ended it early.
-        if (m_Stopped || !m_InDrag)
+        if (!m_InDrag)
         {
             return;
         }
@@ -123,9 +119,9 @@ public class CCDragButton : CCButton, IBeginDragHandler, IDragHandler, IEndDragH
 
     public virtual void OnEndDrag(PointerEventData eventData)
     {
-        if (m_Stopped)
+        // A drag that has ended (also by a subclass) is not released again.
+        if (!m_InDrag)
         {
-            m_Stopped = false;
             return;
         }
         OnCCDragEnd(eventData);
@@ -173,7 +169,6 @@ public class CCDragButton : CCButton, IBeginDragHandler, IDragHandler, IEndDragH
         {
             return;
         }
-        m_Stopped = true;
         OnCCDragEnd(null);
     }
 

@@ -144,11 +144,11 @@ public class CCSceneBase : GameView
     }
 
     /// <summary>
-    /// Asks StoreData (through StoreLockRules) whether the current scene is locked.
+    /// Asks StoreData whether the current scene is locked.
     /// </summary>
     private bool IsSceneLocked()
     {
-        return StoreLockRules.IsSceneLocked(m_GameData.CurSceneID);
+        return StoreData.Instance.IsSceneLocked(m_GameData.CurSceneID);
     }
 }
 

@@ -26,9 +26,13 @@ public class DailySceneLockData
         }
     }
 
-    // Starts the lock from now.
+    // Starts the lock from now when the ceremony was played free; a locked visit leaves it as it was.
     public void SaveTime()
     {
+        if (!IsReady())
+        {
+            return;
+        }
         PlayerPrefs.SetString(SaveTimeKey, DateTime.UtcNow.Ticks.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
     }

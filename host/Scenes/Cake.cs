@@ -206,7 +206,7 @@ namespace Host
         [Prefab("Cake_Shot")]
         static GameObject Shot(string name)
         {
-            GameObject root = Build.Prefab(name, true);
+            GameObject root = Build.Popup(name);
             Image picture = Build.Ui("Picture", root, 0, 40, 740, 530).GetComponent<Image>();
             Build.Button<CCButton>("Btn_Download", root, GameButtonID.Download, 0, -300);
             Build.Button<CCButton>("Btn_Close", root, GameButtonID.Popup_Close, 450, 300);

@@ -66,7 +66,7 @@ namespace Host
         [Prefab("cover_start")]
         static GameObject Start(string name)
         {
-            GameObject root = Build.Prefab(name, true);
+            GameObject root = Build.Popup(name);
             CSStartPopup popup = root.AddComponent<CSStartPopup>();
             for (int i = 0; i < Ids.Length; i++)
             {
@@ -85,7 +85,7 @@ namespace Host
         [Prefab("cover_result")]
         static GameObject Result(string name)
         {
-            GameObject root = Build.Prefab(name, true);
+            GameObject root = Build.Popup(name);
             GameObject low = Build.Go("Root_Low", root);
             GameObject high = Build.Go("Root_High", root);
             for (int i = 0; i < Ids.Length; i++)

@@ -66,7 +66,7 @@ namespace Host
         [Prefab("WeddingBookPopup")]
         static GameObject WeddingBook(string name)
         {
-            GameObject root = Popup(name);
+            GameObject root = Build.Popup(name);
             for (int i = 0; i < 9; i++)
             {
                 GameButtonID id = GameButtonID.WeddingBook_BrideDress + i;
@@ -82,7 +82,7 @@ namespace Host
         [Prefab("DailyGiftCard")]
         static GameObject DailyGift(string name)
         {
-            GameObject root = Popup(name);
+            GameObject root = Build.Popup(name);
             Build.Button<CCButton>("Btn_Gift", root, GameButtonID.Popup_Sure, 0, -150, 300, 120);
             Build.Button<CCButton>("Btn_Close", root, GameButtonID.Popup_Close, 400, 250);
             root.AddComponent<DailyGiftPopupView>();
@@ -92,18 +92,9 @@ namespace Host
         [Prefab("RateUsPopup")]
         static GameObject RateUs(string name)
         {
-            GameObject root = Popup(name);
+            GameObject root = Build.Popup(name);
             Build.Button<CCButton>("Btn_Close", root, GameButtonID.Popup_Close, 400, 250);
             root.AddComponent<CCPopupView>();
-            return root;
-        }
-
-        // A full-screen popup root that keeps touches off the scene under it.
-        static GameObject Popup(string name)
-        {
-            GameObject root = Build.Prefab(name, true);
-            ((RectTransform)root.transform).sizeDelta = new Vector2(1366, 768);
-            root.AddComponent<Image>();
             return root;
         }
     }

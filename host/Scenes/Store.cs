@@ -9,7 +9,7 @@ namespace Host
         [Prefab("Panel_SceneLock")]
         static GameObject SceneLock(string name)
         {
-            GameObject root = Build.Prefab(name, true);
+            GameObject root = Build.Popup(name);
             GameObject back = Build.Button<CCButton>("Btn_Back", root, GameButtonID.Scene_Back, -560, 300).gameObject;
             GameObject countDown = Build.Ui("TimeCountDown", root, 0, 120, 300, 80);
             Build.Label("Text", countDown);
@@ -23,7 +23,7 @@ namespace Host
         [Prefab("Panel_MainStore")]
         static GameObject MainStore(string name)
         {
-            GameObject root = Build.Prefab(name, true);
+            GameObject root = Build.Popup(name);
             GameObject corner = Build.Go("PosLeftBottom", root);
             corner.transform.localPosition = new Vector3(-600, -300, 0);
             GameObject restoreHint = Build.Go("RestoreHint", root);
@@ -49,7 +49,7 @@ namespace Host
         [Prefab("Panel_MiniStore")]
         static GameObject MiniStore(string name)
         {
-            GameObject root = Build.Prefab(name, true);
+            GameObject root = Build.Popup(name);
             MiniStoreManager manager = root.AddComponent<MiniStoreManager>();
             Build.Set(manager, "m_ItemAllitems", Product(root, GameProductID.AllItems, 0, 0));
             Build.Set(manager, "m_HairSalon", Product(root, GameProductID.HairSalon, 0, 0));

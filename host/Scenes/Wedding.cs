@@ -11,7 +11,8 @@ namespace Host
         static void WeddingCeremony()
         {
             GameObject canvas;
-            Build.UICamera(out canvas);
+            // The screens are overlay canvases (sort 5): the popups go on an overlay canvas of sort 100 above them.
+            Build.UICamera(out canvas).transform.Find("PopupCanvas").GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
             Camera main = Build.MainCamera(new Vector3(0, 1.3f, 18.4f));
             main.fieldOfView = 60;
             GameObject scene = Build.Go("WeddingCeremony", (Transform)null, typeof(WeddingCeremonySceneManager));

@@ -41,9 +41,8 @@ namespace TabTale
         }
 
         /// <summary>
-        /// The store's part: StoreData (the live instance) and the lock rules it answers. The
-        /// store models and services (billing, items, inventory, network, analytics) belong here
-        /// too.
+        /// The store's part: StoreData (the live instance). The store models and services
+        /// (billing, items, inventory, network, analytics) belong here too.
         /// </summary>
         private void MapStoreBindings()
         {
@@ -61,8 +60,6 @@ namespace TabTale
             UnityEngine.Object.DontDestroyOnLoad(tStoreObject);
             StoreData tStore = tStoreObject.AddComponent<StoreData>();
             injectionBinder.Bind<StoreData>().ToValue(tStore);
-            StoreLockRules.SceneLocked = tStore.IsSceneLocked;
-            StoreLockRules.ItemLocked = tStore.IsItemLocked;
         }
 
         /// <summary>

@@ -163,5 +163,14 @@ namespace Game.Tests
             Assert.True(File.Exists(Path.Combine(s.DataPath, "Pictures", "wedding_cake_shot.png")));
             Assert.Equal(GameSceneID.Spa, GameData.Instance.CurSceneID);
         }
+
+        [Fact]
+        public void ALockedShapeDraggedOntoTheCakeLeavesTheCakeAsItWas()
+        {
+            using var s = Enter();
+            Assert.Contains("ShowRV video: AllItems cakedesign_shape_002", s.Run("drag Shape_2 " + CakeSide, "wait 1"));
+            Assert.NotNull(GameHost.Find("Rotate/cake_shape_001"));
+            Assert.Null(GameHost.Find("cake_shape_002"));
+        }
     }
 }

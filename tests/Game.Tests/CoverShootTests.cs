@@ -111,5 +111,14 @@ namespace Game.Tests
             s.Run("tap Btn_OK", "wait 1", "tap Btn_Next", "wait 1");
             Assert.Equal(GameSceneID.Cakedesign, GameData.Instance.CurSceneID);
         }
+
+        [Fact]
+        public void UnderTheLockPopupATapOnTheSceneDoesNothing()
+        {
+            using var s = Enter(false);
+            Assert.NotNull(GameHost.Find("Panel_SceneLock"));
+            s.Run("tap Btn_Shot", "wait 3");
+            Assert.Empty(Directory.GetFiles(s.DataPath, "covershoot_*.png", SearchOption.AllDirectories));
+        }
     }
 }

@@ -155,7 +155,7 @@ namespace Game.Tests
                 s.Run("tap Btn_Sure", "wait 2");
                 Assert.Equal(GameSceneID.Cakedesign, GameData.Instance.CurSceneID);
                 Assert.False(DailySceneLockData.Instance.IsReady());
-                Assert.True(StoreLockRules.IsSceneLocked(GameSceneID.WeddingCeremony));
+                Assert.True(StoreData.Instance.IsSceneLocked(GameSceneID.WeddingCeremony));
             }
             finally
             {
@@ -171,6 +171,20 @@ namespace Game.Tests
             s.Run("tap Wedding_Score/Btn_Close", "wait 2");
             Assert.Equal(GameSceneID.Map, GameData.Instance.CurSceneID);
             Assert.Null(GameHost.Find("_ring_003"));
+        }
+
+        [Fact]
+        public void ALockedCeremonyVisitLeavesTheLockTimeAsItWas()
+        {
+            using var s = new HostSession();
+            DailySceneLockData.Instance.SaveTime();
+            string locked = PlayerPrefs.GetString("daily_scene_lock_time", "");
+            GameMainController.EnterScene(GameSceneID.WeddingCeremony);
+            s.Run("wait 1.2", "tap Arches_001");
+            Assert.Null(GameHost.Find("Arches/venue_arches_001"));
+            s.Run("tap Btn_Close", "wait 2", "tap Btn_Back", "wait 2");
+            Assert.Equal(GameSceneID.Map, GameData.Instance.CurSceneID);
+            Assert.Equal(locked, PlayerPrefs.GetString("daily_scene_lock_time", ""));
         }
     }
 }
