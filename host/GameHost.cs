@@ -11,7 +11,8 @@ using UnityEngine.UI;
 namespace Host
 {
     // Does Unity's part and no more: the scene and prefab tables, the player loop, and the commands
-    // tap NAME, drag NAME X Y, swipe X1 Y1 X2 Y2, wait SECONDS, back, tree [NAME], quit.
+    // tap NAME, drag NAME X Y [HOLD], swipe X1 Y1 X2 Y2 [HOLD], wait SECONDS, back, tree [NAME], quit.
+    // HOLD is seconds that the pointer stays down at the end point before it lets go.
     public class GameHost
     {
         public const string FirstScene = "Boot";
@@ -64,10 +65,10 @@ namespace Host
                     WithObject(parts, 1, go => Tap(ScreenOf(go)));
                     break;
                 case "drag":
-                    WithObject(parts, 1, go => Swipe(ScreenOf(go), new Vector2(Num(parts[parts.Length - 2]), Num(parts[parts.Length - 1]))));
+                    WithObject(parts, 1, go => Swipe(ScreenOf(go), new Vector2(Num(parts[2]), Num(parts[3])), parts.Length > 4 ? Num(parts[4]) : 0f));
                     break;
                 case "swipe":
-                    Swipe(new Vector2(Num(parts[1]), Num(parts[2])), new Vector2(Num(parts[3]), Num(parts[4])));
+                    Swipe(new Vector2(Num(parts[1]), Num(parts[2])), new Vector2(Num(parts[3]), Num(parts[4])), parts.Length > 5 ? Num(parts[5]) : 0f);
                     break;
                 case "back":
                     GameMainController.Instance.OnBackButton();
@@ -140,7 +141,7 @@ namespace Host
             EngineLoop.Run(0.5f);
         }
 
-        public static void Swipe(Vector2 from, Vector2 to)
+        public static void Swipe(Vector2 from, Vector2 to, float hold = 0f)
         {
             InputSim.Down(from);
             EngineLoop.Step();
@@ -149,6 +150,7 @@ namespace Host
                 InputSim.Move(Vector2.Lerp(from, to, (float)i / DragSteps));
                 EngineLoop.Step();
             }
+            EngineLoop.Run(hold);
             InputSim.Up(to);
             EngineLoop.Run(0.5f);
         }

@@ -70,6 +70,11 @@ public static class CharacterSnapshotControl
         ShotSceneToBook(GameSceneID.HairSalon);
     }
 
+    public static void ShotSpaScene()
+    {
+        ShotSceneToBook(GameSceneID.Spa);
+    }
+
     /// <summary>
     /// Keeps cover n (1..3) as taken, for SaveCoverShootScene.
     /// </summary>

@@ -40,6 +40,13 @@ namespace Host
             items.dyeRect = Rect("Dyes", panel, false);
             items.combRect = Rect("Combs", panel, false);
 
+            foreach (HairSalonStepType step in new[] { HairSalonStepType.Shampoo, HairSalonStepType.Shower })
+            {
+                HairSalonWashView wash = Tool<HairSalonWashView>(step + "Tool", (step == HairSalonStepType.Shampoo ? items.shampooRect : items.showerRect).gameObject, 0);
+                wash.step = step;
+                wash.mCollider = hair;
+            }
+
             HairSalonDirerView dryer = Tool<HairSalonDirerView>("Dryer", items.direrRect.gameObject, 0);
             dryer.moveTarget = Build.Ui("DryerInUse", dryer.gameObject, 0, 0, 120, 120, typeof(AudioSource)).GetComponent<RectTransform>();
             dryer.moveTarget.gameObject.SetActive(false);

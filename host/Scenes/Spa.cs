@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    // The spa: no scene manager (a plain CCSceneBase), SpaData with the face controller and particles,
+    // The spa: its scene manager with Next, SpaData with the face controller and particles,
     // and the tool holders over a canvas centred on the bride's face. Holders fill the canvas, so their
     // local space is canvas space; the face's UV square spans about 390 units around the centre.
     public static class SpaScene
@@ -14,7 +14,7 @@ namespace Host
             GameObject canvas;
             Camera ui = Build.UICamera(out canvas).GetComponent<Camera>();
             Build.MainCamera(new Vector3(0, 1.5f, -1.2f));
-            GameObject scene = Build.Go("Spa", (Transform)null, typeof(CCSceneBase));
+            GameObject scene = Build.Go("Spa", (Transform)null, typeof(SpaSceneManager));
 
             GameObject data = Build.Go("SpaData", scene, typeof(SpaData), typeof(SpaCharacterControl), typeof(SpaParticleControl));
             Build.Set(data.GetComponent<SpaData>(), "m_CucumberPos", new[] { new Vector3(-59, 39, 0), new Vector3(59, 39, 0) });
@@ -32,6 +32,7 @@ namespace Host
 
             GameObject spaUi = Build.Canvas("SpaUI", scene, ui);
             Build.Button<CCButton>("Back", spaUi, GameButtonID.Scene_Back, -610, 320, 100, 80);
+            scene.GetComponent<SpaSceneManager>().nextBtn = Build.Button<CCButton>("Btn_Next", spaUi, GameButtonID.Scene_Next, 600, -320, 100, 80);
             GameObject tray = Holder("ToolTray", spaUi);
             Transform drag = Holder("DragRoot", spaUi).transform;
             SpaTrayView trayPrefab = Resources.Load<GameObject>("spa/SpaTray").GetComponent<SpaTrayView>();
@@ -45,7 +46,10 @@ namespace Host
             for (int i = 0; i < 2; i++)
             {
                 SpaPasteButton patch = Build.Ui<SpaPasteButton>("Cucumber" + i, mask.gameObject, -620 + 120 * i, -300, 80, 80);
-                Build.Set(patch, "m_IconImage", patch.GetComponent<Image>());
+                patch.GetComponent<Image>().color = new Color(1, 1, 1, 0);
+                Image icon = Build.Ui("Icon", patch.gameObject, 0, 0, 80, 80).GetComponent<Image>();
+                icon.raycastTarget = false;
+                Build.Set(patch, "m_IconImage", icon);
             }
             mask.gameObject.SetActive(false);
 

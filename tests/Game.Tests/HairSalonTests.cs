@@ -26,12 +26,16 @@ namespace Game.Tests
             return s;
         }
 
-        // The files hold no shampoo or shower tool: the test ends those steps as their tools would.
+        // The shampoo and shower tools are rubbed on the hair; the later steps, tried by their own
+        // tests, the test ends as their tools would.
         private static void Done(HostSession s, params HairSalonStepType[] steps)
         {
             foreach (HairSalonStepType step in steps)
             {
-                HostSession.Get<HairSalonToNextStepSignal>().Dispatch(step);
+                if (step <= HairSalonStepType.Shower)
+                    Rub(s, step + "Tool", At("HairCollider"), 40);
+                else
+                    HostSession.Get<HairSalonToNextStepSignal>().Dispatch(step);
                 s.Run("wait 1.2");
             }
         }
@@ -80,6 +84,7 @@ namespace Game.Tests
         {
             using var s = Enter();
             Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower);
+            Assert.False(CCCharacterManager.Instance.MainCharacter.Dress.body.m_MessyHair.activeSelf);
             Assert.True(Shown("Dryer"));
             Rub(s, "Dryer", At("Pao0"), 20);
             Assert.False(Shown("Pao0"));
@@ -173,7 +178,7 @@ namespace Game.Tests
             s.Run("tap Btn_Next", "wait 1");
             Assert.Equal(GameSceneID.MakeUp, GameData.Instance.CurSceneID);
             Assert.True(Shown("MakeUp"));
-            Assert.Equal(1f / 6f, WeddingScoreData.Instance.GetProgress(GameSceneID.HairSalon), 3);
+            Assert.Equal(3f / 6f, WeddingScoreData.Instance.GetProgress(GameSceneID.HairSalon), 3);
             Assert.DoesNotContain("messyhair", Hair().sharedMaterial.name);
             Assert.True(Hair().gameObject.activeInHierarchy);
             Assert.False(CCCharacterManager.Instance.MainCharacter.Dress.body.m_MessyHair.activeSelf);

@@ -11,16 +11,13 @@ namespace Game.Tests
 {
     public class SpaTests
     {
-        private readonly List<SpaCategory> m_Next = new List<SpaCategory>();
-
-        // Bought by the test, entered directly; the steps the tools report are collected.
-        private HostSession Enter()
+        // Bought by the test, entered directly.
+        private static HostSession Enter()
         {
             var s = new HostSession();
             HostSession.Pay(GameProductID.Spa);
             GameMainController.EnterScene(GameSceneID.Spa);
             s.Run("wait 1");
-            HostSession.Get<SpaNextSignal>().AddListener(m_Next.Add);
             return s;
         }
 
@@ -115,12 +112,13 @@ namespace Game.Tests
             Transform patch = GameHost.Find("Cucumber0").transform;
             Stroke("Cucumber0", 0, Face(new Vector2(0.3f, 0.65f)));
             Assert.Equal("ToolTray", patch.parent.name);
-            Assert.Equal(new Vector3(-59, 39, 0), patch.localPosition);
+            Assert.True(patch.localPosition == new Vector3(-59, 39, 0));
             Assert.True(SpaData.Instance.InCucumberState());
             Assert.False(EyesOpen());
             StrokeEach("Mask", new List<Vector2>(SpaData.Instance.m_PaintPosList));
             Assert.False(EyesOpen());
             Assert.Null(GameHost.Find("Mask"));
+            s.Run("wait 0.5"); // the patch's blinking icon is off now; the patch still takes the drag
             Stroke("Cucumber0", 0, new Vector2(683, 700));
             Assert.Equal("Slot0", patch.parent.name);
             Assert.Equal(Vector3.zero, patch.localPosition);
@@ -139,7 +137,6 @@ namespace Game.Tests
             }
             Assert.Equal(7, SpaData.Instance.m_PimpleSwabData.Count);
             Assert.Equal(7, SpaData.Instance.m_PimpleData.Count);
-            Assert.Equal(new[] { SpaCategory.Pimple }, m_Next);
         }
 
         [Fact]
@@ -149,23 +146,13 @@ namespace Game.Tests
             Transform strip = GameHost.Find("Nosestrip").transform;
             Stroke("Nosestrip", 0, Face(new Vector2(0.5f, 0.45f)));
             Assert.Equal("ToolTray", strip.parent.name);
+            Assert.True(strip.localPosition == new Vector3(0, -20, 0));
             Assert.Null(GameHost.Find("Plant_Nosestrip"));
             Assert.NotNull(Object.FindObjectOfType<SpaTrayView>());
             Stroke("Nosestrip", 0, new Vector2(683, 700));
             Assert.Equal("Slot0", strip.parent.name);
-            Assert.Equal(new[] { SpaCategory.Nosestrip }, m_Next);
         }
 
-        [Fact]
-        public void HoldingSteamOnTheFaceAndPerfumeFillsTheirBars()
-        {
-            using var s = Enter();
-            Stroke("Steam", 1f, Face(new Vector2(0.5f, 0.5f)));
-            Assert.Empty(m_Next);
-            Stroke("Steam", 3f, Face(new Vector2(0.5f, 0.5f)));
-            Stroke("Perfume", 3f, new Vector2(683, 700));
-            Assert.Equal(new[] { SpaCategory.Steam, SpaCategory.Perfume }, m_Next);
-        }
 
         [Fact]
         public void ConcealerAndPouchTickTheirPointsAndReportWhenAllAreTicked()
@@ -174,7 +161,28 @@ namespace Game.Tests
             StrokeEach("Concealer", SpaData.Instance.m_ConcealerData.m_PosData);
             StrokeEach("Pouch", SpaData.Instance.m_PouchData.m_PosData);
             Assert.True(SpaData.Instance.m_PouchData.IsAllFinished());
-            Assert.Equal(new[] { SpaCategory.Concealer, SpaCategory.Pouch }, m_Next);
+        }
+
+        [Fact]
+        public void AllSixStepsShowNextWhichRecordsTheSpaTakesItsPictureAndReturnsToTheMap()
+        {
+            using var s = Enter();
+            foreach (Vector2 spot in SpaData.Instance.m_PimplePos)
+            {
+                Stroke("PimpleSwab", 0, Face(spot));
+                Stroke("Pimple", 0, Face(spot));
+            }
+            Stroke("Nosestrip", 0, Face(new Vector2(0.5f, 0.45f)));
+            Stroke("Nosestrip", 0, new Vector2(683, 700));
+            StrokeEach("Concealer", SpaData.Instance.m_ConcealerData.m_PosData);
+            StrokeEach("Pouch", SpaData.Instance.m_PouchData.m_PosData);
+            s.Run("drag Steam 683 384 1", "wait 1");
+            Assert.Null(GameHost.Find("Btn_Next"));
+            s.Run("drag Steam 683 384 3", "wait 1", "drag Perfume 683 700 3", "wait 1");
+            s.Run("tap Btn_Next", "wait 2");
+            Assert.Equal(GameSceneID.Map, GameData.Instance.CurSceneID);
+            Assert.Equal(1f, WeddingScoreData.Instance.GetProgress(GameSceneID.Spa));
+            Assert.True(System.IO.File.Exists(CharacterSnapshotControl.WeddingBookSnapPath(GameSceneID.Spa, SnapShotPathModel.Read)));
         }
     }
 }

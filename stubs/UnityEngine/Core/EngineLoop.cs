@@ -102,8 +102,8 @@ namespace UnityEngine
                 }
                 Raise(BeforeUpdate);
                 CallAll("Update");
-                Coroutines.Process(false);
                 Raise(AfterUpdate);
+                Coroutines.Process(false);
                 CallAll("LateUpdate");
                 Coroutines.Process(true);
                 ProcessDestroys();
