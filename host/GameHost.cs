@@ -185,10 +185,6 @@ namespace Host
                     return (image.sprite != null ? image.sprite.name : "none") + Col(image.color);
                 case RawImage raw:
                     return (raw.texture != null ? raw.texture.name : "none") + Col(raw.color);
-                case Toggle toggle:
-                    return toggle.isOn ? "on" : "off";
-                case Slider slider:
-                    return slider.value.ToString("0.##", CultureInfo.InvariantCulture);
                 case SkinnedMeshRenderer skinned:
                     string look = MaterialOf(skinned) + Shapes(skinned);
                     return look.Length > 0 ? look : null;

@@ -54,7 +54,7 @@ public class GameMainController : MonoBehaviour
     public static SceneStatus SceneStaus { get; internal set; }
 
     /// <summary>
-    /// The camera of the UI: the object tagged "UICamera", else the one named "Camera_UI".
+    /// The camera of the UI: the object tagged "UICamera".
     /// </summary>
     public static Camera UICamera
     {
@@ -62,7 +62,7 @@ public class GameMainController : MonoBehaviour
         {
             if (s_UICamera == null)
             {
-                s_UICamera = FindUICamera();
+                s_UICamera = GameObject.FindWithTag("UICamera").GetComponent<Camera>();
             }
             return s_UICamera;
         }
@@ -195,14 +195,7 @@ public class GameMainController : MonoBehaviour
 
     public void ShowPopup(string pKey)
     {
-        GameObject tPrefab = Resources.Load<GameObject>(pKey);
-        if (tPrefab == null)
-        {
-            Debug.LogError("ShowPopup: no prefab " + pKey);
-            return;
-        }
-
-        GameObject tGo = Instantiate(tPrefab, GetPopupRoot());
+        GameObject tGo = Instantiate(Resources.Load<GameObject>(pKey), GetPopupRoot());
         tGo.name = pKey;
         tGo.transform.SetAsLastSibling();
         CCPopupView tPopup = tGo.GetComponent<CCPopupView>();
@@ -420,36 +413,19 @@ public class GameMainController : MonoBehaviour
     }
 
     /// <summary>
-    /// Popups and the guide go under the object named "PopupRoot"; else under the first Canvas
-    /// below the UI camera; else under the canvas of the scene manager; else under the UI camera.
+    /// Popups and the guide go under the object named "PopupRoot".
     /// </summary>
     private Transform GetPopupRoot()
     {
-        GameObject tRoot = GameObject.Find("PopupRoot");
-        if (tRoot != null)
-        {
-            return tRoot.transform;
-        }
-        Camera tCamera = UICamera;
-        Canvas tCanvas = tCamera != null ? tCamera.GetComponentInChildren<Canvas>() : null;
-        if (tCanvas == null && s_SceneManager != null)
-        {
-            tCanvas = s_SceneManager.GetComponentInParent<Canvas>();
-        }
-        if (tCanvas != null)
-        {
-            return tCanvas.transform;
-        }
-        return tCamera != null ? tCamera.transform : null;
+        return GameObject.Find("PopupRoot").transform;
     }
 
     /// <summary>
-    /// The guide is the prefab "GuideHand" (a blank object when there is none).
+    /// The guide is the prefab "GuideHand".
     /// </summary>
     private CCGuideManager CreateGuide()
     {
-        GameObject tPrefab = Resources.Load<GameObject>("GuideHand");
-        GameObject tGo = tPrefab != null ? Instantiate(tPrefab, GetPopupRoot()) : new GameObject();
+        GameObject tGo = Instantiate(Resources.Load<GameObject>("GuideHand"), GetPopupRoot());
         tGo.name = "GuideHand";
         tGo.transform.SetAsLastSibling();
         CCGuideManager tGuide = tGo.GetComponent<CCGuideManager>();
@@ -458,15 +434,5 @@ public class GameMainController : MonoBehaviour
             tGuide = tGo.AddComponent<CCGuideManager>();
         }
         return tGuide;
-    }
-
-    private static Camera FindUICamera()
-    {
-        GameObject tGo = GameObject.FindWithTag("UICamera");
-        if (tGo == null)
-        {
-            tGo = GameObject.Find("Camera_UI");
-        }
-        return tGo != null ? tGo.GetComponent<Camera>() : null;
     }
 }

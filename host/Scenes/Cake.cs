@@ -214,35 +214,30 @@ namespace Host
             return root;
         }
 
-        // Pattern pictures (256 x 256, as the pattern kit paints them pixel for pixel): stripes.
+        // Pattern pictures (256 x 256, as the pattern kit paints them pixel for pixel) and cream brushes
+        // (32 x 32): blank white textures of those sizes.
         [Prefab("cakedesign_patten_*")]
         static Texture2D Patten(string name)
         {
-            Texture2D tex = new Texture2D(256, 256);
-            Color32[] pixels = new Color32[256 * 256];
-            for (int i = 0; i < pixels.Length; i++)
-                pixels[i] = (i / 256 / 16) % 2 == 0 ? new Color32(200, 200, 200, 255) : new Color32(0, 0, 0, 0);
-            tex.SetPixels32(pixels);
-            tex.Apply();
-            tex.name = name;
-            return tex;
+            return Blank(name, 256);
         }
 
-        // Cream brushes: a soft round dab, mid grey.
         [Prefab("brush/brush_cream_*")]
         static Texture2D Brush(string name)
         {
-            Texture2D tex = new Texture2D(32, 32);
-            Color32[] pixels = new Color32[32 * 32];
-            for (int i = 0; i < pixels.Length; i++)
-            {
-                float d = new Vector2(i % 32 - 15.5f, i / 32 - 15.5f).magnitude / 16f;
-                pixels[i] = new Color32(128, 128, 128, (byte)(Mathf.Clamp01(1f - d) * 255));
-            }
-            tex.SetPixels32(pixels);
-            tex.Apply();
-            tex.name = name.Substring(6);
-            return tex;
+            return Blank(name.Substring(6), 32);
+        }
+
+        static Texture2D Blank(string name, int size)
+        {
+            Texture2D t = new Texture2D(size, size);
+            t.name = name;
+            Color32[] px = new Color32[size * size];
+            for (int i = 0; i < px.Length; i++)
+                px[i] = new Color32(255, 255, 255, 255);
+            t.SetPixels32(px);
+            t.Apply();
+            return t;
         }
     }
 }

@@ -111,17 +111,19 @@ namespace Host
                 Build.Set(b, "m_Unselect", Mark("Unselect", b.gameObject, true));
                 Build.Set(b, "m_SelectBcakground", Mark("Background", b.gameObject));
             }
-            GameObject list = Build.Ui("ItemList", root, 570, 0, 220, 768, typeof(RectMask2D));
+            GameObject list = Build.Ui("ItemList", root, 570, 0, 220, 768, typeof(ScrollRect), typeof(RectMask2D));
             GameObject content = Build.Ui("Content", list, 0, 0, 220, 768);
             RectTransform rt = (RectTransform)content.transform;
             rt.anchorMin = new Vector2(0, 0.5f);
             rt.anchorMax = new Vector2(1, 0.5f);
             rt.pivot = new Vector2(0.5f, 0);
             GridLayoutGroup grid = content.AddComponent<GridLayoutGroup>();
-            grid.cellSize = new Vector2(200, 200);
+            grid.cellSize = new Vector2(150, 150);
             grid.spacing = new Vector2(0, 80);
             grid.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
             grid.constraintCount = 1;
+            list.GetComponent<ScrollRect>().content = rt;
+            list.GetComponent<ScrollRect>().horizontal = false;
             WeddingNextScreenButton next = Next(root, 380, -320);
             next.gameObject.SetActive(false);
             VenueScreenControl c = go.AddComponent<VenueScreenControl>();

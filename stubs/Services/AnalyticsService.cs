@@ -1,4 +1,4 @@
-// Stand-in for the analytics service (a plain stand-in): keeps and logs the events that it is given.
+// Stand-in for the analytics service (a plain stand-in): logs the events that it is given.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,22 +6,14 @@ namespace TabTale.Analytics
 {
     public class AnalyticsService
     {
-        public readonly List<string> Events = new List<string>();
-
         public void LogEvent(string pEventName, Dictionary<string, object> pData, bool pTimed)
         {
-            Keep("Analytics: " + pEventName + Describe(pData));
+            Debug.Log("Analytics: " + pEventName + Describe(pData));
         }
 
         public void EndLogEvent(string pEventName, Dictionary<string, object> pData)
         {
-            Keep("Analytics end: " + pEventName + Describe(pData));
-        }
-
-        private void Keep(string pEvent)
-        {
-            Events.Add(pEvent);
-            Debug.Log(pEvent);
+            Debug.Log("Analytics end: " + pEventName + Describe(pData));
         }
 
         private static string Describe(Dictionary<string, object> pData)

@@ -1,5 +1,4 @@
-// Stand-in for the plug-in's network check: answers from the machine's network interfaces.
-using System.Net.NetworkInformation;
+// Stand-in for the plug-in's network check: always connected, the same on every machine.
 using UnityEngine;
 
 namespace TabTale
@@ -8,7 +7,7 @@ namespace TabTale
     {
         public bool HasInternetConnection()
         {
-            return NetworkInterface.GetIsNetworkAvailable();
+            return true;
         }
 
         public void ShowNoConnectionPopup()

@@ -14,11 +14,10 @@ namespace strange.extensions.context.api
 namespace strange.extensions.context.impl
 {
     // Start() makes this the current context (the one Views bubble to), then runs
-    // addCoreComponents, mapBindings and postBindings.
+    // mapBindings and postBindings.
     public class MVCSContext : IContext
     {
         public static MVCSContext Current;
-        public static MVCSContext firstContext;
 
         public ICrossContextInjectionBinder injectionBinder { get; set; }
 
@@ -34,22 +33,9 @@ namespace strange.extensions.context.impl
         public virtual MVCSContext Start()
         {
             Current = this;
-            if (firstContext == null)
-            {
-                firstContext = this;
-            }
-            addCoreComponents();
             mapBindings();
             postBindings();
             return this;
-        }
-
-        // Binds the binder and the context themselves.
-        protected virtual void addCoreComponents()
-        {
-            injectionBinder.Bind<IInjectionBinder>().ToValue(injectionBinder);
-            injectionBinder.Bind<ICrossContextInjectionBinder>().ToValue(injectionBinder);
-            injectionBinder.Bind<IContext>().ToValue(this);
         }
 
         protected virtual void mapBindings()

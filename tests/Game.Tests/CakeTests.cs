@@ -1,5 +1,6 @@
 using System.IO;
 using Host;
+using TabTale.Plugins.Ads;
 using TabTale.Zenmenia;
 using UnityEngine;
 using Xunit;
@@ -59,8 +60,8 @@ namespace Game.Tests
             using var s = Enter();
             Assert.Contains("ShowRV video: AllItems cakedesign_shape_002", s.Run("tap Shape_2"));
             Assert.NotNull(GameHost.Find("cake_shape_001"));
-            GameData.Instance.TempRelease("cakedesign_shape_002");
-            s.Run("drag Shape_2 " + CakeSide, "wait 1");
+            HostSession.Get<RewardedVideoService>().WatchNextVideo();
+            s.Run("tap Shape_2", "drag Shape_2 " + CakeSide, "wait 1");
             Assert.NotNull(GameHost.Find("Rotate/cake_shape_002"));
             Assert.Null(GameHost.Find("cake_shape_001"));
             s.Run("tap Shape_1");
@@ -144,8 +145,9 @@ namespace Game.Tests
             Assert.NotEqual(yaw, rotate.localEulerAngles.y);
             s.Run("swipe 500 200 500 400");
             Assert.NotEqual(pitch, Camera.main.transform.eulerAngles.x);
-            while (CakeData.CakeUI.CurCategory != CakeCategory.Frosting)
+            for (int i = 0; i < 3; i++)
                 s.Run("tap Btn_Previous", "wait 1.5");
+            Assert.Equal(CakeCategory.Frosting, CakeData.CakeUI.CurCategory);
             s.Run("tap Btn_Previous", "wait 1.5");
             Assert.Equal(CakeCategory.Frosting, CakeData.CakeUI.CurCategory);
         }

@@ -59,6 +59,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WeddingVenueListScrollsToItemFourAndTheMusicsFit()
+        {
+            using var s = Enter();
+            Assert.DoesNotContain("RewardedVideo", s.Run("tap Arches_005"));
+            string o = s.Run("swipe 1253 150 1253 700", "wait 1", "tap Arches_005", "tap Arches_004", "wait 1.5");
+            Assert.Contains("RewardedVideo: WeddingCeremony_Arches_005 not watched", o);
+            Assert.NotNull(GameHost.Find("Arches/venue_arches_004"));
+            Assert.Contains("Music: wedding_du_01", s.Run("tap Category_Musics", "wait 0.5", "tap Musics_001"));
+            Assert.NotNull(GameHost.Find("Musics_001/Select"));
+        }
+
+        [Fact]
         public void WeddingFlowerGirl()
         {
             using var s = Enter();

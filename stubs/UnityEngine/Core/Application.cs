@@ -9,7 +9,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         public static event LogCallback logMessageReceived;
-        public static event Action quitting;
 
         static bool s_InLog;
 
@@ -32,8 +31,6 @@ namespace UnityEngine
                 if (!mb.m_Destroyed && mb.m_Awoken)
                     Messages.Call(mb, "OnApplicationQuit");
             }
-            if (quitting != null)
-                quitting();
             PlayerPrefs.Save();
         }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
         bool m_Enabled = true;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isTrigger { get; set; }
 
         public virtual Bounds bounds
         {
@@ -168,8 +167,6 @@ namespace UnityEngine
                 return false;
             float w = 1f - bestU - bestV;
             hit.normal = NormalToWorld(bestNormal);
-            hit.barycentricCoordinate = new Vector3(w, bestU, bestV);
-            hit.triangleIndex = bestTri / 3;
             if (uv != null && uv.Length == vertices.Length)
                 hit.textureCoord = uv[triangles[bestTri]] * w + uv[triangles[bestTri + 1]] * bestU + uv[triangles[bestTri + 2]] * bestV;
             return true;

@@ -63,12 +63,5 @@ namespace UnityEngine
         {
             return Math.Abs(b - a) < Math.Max(0.000001f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
         }
-
-        public static float InverseLerp(float a, float b, float value)
-        {
-            if (a != b)
-                return Clamp01((value - a) / (b - a));
-            return 0f;
-        }
     }
 }

@@ -5,12 +5,6 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction
-    {
-        UseGlobal = 0,
-        Ignore = 1,
-    }
-
     public struct Ray
     {
         Vector3 m_Origin;
@@ -43,8 +37,6 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Vector3 barycentricCoordinate { get; set; }
-        public int triangleIndex { get; internal set; }
         public Vector2 textureCoord { get; internal set; }
         public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
@@ -55,21 +47,21 @@ namespace UnityEngine
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
-            return Cast(ray, out hitInfo, maxDistance, layerMask, queryTriggerInteraction, null);
+            return Cast(ray, out hitInfo, maxDistance, layerMask, null);
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             List<RaycastHit> all = new List<RaycastHit>();
             RaycastHit hit;
-            Cast(ray, out hit, maxDistance, layerMask, queryTriggerInteraction, all);
+            Cast(ray, out hit, maxDistance, layerMask, all);
             return all.ToArray();
         }
 
         // Nearest hit among the live colliders; with a list, every hit, nearest first.
-        static bool Cast(Ray ray, out RaycastHit nearest, float maxDistance, int layerMask, QueryTriggerInteraction query, List<RaycastHit> all)
+        static bool Cast(Ray ray, out RaycastHit nearest, float maxDistance, int layerMask, List<RaycastHit> all)
         {
             nearest = new RaycastHit();
             bool found = false;
@@ -80,8 +72,6 @@ namespace UnityEngine
                 if (c.m_Destroyed || !c.enabled || !c.m_GameObject.activeInHierarchy || EngineLoop.IsPrefabTree(c.m_GameObject))
                     continue;
                 if (((1 << c.m_GameObject.layer) & layerMask) == 0)
-                    continue;
-                if (c.isTrigger && query == QueryTriggerInteraction.Ignore)
                     continue;
                 RaycastHit hit;
                 if (!c.Raycast(ray, out hit, maxDistance))

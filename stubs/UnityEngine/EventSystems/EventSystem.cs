@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] private int m_DragThreshold = 5;
 
-        [NonSerialized] private GameObject m_CurrentSelected;
         [NonSerialized] private PointerEventData m_Pointer;
         [NonSerialized] private bool m_Pressed;
         [NonSerialized] private GameObject m_LastPress;
@@ -59,11 +58,6 @@ namespace UnityEngine.EventSystems
         {
             m_Pressed = false;
             base.OnDisable();
-        }
-
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
-        {
-            m_CurrentSelected = selected;
         }
 
         public bool IsPointerOverGameObject()
@@ -121,12 +115,6 @@ namespace UnityEngine.EventSystems
             p.pointerPressRaycast = p.pointerCurrentRaycast;
             GameObject over = p.pointerCurrentRaycast.gameObject;
             p.pointerEnter = over;
-
-            Selectable selectable = over != null ? over.GetComponentInParent<Selectable>() : null;
-            if (selectable == null || selectable.gameObject != m_CurrentSelected)
-            {
-                SetSelectedGameObject(null, p);
-            }
 
             GameObject newPressed = ExecuteEvents.ExecuteHierarchy(over, p, ExecuteEvents.pointerDownHandler);
             if (newPressed == null)
@@ -231,17 +219,15 @@ namespace UnityEngine.EventSystems
             {
                 if (go != null && go.transform.parent == null)
                 {
-                    Collect(go.transform, point, null, null, false, null, hits, raycasters, ref order);
+                    Collect(go.transform, point, null, null, null, hits, raycasters, ref order);
                 }
             }
             hits.Sort(CompareHits);
             foreach (UIHit hit in hits)
             {
-                Canvas root = hit.sortingCanvas.rootCanvas;
                 raycastResults.Add(new RaycastResult
                 {
                     gameObject = hit.graphic.gameObject,
-                    module = root.GetComponent<GraphicRaycaster>(),
                     m_Camera = hit.camera
                 });
             }
@@ -291,9 +277,9 @@ namespace UnityEngine.EventSystems
             return b.order.CompareTo(a.order);
         }
 
-        // Depth-first walk of the active hierarchy: graphics that take raycasts under an enabled canvas, not under a
-        // CanvasGroup that blocks none, inside every Mask/RectMask2D above them; and the PhysicsRaycasters met.
-        private static void Collect(Transform t, Vector2 point, Canvas root, Canvas sorting, bool blocked, List<RectTransform> clips,
+        // Depth-first walk of the active hierarchy: graphics that take raycasts under an enabled canvas, inside every
+        // Mask/RectMask2D above them; and the PhysicsRaycasters met.
+        private static void Collect(Transform t, Vector2 point, Canvas root, Canvas sorting, List<RectTransform> clips,
             List<UIHit> hits, List<PhysicsRaycaster> raycasters, ref int order)
         {
             GameObject go = t.gameObject;
@@ -311,16 +297,9 @@ namespace UnityEngine.EventSystems
                 if (root == null)
                 {
                     root = canvas;
+                    sorting = canvas;
                     canvas.UpdateScreenTransform();
                 }
-                if (root == canvas || canvas.overrideSorting)
-                {
-                    sorting = canvas;
-                }
-            }
-            foreach (CanvasGroup group in go.GetComponents<CanvasGroup>())
-            {
-                blocked |= group.enabled && !group.blocksRaycasts;
             }
             if (root != null)
             {
@@ -333,7 +312,7 @@ namespace UnityEngine.EventSystems
                     clips = clips == null ? new List<RectTransform>() : new List<RectTransform>(clips);
                     clips.Add(rt);
                 }
-                if (!blocked && InView(cam, point))
+                if (InView(cam, point))
                 {
                     foreach (Graphic graphic in go.GetComponents<Graphic>())
                     {
@@ -353,7 +332,7 @@ namespace UnityEngine.EventSystems
             }
             for (int i = 0; i < t.childCount; i++)
             {
-                Collect(t.GetChild(i), point, root, sorting, blocked, clips, hits, raycasters, ref order);
+                Collect(t.GetChild(i), point, root, sorting, clips, hits, raycasters, ref order);
             }
         }
 

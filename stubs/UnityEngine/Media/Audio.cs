@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         private AudioClip m_Clip;
         private bool m_Loop;
-        private float m_Pitch = 1f;
         private bool m_PlayOnAwake = true;
         // Playback is not copied by Instantiate, as in Unity.
         [System.NonSerialized] private bool m_Playing;
@@ -81,7 +80,7 @@ namespace UnityEngine
             float now = Time.unscaledTime;
             if (m_Playing && !m_Paused)
             {
-                m_Time += System.Math.Max(0f, now - m_Mark) * m_Pitch;
+                m_Time += System.Math.Max(0f, now - m_Mark);
                 if (!m_Loop && m_Time >= m_Clip.length)
                 {
                     m_Playing = false;

@@ -32,7 +32,6 @@ namespace UnityEngine
         private bool m_Loop = true;
         private bool m_PlayOnAwake = true;
         private float m_StartLifetime = 5f;
-        private float m_SimulationSpeed = 1f;
 
         // Playback is not copied by Instantiate, as in Unity.
         [System.NonSerialized] private bool m_Playing;
@@ -81,7 +80,7 @@ namespace UnityEngine
             float now = Time.time;
             if (m_Playing)
             {
-                m_Time += System.Math.Max(0f, now - m_Mark) * m_SimulationSpeed;
+                m_Time += System.Math.Max(0f, now - m_Mark);
                 if (!m_Loop && m_Time >= m_Duration + m_StartLifetime)
                 {
                     m_Playing = false;

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI: Canvas (places a screen-space root over the screen or in front of its camera), CanvasGroup, RenderMode.
+// Stand-in for Unity UI: Canvas (places a screen-space root over the screen or in front of its camera), RenderMode.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -18,9 +18,6 @@ namespace UnityEngine
         [SerializeField] private Camera m_Camera;
         [SerializeField] private float m_PlaneDistance = 100f;
         [SerializeField] private int m_SortingOrder;
-        [SerializeField] private bool m_OverrideSorting;
-        [SerializeField] private float m_ScaleFactor = 1f;
-        [SerializeField] private float m_ReferencePixelsPerUnit = 100f;
 
         public RenderMode renderMode
         {
@@ -38,18 +35,6 @@ namespace UnityEngine
         {
             get { return m_SortingOrder; }
             set { m_SortingOrder = value; }
-        }
-
-        public bool overrideSorting
-        {
-            get { return m_OverrideSorting; }
-            set { m_OverrideSorting = value; }
-        }
-
-        public float referencePixelsPerUnit
-        {
-            get { return m_ReferencePixelsPerUnit; }
-            set { m_ReferencePixelsPerUnit = value; }
         }
 
         public bool isRootCanvas
@@ -119,23 +104,17 @@ namespace UnityEngine
             {
                 return;
             }
-            CanvasScaler scaler = GetComponent<CanvasScaler>();
-            if (scaler != null && scaler.enabled)
-            {
-                m_ScaleFactor = scaler.ComputeScaleFactor();
-            }
-            float s = m_ScaleFactor;
             Camera cam = m_RenderMode == RenderMode.ScreenSpaceCamera ? m_Camera : null;
             Vector2 pixels = cam != null ? new Vector2(cam.pixelWidth, cam.pixelHeight) : new Vector2(Screen.width, Screen.height);
             rt.anchorMin = Vector2.zero;
             rt.anchorMax = Vector2.zero;
             rt.pivot = new Vector2(0.5f, 0.5f);
-            rt.sizeDelta = pixels / s;
+            rt.sizeDelta = pixels;
             if (cam == null)
             {
                 rt.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
                 rt.rotation = Quaternion.identity;
-                SetWorldScale(rt, s);
+                SetWorldScale(rt, 1f);
                 return;
             }
             float d = Mathf.Clamp(m_PlaneDistance, cam.nearClipPlane, cam.farClipPlane);
@@ -155,24 +134,6 @@ namespace UnityEngine
                 parentScale.x != 0f ? scale / parentScale.x : scale,
                 parentScale.y != 0f ? scale / parentScale.y : scale,
                 parentScale.z != 0f ? scale / parentScale.z : scale);
-        }
-    }
-
-    public sealed class CanvasGroup : Behaviour
-    {
-        [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private bool m_BlocksRaycasts = true;
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return m_BlocksRaycasts; }
-            set { m_BlocksRaycasts = value; }
         }
     }
 }

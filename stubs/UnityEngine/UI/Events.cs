@@ -6,8 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
-    public delegate void UnityAction<T0>(T0 arg0);
-
     [Serializable]
     public class UnityEvent
     {
@@ -23,20 +21,6 @@ namespace UnityEngine.Events
             foreach (UnityAction call in m_Listeners)
             {
                 call();
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0>
-    {
-        private List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> call in m_Listeners)
-            {
-                call(arg0);
             }
         }
     }

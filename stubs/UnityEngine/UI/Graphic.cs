@@ -26,31 +26,8 @@ namespace UnityEngine.UI
             get { return transform as RectTransform; }
         }
 
-        // The nearest enabled Canvas above (or on) this object.
-        public Canvas canvas
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Canvas c = t.GetComponent<Canvas>();
-                    if (c != null && c.enabled)
-                    {
-                        return c;
-                    }
-                }
-                return null;
-            }
-        }
-
         public virtual void SetNativeSize()
         {
-        }
-
-        protected float CanvasPixelsPerUnit()
-        {
-            Canvas c = canvas;
-            return c != null ? c.referencePixelsPerUnit : 100f;
         }
     }
 

@@ -64,39 +64,6 @@ namespace UnityEngine.UI
             return Mathf.Max(1, Mathf.FloorToInt((inner + m_Spacing[axis] + 0.001f) / cell));
         }
 
-        // Columns (axis 0) or rows (axis 1) for the size the grid asks for.
-        private int LineCount(int count, int axis, bool preferred)
-        {
-            if (m_Constraint == Constraint.FixedColumnCount)
-            {
-                return axis == 0 ? m_ConstraintCount : Mathf.CeilToInt(count / (float)m_ConstraintCount - 0.001f);
-            }
-            if (m_Constraint == Constraint.FixedRowCount)
-            {
-                return axis == 1 ? m_ConstraintCount : Mathf.CeilToInt(count / (float)m_ConstraintCount - 0.001f);
-            }
-            if (axis == 0)
-            {
-                return preferred ? Mathf.CeilToInt(Mathf.Sqrt(count)) : 1;
-            }
-            return Mathf.CeilToInt(count / (float)FlexibleCount(0));
-        }
-
-        protected override float GetMinSize(List<RectTransform> children, int axis)
-        {
-            return SizeFor(LineCount(children.Count, axis, false), axis);
-        }
-
-        protected override float GetPreferredSize(List<RectTransform> children, int axis)
-        {
-            return SizeFor(LineCount(children.Count, axis, true), axis);
-        }
-
-        private float SizeFor(int lines, int axis)
-        {
-            return (axis == 0 ? m_Padding.horizontal : m_Padding.vertical) + (m_CellSize[axis] + m_Spacing[axis]) * lines - m_Spacing[axis];
-        }
-
         protected override void SetLayout(List<RectTransform> children, int axis)
         {
             int count = children.Count;

@@ -49,7 +49,7 @@ namespace UnityEngine.UI
             set { m_FillAmount = Mathf.Clamp01(value); }
         }
 
-        // The sprite's pixel size (at the canvas's reference pixels per unit).
+        // The sprite's pixel size (at the canvas's reference 100 pixels per unit).
         public override void SetNativeSize()
         {
             RectTransform rt = rectTransform;
@@ -57,7 +57,7 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            float pixelsPerUnit = m_Sprite.pixelsPerUnit / CanvasPixelsPerUnit();
+            float pixelsPerUnit = m_Sprite.pixelsPerUnit / 100f;
             rt.anchorMax = rt.anchorMin;
             rt.sizeDelta = new Vector2(m_Sprite.rect.width / pixelsPerUnit, m_Sprite.rect.height / pixelsPerUnit);
         }

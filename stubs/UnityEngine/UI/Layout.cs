@@ -1,4 +1,4 @@
-// Stand-in for Unity UI: RectOffset, LayoutGroup, ContentSizeFitter, LayoutElement, LayoutRebuilder.
+// Stand-in for Unity UI: RectOffset, LayoutGroup, LayoutRebuilder.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -94,11 +94,6 @@ namespace UnityEngine.UI
                 {
                     continue;
                 }
-                LayoutElement element = child.GetComponent<LayoutElement>();
-                if (element != null && element.enabled && element.ignoreLayout)
-                {
-                    continue;
-                }
                 result.Add(child);
             }
             return result;
@@ -130,27 +125,14 @@ namespace UnityEngine.UI
                 return;
             }
             List<RectTransform> children = RectChildren();
-            ContentSizeFitter fitter = GetComponent<ContentSizeFitter>();
             for (int axis = 0; axis < 2; axis++)
             {
-                if (fitter != null && fitter.enabled)
-                {
-                    ContentSizeFitter.FitMode mode = axis == 0 ? fitter.horizontalFit : fitter.verticalFit;
-                    if (mode != ContentSizeFitter.FitMode.Unconstrained)
-                    {
-                        rt.SetSizeWithCurrentAnchors((RectTransform.Axis)axis, mode == ContentSizeFitter.FitMode.MinSize ? GetMinSize(children, axis) : GetPreferredSize(children, axis));
-                    }
-                }
                 SetLayout(children, axis);
             }
             m_LastChildren = children;
             m_LastSize = rt.rect.size;
             m_Dirty = false;
         }
-
-        protected abstract float GetMinSize(List<RectTransform> children, int axis);
-
-        protected abstract float GetPreferredSize(List<RectTransform> children, int axis);
 
         protected abstract void SetLayout(List<RectTransform> children, int axis);
 
@@ -177,44 +159,6 @@ namespace UnityEngine.UI
             Vector2 anchoredPosition = rect.anchoredPosition;
             anchoredPosition[axis] = axis == 0 ? pos + size * rect.pivot[axis] : -pos - size * (1f - rect.pivot[axis]);
             rect.anchoredPosition = anchoredPosition;
-        }
-    }
-
-    // Sizes its RectTransform to the LayoutGroup on the same object (when that group lays out).
-    [RequireComponent(typeof(RectTransform))]
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode
-        {
-            Unconstrained,
-            MinSize,
-        }
-
-        [SerializeField] protected FitMode m_HorizontalFit = FitMode.Unconstrained;
-        [SerializeField] protected FitMode m_VerticalFit = FitMode.Unconstrained;
-
-        public FitMode horizontalFit
-        {
-            get { return m_HorizontalFit; }
-            set { m_HorizontalFit = value; }
-        }
-
-        public FitMode verticalFit
-        {
-            get { return m_VerticalFit; }
-            set { m_VerticalFit = value; }
-        }
-    }
-
-    [RequireComponent(typeof(RectTransform))]
-    public class LayoutElement : UIBehaviour
-    {
-        [SerializeField] private bool m_IgnoreLayout;
-
-        public bool ignoreLayout
-        {
-            get { return m_IgnoreLayout; }
-            set { m_IgnoreLayout = value; }
         }
     }
 

@@ -1,6 +1,4 @@
 // Stand-in for Unity UI: ScrollRect, drags its content within the viewport bounds (Elastic acts as Clamped), with inertia.
-using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -13,11 +11,6 @@ namespace UnityEngine.UI
             Elastic,
         }
 
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2>
-        {
-        }
-
         [SerializeField] private RectTransform m_Content;
         [SerializeField] private bool m_Horizontal = true;
         [SerializeField] private bool m_Vertical = true;
@@ -25,7 +18,6 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Inertia = true;
         [SerializeField] private float m_DecelerationRate = 0.135f;
         [SerializeField] private RectTransform m_Viewport;
-        [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         private Vector2 m_PointerStartLocalCursor;
         private Vector2 m_ContentStartPosition;
@@ -64,28 +56,6 @@ namespace UnityEngine.UI
         protected RectTransform viewRect
         {
             get { return m_Viewport != null ? m_Viewport : transform as RectTransform; }
-        }
-
-        public Vector2 normalizedPosition
-        {
-            get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-            set
-            {
-                SetNormalizedPosition(value.x, 0);
-                SetNormalizedPosition(value.y, 1);
-            }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return GetNormalizedPosition(0); }
-            set { SetNormalizedPosition(value, 0); }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return GetNormalizedPosition(1); }
-            set { SetNormalizedPosition(value, 1); }
         }
 
         protected override void OnEnable()
@@ -194,11 +164,7 @@ namespace UnityEngine.UI
                 Vector2 newVelocity = (m_Content.anchoredPosition - m_PrevPosition) / deltaTime;
                 m_Velocity = Vector2.Lerp(m_Velocity, newVelocity, deltaTime * 10f);
             }
-            if (m_Content.anchoredPosition != m_PrevPosition)
-            {
-                m_PrevPosition = m_Content.anchoredPosition;
-                m_OnValueChanged.Invoke(normalizedPosition);
-            }
+            m_PrevPosition = m_Content.anchoredPosition;
         }
 
         protected virtual void SetContentAnchoredPosition(Vector2 position)
@@ -289,39 +255,6 @@ namespace UnityEngine.UI
                 }
             }
             return offset;
-        }
-
-        private float GetNormalizedPosition(int axis)
-        {
-            UpdateBounds();
-            float contentSize = m_ContentMax[axis] - m_ContentMin[axis];
-            float viewSize = m_ViewMax[axis] - m_ViewMin[axis];
-            if (contentSize <= viewSize)
-            {
-                return m_ViewMin[axis] > m_ContentMin[axis] ? 1f : 0f;
-            }
-            return (m_ViewMin[axis] - m_ContentMin[axis]) / (contentSize - viewSize);
-        }
-
-        private void SetNormalizedPosition(float value, int axis)
-        {
-            if (m_Content == null)
-            {
-                return;
-            }
-            LayoutRebuilder.RebuildChanged(m_Content);
-            UpdateBounds();
-            float hiddenLength = (m_ContentMax[axis] - m_ContentMin[axis]) - (m_ViewMax[axis] - m_ViewMin[axis]);
-            float contentMinPosition = m_ViewMin[axis] - value * hiddenLength;
-            Vector2 position = m_Content.anchoredPosition;
-            float newPosition = position[axis] + contentMinPosition - m_ContentMin[axis];
-            if (Mathf.Abs(position[axis] - newPosition) > 0.01f)
-            {
-                position[axis] = newPosition;
-                m_Content.anchoredPosition = position;
-                m_Velocity[axis] = 0f;
-                UpdateBounds();
-            }
         }
     }
 }
