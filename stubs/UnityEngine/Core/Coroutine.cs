@@ -11,7 +11,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal const int kRunning = 0, kNextFrame = 1, kSeconds = 2, kEndOfFrame = 3, kCustom = 4, kCoroutine = 5, kAsync = 6;
+        internal const int kRunning = 0, kNextFrame = 1, kSeconds = 2, kEndOfFrame = 3, kCustom = 4, kCoroutine = 5;
 
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
@@ -154,10 +154,6 @@ namespace UnityEngine
                 {
                     c.m_Kind = Coroutine.kCustom;
                 }
-                else if (y is AsyncOperation)
-                {
-                    c.m_Kind = Coroutine.kAsync;
-                }
                 else if (y is IEnumerator)
                 {
                     Coroutine child = new Coroutine();
@@ -232,9 +228,6 @@ namespace UnityEngine
                             break;
                         case Coroutine.kSeconds:
                             ready = EngineLoop.s_Time >= c.m_Until - 1e-5;
-                            break;
-                        case Coroutine.kAsync:
-                            ready = ((AsyncOperation)c.m_Wait).isDone;
                             break;
                         case Coroutine.kCustom:
                             try

@@ -1,25 +1,9 @@
-// Stand-in for the Unity engine: Resources (the host's prefab table first, else a blank placeholder), AsyncOperation.
+// Stand-in for the Unity engine: Resources (the host's prefab table first, else a blank placeholder).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
-    {
-        Action<AsyncOperation> m_Completed;
-
-        public bool isDone { get; internal set; }
-
-        internal void Complete()
-        {
-            isDone = true;
-            Action<AsyncOperation> handlers = m_Completed;
-            m_Completed = null;
-            if (handlers != null)
-                handlers(this);
-        }
-    }
-
     public static class Resources
     {
         static Dictionary<(string, Type), Object> s_Placeholders = new Dictionary<(string, Type), Object>();
@@ -63,11 +47,8 @@ namespace UnityEngine
         {
         }
 
-        public static AsyncOperation UnloadUnusedAssets()
+        public static void UnloadUnusedAssets()
         {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
         }
 
         internal static void Clear()

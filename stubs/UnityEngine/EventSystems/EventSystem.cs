@@ -22,7 +22,6 @@ namespace UnityEngine.EventSystems
 
         [NonSerialized] private PointerEventData m_Pointer;
         [NonSerialized] private bool m_Pressed;
-        [NonSerialized] private GameObject m_LastPress;
 
 #pragma warning disable CA2255
         [ModuleInitializer]
@@ -109,31 +108,17 @@ namespace UnityEngine.EventSystems
             p.delta = Vector2.zero;
             p.pressPosition = screen;
             p.eligibleForClick = true;
-            p.useDragThreshold = true;
             p.dragging = false;
             p.pointerCurrentRaycast = FirstHit(screen);
             p.pointerPressRaycast = p.pointerCurrentRaycast;
             GameObject over = p.pointerCurrentRaycast.gameObject;
-            p.pointerEnter = over;
 
             GameObject newPressed = ExecuteEvents.ExecuteHierarchy(over, p, ExecuteEvents.pointerDownHandler);
             if (newPressed == null)
             {
                 newPressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             }
-            float time = Time.unscaledTime;
-            if (newPressed != null && newPressed == m_LastPress && time - p.clickTime < 0.3f)
-            {
-                p.clickCount++;
-            }
-            else
-            {
-                p.clickCount = 1;
-            }
-            p.clickTime = time;
             p.pointerPress = newPressed;
-            m_LastPress = newPressed;
-            p.rawPointerPress = over;
             p.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(over);
             if (p.pointerDrag != null)
             {
@@ -156,7 +141,7 @@ namespace UnityEngine.EventSystems
             {
                 return;
             }
-            if (!p.dragging && (!p.useDragThreshold || (p.pressPosition - p.position).sqrMagnitude >= m_DragThreshold * m_DragThreshold))
+            if (!p.dragging && (p.pressPosition - p.position).sqrMagnitude >= m_DragThreshold * m_DragThreshold)
             {
                 ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.beginDragHandler);
                 p.dragging = true;
@@ -168,7 +153,6 @@ namespace UnityEngine.EventSystems
                 {
                     ExecuteEvents.Execute(p.pointerPress, p, ExecuteEvents.pointerUpHandler);
                     p.pointerPress = null;
-                    p.rawPointerPress = null;
                 }
                 ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.dragHandler);
             }
@@ -195,14 +179,12 @@ namespace UnityEngine.EventSystems
             }
             p.eligibleForClick = false;
             p.pointerPress = null;
-            p.rawPointerPress = null;
             if (p.pointerDrag != null && p.dragging)
             {
                 ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.endDragHandler);
             }
             p.pointerDrag = null;
             p.dragging = false;
-            p.pointerEnter = null;
         }
 
         // Everything under the point, top first: UI graphics (overlay canvases, then by camera depth, canvas

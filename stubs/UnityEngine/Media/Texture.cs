@@ -4,9 +4,7 @@ namespace UnityEngine
     public enum TextureWrapMode
     {
         Repeat = 0,
-        Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3
+        Clamp = 1
     }
 
     public enum TextureFormat
@@ -14,9 +12,6 @@ namespace UnityEngine
         RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5,
-        RGB565 = 7,
-        DXT1 = 10,
-        ETC_RGB4 = 34,
     }
 
     public class Texture : Object

@@ -49,26 +49,9 @@ namespace UnityEngine
             }
         }
 
-        private bool HasAlpha
-        {
-            get
-            {
-                switch (m_Format)
-                {
-                    case TextureFormat.RGB24:
-                    case TextureFormat.RGB565:
-                    case TextureFormat.DXT1:
-                    case TextureFormat.ETC_RGB4:
-                        return false;
-                    default:
-                        return true;
-                }
-            }
-        }
-
         private Color32 Store(Color32 c)
         {
-            if (!HasAlpha)
+            if (m_Format == TextureFormat.RGB24)
             {
                 c.a = 255;
             }
@@ -90,12 +73,6 @@ namespace UnityEngine
             {
                 case TextureWrapMode.Clamp:
                     return v < 0 ? 0 : (v >= size ? size - 1 : v);
-                case TextureWrapMode.Mirror:
-                    int m = ((v % (2 * size)) + 2 * size) % (2 * size);
-                    return m < size ? m : 2 * size - 1 - m;
-                case TextureWrapMode.MirrorOnce:
-                    int a = v < 0 ? -v - 1 : v;
-                    return a >= size ? size - 1 : a;
                 default:
                     return ((v % size) + size) % size;
             }
@@ -207,7 +184,7 @@ namespace UnityEngine
         // PNG rows run top to bottom; texture rows run bottom to top.
         public byte[] EncodeToPNG()
         {
-            bool alpha = HasAlpha;
+            bool alpha = m_Format != TextureFormat.RGB24;
             PngBuilder builder = PngBuilder.Create(m_Width, m_Height, alpha);
             for (int y = 0; y < m_Height; y++)
             {

@@ -7,8 +7,7 @@ namespace UnityEngine
     public enum RenderMode
     {
         ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceCamera = 1
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -100,7 +99,7 @@ namespace UnityEngine
         internal void UpdateScreenTransform()
         {
             RectTransform rt = transform as RectTransform;
-            if (rt == null || m_RenderMode == RenderMode.WorldSpace || !isRootCanvas)
+            if (rt == null || !isRootCanvas)
             {
                 return;
             }

@@ -18,8 +18,7 @@ namespace UnityEngine.UI
         public enum Constraint
         {
             Flexible = 0,
-            FixedColumnCount = 1,
-            FixedRowCount = 2
+            FixedColumnCount = 1
         }
 
         [SerializeField] protected Corner m_StartCorner = Corner.UpperLeft;
@@ -85,14 +84,6 @@ namespace UnityEngine.UI
                 if (count > cellCountX)
                 {
                     cellCountY = count / cellCountX + (count % cellCountX > 0 ? 1 : 0);
-                }
-            }
-            else if (m_Constraint == Constraint.FixedRowCount)
-            {
-                cellCountY = m_ConstraintCount;
-                if (count > cellCountY)
-                {
-                    cellCountX = count / cellCountY + (count % cellCountY > 0 ? 1 : 0);
                 }
             }
             else

@@ -6,17 +6,12 @@ namespace UnityEngine.UI
         public enum Type
         {
             Simple,
-            Sliced,
-            Tiled,
             Filled
         }
 
         public enum FillMethod
         {
             Horizontal,
-            Vertical,
-            Radial90,
-            Radial180,
             Radial360
         }
 

@@ -1,20 +1,13 @@
-// Stand-in for Unity UI: ScrollRect, drags its content within the viewport bounds (Elastic acts as Clamped), with inertia.
+// Stand-in for Unity UI: ScrollRect, drags its content within the viewport bounds (clamped, as Unity's elastic settles), with inertia.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        public enum MovementType
-        {
-            Unrestricted,
-            Elastic,
-        }
-
         [SerializeField] private RectTransform m_Content;
         [SerializeField] private bool m_Horizontal = true;
         [SerializeField] private bool m_Vertical = true;
-        [SerializeField] private MovementType m_MovementType = MovementType.Elastic;
         [SerializeField] private bool m_Inertia = true;
         [SerializeField] private float m_DecelerationRate = 0.135f;
         [SerializeField] private RectTransform m_Viewport;
@@ -226,10 +219,6 @@ namespace UnityEngine.UI
         private Vector2 CalculateOffset(Vector2 delta)
         {
             Vector2 offset = Vector2.zero;
-            if (m_MovementType == MovementType.Unrestricted)
-            {
-                return offset;
-            }
             Vector2 min = m_ContentMin + delta;
             Vector2 max = m_ContentMax + delta;
             if (m_Horizontal)
