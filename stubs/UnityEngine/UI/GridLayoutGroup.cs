@@ -1,28 +1,16 @@
-// Stand-in for Unity UI: GridLayoutGroup, puts its active children in cells (Unity's placement rules).
+// Stand-in for Unity UI: GridLayoutGroup, puts its active children in cells from the upper left, row by row.
 using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner
-        {
-            UpperLeft = 0,
-        }
-
-        public enum Axis
-        {
-            Horizontal = 0,
-        }
-
         public enum Constraint
         {
             Flexible = 0,
             FixedColumnCount = 1
         }
 
-        [SerializeField] protected Corner m_StartCorner = Corner.UpperLeft;
-        [SerializeField] protected Axis m_StartAxis = Axis.Horizontal;
         [SerializeField] protected Vector2 m_CellSize = new Vector2(100f, 100f);
         [SerializeField] protected Vector2 m_Spacing = Vector2.zero;
         [SerializeField] protected Constraint m_Constraint = Constraint.Flexible;
@@ -76,56 +64,11 @@ namespace UnityEngine.UI
                 }
                 return;
             }
-            int cellCountX = 1;
-            int cellCountY = 1;
-            if (m_Constraint == Constraint.FixedColumnCount)
-            {
-                cellCountX = m_ConstraintCount;
-                if (count > cellCountX)
-                {
-                    cellCountY = count / cellCountX + (count % cellCountX > 0 ? 1 : 0);
-                }
-            }
-            else
-            {
-                cellCountX = FlexibleCount(0);
-                cellCountY = FlexibleCount(1);
-            }
-            int cornerX = (int)m_StartCorner % 2;
-            int cornerY = (int)m_StartCorner / 2;
-            int cellsPerMainAxis;
-            int actualCellCountX;
-            int actualCellCountY;
-            if (m_StartAxis == Axis.Horizontal)
-            {
-                cellsPerMainAxis = cellCountX;
-                actualCellCountX = Mathf.Clamp(cellCountX, 1, count);
-                actualCellCountY = Mathf.Clamp(cellCountY, 1, Mathf.CeilToInt(count / (float)cellsPerMainAxis));
-            }
-            else
-            {
-                cellsPerMainAxis = cellCountY;
-                actualCellCountY = Mathf.Clamp(cellCountY, 1, count);
-                actualCellCountX = Mathf.Clamp(cellCountX, 1, Mathf.CeilToInt(count / (float)cellsPerMainAxis));
-            }
-            Vector2 requiredSpace = new Vector2(
-                actualCellCountX * m_CellSize.x + (actualCellCountX - 1) * m_Spacing.x,
-                actualCellCountY * m_CellSize.y + (actualCellCountY - 1) * m_Spacing.y);
-            Vector2 startOffset = new Vector2(GetStartOffset(0, requiredSpace.x), GetStartOffset(1, requiredSpace.y));
+            int columns = m_Constraint == Constraint.FixedColumnCount ? m_ConstraintCount : FlexibleCount(0);
             for (int i = 0; i < count; i++)
             {
-                int positionX = m_StartAxis == Axis.Horizontal ? i % cellsPerMainAxis : i / cellsPerMainAxis;
-                int positionY = m_StartAxis == Axis.Horizontal ? i / cellsPerMainAxis : i % cellsPerMainAxis;
-                if (cornerX == 1)
-                {
-                    positionX = actualCellCountX - 1 - positionX;
-                }
-                if (cornerY == 1)
-                {
-                    positionY = actualCellCountY - 1 - positionY;
-                }
-                SetChildAlongAxis(children[i], 0, startOffset.x + (m_CellSize.x + m_Spacing.x) * positionX, m_CellSize.x);
-                SetChildAlongAxis(children[i], 1, startOffset.y + (m_CellSize.y + m_Spacing.y) * positionY, m_CellSize.y);
+                SetChildAlongAxis(children[i], 0, m_Padding.left + (m_CellSize.x + m_Spacing.x) * (i % columns), m_CellSize.x);
+                SetChildAlongAxis(children[i], 1, m_Padding.top + (m_CellSize.y + m_Spacing.y) * (i / columns), m_CellSize.y);
             }
         }
     }

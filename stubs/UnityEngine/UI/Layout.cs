@@ -49,7 +49,6 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : UIBehaviour
     {
         [SerializeField] protected RectOffset m_Padding = new RectOffset();
-        [SerializeField] protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
 
         [NonSerialized] private List<RectTransform> m_LastChildren;
         [NonSerialized] private Vector2 m_LastSize;
@@ -135,18 +134,6 @@ namespace UnityEngine.UI
         }
 
         protected abstract void SetLayout(List<RectTransform> children, int axis);
-
-        protected float GetAlignmentOnAxis(int axis)
-        {
-            return axis == 0 ? ((int)m_ChildAlignment % 3) * 0.5f : ((int)m_ChildAlignment / 3) * 0.5f;
-        }
-
-        protected float GetStartOffset(int axis, float requiredSpaceWithoutPadding)
-        {
-            float requiredSpace = requiredSpaceWithoutPadding + (axis == 0 ? m_Padding.horizontal : m_Padding.vertical);
-            float surplusSpace = rectTransform.rect.size[axis] - requiredSpace;
-            return (axis == 0 ? m_Padding.left : m_Padding.top) + surplusSpace * GetAlignmentOnAxis(axis);
-        }
 
         // Anchors the child to the top-left corner and puts it pos units from the left (x) or top (y) edge.
         protected static void SetChildAlongAxis(RectTransform rect, int axis, float pos, float size)

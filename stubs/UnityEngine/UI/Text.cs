@@ -1,12 +1,4 @@
-// Stand-in for Unity UI: Text (keeps the string and font settings; nothing is drawn), TextAnchor.
-namespace UnityEngine
-{
-    public enum TextAnchor
-    {
-        UpperLeft = 0,
-    }
-}
-
+// Stand-in for Unity UI: Text (keeps the string and font settings; nothing is drawn).
 namespace UnityEngine.UI
 {
     public class Text : MaskableGraphic
