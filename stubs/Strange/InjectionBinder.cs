@@ -6,15 +6,11 @@ using UnityEngine;
 
 namespace strange.extensions.injector.api
 {
-    public interface IInjectionBinder
+    public interface ICrossContextInjectionBinder
     {
         IInjectionBinding Bind<T>();
         T GetInstance<T>();
         void InjectInto(object target);
-    }
-
-    public interface ICrossContextInjectionBinder : IInjectionBinder
-    {
     }
 
     public interface IInjectionBinding
