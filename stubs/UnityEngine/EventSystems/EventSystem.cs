@@ -20,10 +20,8 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] private int m_DragThreshold = 5;
 
-        [NonSerialized] private GameObject m_CurrentSelected;
         [NonSerialized] private PointerEventData m_Pointer;
         [NonSerialized] private bool m_Pressed;
-        [NonSerialized] private GameObject m_LastPress;
 
 #pragma warning disable CA2255
         [ModuleInitializer]
@@ -59,11 +57,6 @@ namespace UnityEngine.EventSystems
         {
             m_Pressed = false;
             base.OnDisable();
-        }
-
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
-        {
-            m_CurrentSelected = selected;
         }
 
         public bool IsPointerOverGameObject()
@@ -115,37 +108,17 @@ namespace UnityEngine.EventSystems
             p.delta = Vector2.zero;
             p.pressPosition = screen;
             p.eligibleForClick = true;
-            p.useDragThreshold = true;
             p.dragging = false;
             p.pointerCurrentRaycast = FirstHit(screen);
             p.pointerPressRaycast = p.pointerCurrentRaycast;
             GameObject over = p.pointerCurrentRaycast.gameObject;
-            p.pointerEnter = over;
-
-            Selectable selectable = over != null ? over.GetComponentInParent<Selectable>() : null;
-            if (selectable == null || selectable.gameObject != m_CurrentSelected)
-            {
-                SetSelectedGameObject(null, p);
-            }
 
             GameObject newPressed = ExecuteEvents.ExecuteHierarchy(over, p, ExecuteEvents.pointerDownHandler);
             if (newPressed == null)
             {
                 newPressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             }
-            float time = Time.unscaledTime;
-            if (newPressed != null && newPressed == m_LastPress && time - p.clickTime < 0.3f)
-            {
-                p.clickCount++;
-            }
-            else
-            {
-                p.clickCount = 1;
-            }
-            p.clickTime = time;
             p.pointerPress = newPressed;
-            m_LastPress = newPressed;
-            p.rawPointerPress = over;
             p.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(over);
             if (p.pointerDrag != null)
             {
@@ -168,7 +141,7 @@ namespace UnityEngine.EventSystems
             {
                 return;
             }
-            if (!p.dragging && (!p.useDragThreshold || (p.pressPosition - p.position).sqrMagnitude >= m_DragThreshold * m_DragThreshold))
+            if (!p.dragging && (p.pressPosition - p.position).sqrMagnitude >= m_DragThreshold * m_DragThreshold)
             {
                 ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.beginDragHandler);
                 p.dragging = true;
@@ -180,7 +153,6 @@ namespace UnityEngine.EventSystems
                 {
                     ExecuteEvents.Execute(p.pointerPress, p, ExecuteEvents.pointerUpHandler);
                     p.pointerPress = null;
-                    p.rawPointerPress = null;
                 }
                 ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.dragHandler);
             }
@@ -207,14 +179,12 @@ namespace UnityEngine.EventSystems
             }
             p.eligibleForClick = false;
             p.pointerPress = null;
-            p.rawPointerPress = null;
             if (p.pointerDrag != null && p.dragging)
             {
                 ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.endDragHandler);
             }
             p.pointerDrag = null;
             p.dragging = false;
-            p.pointerEnter = null;
         }
 
         // Everything under the point, top first: UI graphics (overlay canvases, then by camera depth, canvas
@@ -231,17 +201,15 @@ namespace UnityEngine.EventSystems
             {
                 if (go != null && go.transform.parent == null)
                 {
-                    Collect(go.transform, point, null, null, false, null, hits, raycasters, ref order);
+                    Collect(go.transform, point, null, null, null, hits, raycasters, ref order);
                 }
             }
             hits.Sort(CompareHits);
             foreach (UIHit hit in hits)
             {
-                Canvas root = hit.sortingCanvas.rootCanvas;
                 raycastResults.Add(new RaycastResult
                 {
                     gameObject = hit.graphic.gameObject,
-                    module = root.GetComponent<GraphicRaycaster>(),
                     m_Camera = hit.camera
                 });
             }
@@ -291,9 +259,9 @@ namespace UnityEngine.EventSystems
             return b.order.CompareTo(a.order);
         }
 
-        // Depth-first walk of the active hierarchy: graphics that take raycasts under an enabled canvas, not under a
-        // CanvasGroup that blocks none, inside every Mask/RectMask2D above them; and the PhysicsRaycasters met.
-        private static void Collect(Transform t, Vector2 point, Canvas root, Canvas sorting, bool blocked, List<RectTransform> clips,
+        // Depth-first walk of the active hierarchy: graphics that take raycasts under an enabled canvas, inside every
+        // Mask/RectMask2D above them; and the PhysicsRaycasters met.
+        private static void Collect(Transform t, Vector2 point, Canvas root, Canvas sorting, List<RectTransform> clips,
             List<UIHit> hits, List<PhysicsRaycaster> raycasters, ref int order)
         {
             GameObject go = t.gameObject;
@@ -311,16 +279,9 @@ namespace UnityEngine.EventSystems
                 if (root == null)
                 {
                     root = canvas;
+                    sorting = canvas;
                     canvas.UpdateScreenTransform();
                 }
-                if (root == canvas || canvas.overrideSorting)
-                {
-                    sorting = canvas;
-                }
-            }
-            foreach (CanvasGroup group in go.GetComponents<CanvasGroup>())
-            {
-                blocked |= group.enabled && !group.blocksRaycasts;
             }
             if (root != null)
             {
@@ -333,7 +294,7 @@ namespace UnityEngine.EventSystems
                     clips = clips == null ? new List<RectTransform>() : new List<RectTransform>(clips);
                     clips.Add(rt);
                 }
-                if (!blocked && InView(cam, point))
+                if (InView(cam, point))
                 {
                     foreach (Graphic graphic in go.GetComponents<Graphic>())
                     {
@@ -353,7 +314,7 @@ namespace UnityEngine.EventSystems
             }
             for (int i = 0; i < t.childCount; i++)
             {
-                Collect(t.GetChild(i), point, root, sorting, blocked, clips, hits, raycasters, ref order);
+                Collect(t.GetChild(i), point, root, sorting, clips, hits, raycasters, ref order);
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI: RectOffset, LayoutGroup, ContentSizeFitter, LayoutElement, LayoutRebuilder.
+// Stand-in for Unity UI: RectOffset, LayoutGroup, LayoutRebuilder.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -49,7 +49,6 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : UIBehaviour
     {
         [SerializeField] protected RectOffset m_Padding = new RectOffset();
-        [SerializeField] protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
 
         [NonSerialized] private List<RectTransform> m_LastChildren;
         [NonSerialized] private Vector2 m_LastSize;
@@ -94,11 +93,6 @@ namespace UnityEngine.UI
                 {
                     continue;
                 }
-                LayoutElement element = child.GetComponent<LayoutElement>();
-                if (element != null && element.enabled && element.ignoreLayout)
-                {
-                    continue;
-                }
                 result.Add(child);
             }
             return result;
@@ -130,17 +124,8 @@ namespace UnityEngine.UI
                 return;
             }
             List<RectTransform> children = RectChildren();
-            ContentSizeFitter fitter = GetComponent<ContentSizeFitter>();
             for (int axis = 0; axis < 2; axis++)
             {
-                if (fitter != null && fitter.enabled)
-                {
-                    ContentSizeFitter.FitMode mode = axis == 0 ? fitter.horizontalFit : fitter.verticalFit;
-                    if (mode != ContentSizeFitter.FitMode.Unconstrained)
-                    {
-                        rt.SetSizeWithCurrentAnchors((RectTransform.Axis)axis, mode == ContentSizeFitter.FitMode.MinSize ? GetMinSize(children, axis) : GetPreferredSize(children, axis));
-                    }
-                }
                 SetLayout(children, axis);
             }
             m_LastChildren = children;
@@ -148,23 +133,7 @@ namespace UnityEngine.UI
             m_Dirty = false;
         }
 
-        protected abstract float GetMinSize(List<RectTransform> children, int axis);
-
-        protected abstract float GetPreferredSize(List<RectTransform> children, int axis);
-
         protected abstract void SetLayout(List<RectTransform> children, int axis);
-
-        protected float GetAlignmentOnAxis(int axis)
-        {
-            return axis == 0 ? ((int)m_ChildAlignment % 3) * 0.5f : ((int)m_ChildAlignment / 3) * 0.5f;
-        }
-
-        protected float GetStartOffset(int axis, float requiredSpaceWithoutPadding)
-        {
-            float requiredSpace = requiredSpaceWithoutPadding + (axis == 0 ? m_Padding.horizontal : m_Padding.vertical);
-            float surplusSpace = rectTransform.rect.size[axis] - requiredSpace;
-            return (axis == 0 ? m_Padding.left : m_Padding.top) + surplusSpace * GetAlignmentOnAxis(axis);
-        }
 
         // Anchors the child to the top-left corner and puts it pos units from the left (x) or top (y) edge.
         protected static void SetChildAlongAxis(RectTransform rect, int axis, float pos, float size)
@@ -177,44 +146,6 @@ namespace UnityEngine.UI
             Vector2 anchoredPosition = rect.anchoredPosition;
             anchoredPosition[axis] = axis == 0 ? pos + size * rect.pivot[axis] : -pos - size * (1f - rect.pivot[axis]);
             rect.anchoredPosition = anchoredPosition;
-        }
-    }
-
-    // Sizes its RectTransform to the LayoutGroup on the same object (when that group lays out).
-    [RequireComponent(typeof(RectTransform))]
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode
-        {
-            Unconstrained,
-            MinSize,
-        }
-
-        [SerializeField] protected FitMode m_HorizontalFit = FitMode.Unconstrained;
-        [SerializeField] protected FitMode m_VerticalFit = FitMode.Unconstrained;
-
-        public FitMode horizontalFit
-        {
-            get { return m_HorizontalFit; }
-            set { m_HorizontalFit = value; }
-        }
-
-        public FitMode verticalFit
-        {
-            get { return m_VerticalFit; }
-            set { m_VerticalFit = value; }
-        }
-    }
-
-    [RequireComponent(typeof(RectTransform))]
-    public class LayoutElement : UIBehaviour
-    {
-        [SerializeField] private bool m_IgnoreLayout;
-
-        public bool ignoreLayout
-        {
-            get { return m_IgnoreLayout; }
-            set { m_IgnoreLayout = value; }
         }
     }
 
