@@ -23,11 +23,6 @@ public class CCGuideManager : MonoBehaviour
 
     private void Awake()
     {
-        if (m_Hand == null)
-        {
-            m_Hand = transform.childCount > 0 ? transform.GetChild(0) : new GameObject("hand").transform;
-            m_Hand.SetParent(transform, false);
-        }
         m_HandScale = m_Hand.localScale;
         m_Hand.gameObject.SetActive(false);
     }

@@ -199,10 +199,6 @@ public class GameMainController : MonoBehaviour
         tGo.name = pKey;
         tGo.transform.SetAsLastSibling();
         CCPopupView tPopup = tGo.GetComponent<CCPopupView>();
-        if (tPopup == null)
-        {
-            tPopup = tGo.AddComponent<CCPopupView>();
-        }
         tPopup.popupkey = pKey;
         m_Popups.Add(tPopup);
     }
@@ -428,11 +424,6 @@ public class GameMainController : MonoBehaviour
         GameObject tGo = Instantiate(Resources.Load<GameObject>("GuideHand"), GetPopupRoot());
         tGo.name = "GuideHand";
         tGo.transform.SetAsLastSibling();
-        CCGuideManager tGuide = tGo.GetComponent<CCGuideManager>();
-        if (tGuide == null)
-        {
-            tGuide = tGo.AddComponent<CCGuideManager>();
-        }
-        return tGuide;
+        return tGo.GetComponent<CCGuideManager>();
     }
 }

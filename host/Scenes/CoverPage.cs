@@ -29,12 +29,14 @@ namespace Host
             Build.Set(manager, "m_StartBtnAnim", Build.Clips(start.gameObject, "cover_start_button"));
         }
 
-        // The guide's hand: a blank image that takes no touches.
+        // The guide with its hand: a blank image that takes no touches.
         [Prefab("GuideHand")]
         static GameObject GuideHand(string name)
         {
             GameObject root = Build.Prefab(name, true);
-            Build.Ui("hand", root).GetComponent<Image>().raycastTarget = false;
+            GameObject hand = Build.Ui("hand", root);
+            hand.GetComponent<Image>().raycastTarget = false;
+            Build.Set(root.AddComponent<CCGuideManager>(), "m_Hand", hand.transform);
             return root;
         }
     }
