@@ -26,6 +26,19 @@ namespace Host
             return root;
         }
 
+        // A white texture of that size (the engine's blank placeholder is only 4 x 4).
+        public static Texture2D Blank(string name, int size)
+        {
+            Texture2D t = new Texture2D(size, size);
+            t.name = name;
+            Color32[] px = new Color32[size * size];
+            for (int i = 0; i < px.Length; i++)
+                px[i] = new Color32(255, 255, 255, 255);
+            t.SetPixels32(px);
+            t.Apply();
+            return t;
+        }
+
         // A child (parented before its components, so it wakes with its root).
         public static GameObject Go(string name, Transform parent, params Type[] components)
         {

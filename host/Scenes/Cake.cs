@@ -219,25 +219,13 @@ namespace Host
         [Prefab("cakedesign_patten_*")]
         static Texture2D Patten(string name)
         {
-            return Blank(name, 256);
+            return Build.Blank(name, 256);
         }
 
         [Prefab("brush/brush_cream_*")]
         static Texture2D Brush(string name)
         {
-            return Blank(name.Substring(6), 32);
-        }
-
-        static Texture2D Blank(string name, int size)
-        {
-            Texture2D t = new Texture2D(size, size);
-            t.name = name;
-            Color32[] px = new Color32[size * size];
-            for (int i = 0; i < px.Length; i++)
-                px[i] = new Color32(255, 255, 255, 255);
-            t.SetPixels32(px);
-            t.Apply();
-            return t;
+            return Build.Blank(name.Substring(6), 32);
         }
     }
 }

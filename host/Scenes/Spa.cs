@@ -22,7 +22,7 @@ namespace Host
             GameObject head = Build.Go("HeadCollider", data, new Vector3(0, 0, -0.1f), typeof(MeshCollider));
             head.transform.localScale = Vector3.one * 0.3f;
             Build.Set(face, "m_HeadCollider", head.GetComponent<MeshCollider>());
-            Build.Set(face, "m_BrushMask", Blank(8));
+            Build.Set(face, "m_BrushMask", Build.Blank("spa_brush", 8));
             Build.Set(face, "m_Guide", Build.Go("Guide", data).transform);
             Build.Set(face, "m_FaceEffect", Particles("FaceEffect", data, false));
             SpaParticleControl particles = data.GetComponent<SpaParticleControl>();
@@ -114,7 +114,7 @@ namespace Host
             if (tool is SpaCleanserButton || tool is SpaPimpleButton || tool is SpaPouchButton || tool is SpaConcealerButton)
             {
                 Build.Set(tool, "m_category", category);
-                Build.Set(tool, "brushMask", Blank(31));
+                Build.Set(tool, "brushMask", Build.Blank("spa_brush", 31));
                 Build.Set(tool, "canvasMask", Resources.Load<Texture2D>("spa/spa_" + category.ToString().ToLower()));
             }
             if (tool is SpaConcealerButton)
@@ -143,19 +143,6 @@ namespace Host
             main.playOnAwake = false;
             main.loop = loop;
             return ps;
-        }
-
-        // A white brush texture of that size (the engine's blank placeholder is only 4 x 4).
-        static Texture2D Blank(int size)
-        {
-            Texture2D t = new Texture2D(size, size);
-            t.name = "spa_brush";
-            Color32[] px = new Color32[size * size];
-            for (int i = 0; i < px.Length; i++)
-                px[i] = new Color32(255, 255, 255, 255);
-            t.SetPixels32(px);
-            t.Apply();
-            return t;
         }
     }
 }
