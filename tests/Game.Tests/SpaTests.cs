@@ -153,7 +153,6 @@ namespace Game.Tests
             Assert.Equal("Slot0", strip.parent.name);
         }
 
-
         [Fact]
         public void ConcealerAndPouchTickTheirPointsAndReportWhenAllAreTicked()
         {
