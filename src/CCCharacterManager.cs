@@ -111,6 +111,7 @@ public class CCCharacterManager : MonoBehaviour
             items.Add(data.ToString());
         }
         GameData.Instance.recordStateModel.SetData(DressKeyPrefix + character.CharacterID, string.Join(ItemSeparator.ToString(), items));
+        GownDesignData.Instance.Save();
     }
 
     /// <summary>

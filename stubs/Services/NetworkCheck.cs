@@ -1,4 +1,5 @@
-// Stand-in for the plug-in's network check: always connected, the same on every machine.
+// Stand-in for the plug-in's network check: answers from the machine's network interfaces.
+using System.Net.NetworkInformation;
 using UnityEngine;
 
 namespace TabTale
@@ -7,7 +8,7 @@ namespace TabTale
     {
         public bool HasInternetConnection()
         {
-            return true;
+            return NetworkInterface.GetIsNetworkAvailable();
         }
 
         public void ShowNoConnectionPopup()

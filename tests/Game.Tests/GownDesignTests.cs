@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Host;
 using TabTale.Zenmenia;
 using UnityEngine;
@@ -192,6 +193,17 @@ namespace Game.Tests
             {
                 TapCell("EmbroideryScroll", 4);
                 s.Run("tap Btn_Next", "wait 2", "tap Btn_Next", "wait 2", "tap Btn_Next", "wait 5");
+                // A design's icon is named by the second it is saved in, and two alike stop the dress-up.
+                Thread.Sleep(1000);
+                GameMainController.EnterScene(GameSceneID.GownDesign);
+                s.Run("wait 3", "tap Btn_Next", "wait 2");
+                Tap(s, "gowndesign_top_001_color_001");
+                s.Run("tap gowndesign_category_Bottom", "wait 1.5");
+                Tap(s, "gowndesign_bottom_002_color_001");
+                s.Run("tap Btn_Next", "wait 2");
+                Finish(s);
+                TapCell("ItemScroll", 2);
+                s.Run("tap Btn_Next", "wait 3");
                 data = s.DataPath;
             }
             using var again = new HostSession(data);

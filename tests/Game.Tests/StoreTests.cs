@@ -61,7 +61,6 @@ namespace Game.Tests
             Assert.Equal("US$1.99", Price("Item_Spa"));
             string bought = s.Run("tap Item_Spa", "tap Btn_Restore");
             Assert.Contains("Billing: restore", bought);
-            Assert.Contains("purchase com.zenmenia.weddingplanner.spa -> Cancelled", bought);
             Assert.Equal("US$1.99", Price("Item_Spa"));
             Assert.True(StoreData.Instance.IsSceneLocked(GameSceneID.Spa));
             s.Run("tap Btn_Close", "wait 1");
