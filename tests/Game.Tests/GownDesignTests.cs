@@ -68,6 +68,20 @@ namespace Game.Tests
             s.Run("tap Btn_Next", "wait 2", "tap Btn_Next", "wait 2", "tap Btn_Next", "wait 5");
         }
 
+        // A second design, top 1 and bottom 2 with the first fabric.
+        private static void DesignAgain(HostSession s)
+        {
+            // A design's icon is named by the second it is saved in, and two alike stop the dress-up.
+            Thread.Sleep(1000);
+            GameMainController.EnterScene(GameSceneID.GownDesign);
+            s.Run("wait 3", "tap Btn_Next", "wait 2");
+            Tap(s, "gowndesign_top_001_color_001");
+            s.Run("tap gowndesign_category_Bottom", "wait 1.5");
+            Tap(s, "gowndesign_bottom_002_color_001");
+            s.Run("tap Btn_Next", "wait 2");
+            Finish(s);
+        }
+
         [Fact]
         public void EachRulerDropOnItsTargetMeasuresItThenTheLastLeadsToShape()
         {
@@ -155,13 +169,7 @@ namespace Game.Tests
             Assert.True(File.Exists(first.GetIconPath()));
             Assert.Contains("gown_design_data", File.ReadAllText(Path.Combine(s.DataPath, "persistent/DB/game.db")));
 
-            GameMainController.EnterScene(GameSceneID.GownDesign);
-            s.Run("wait 3", "tap Btn_Next", "wait 2");
-            Tap(s, "gowndesign_top_001_color_001");
-            s.Run("tap gowndesign_category_Bottom", "wait 1.5");
-            Tap(s, "gowndesign_bottom_002_color_001");
-            s.Run("tap Btn_Next", "wait 2");
-            Finish(s);
+            DesignAgain(s);
             Assert.Equal(GameSceneID.Dress_Bride, GameData.Instance.CurSceneID);
             Assert.Equal(2, GownDesignData.Instance.dressDataList.Count);
             int icon = GownDesignData.Instance.dressDataList[0].iconIndex;
@@ -193,15 +201,7 @@ namespace Game.Tests
             {
                 TapCell("EmbroideryScroll", 4);
                 s.Run("tap Btn_Next", "wait 2", "tap Btn_Next", "wait 2", "tap Btn_Next", "wait 5");
-                // A design's icon is named by the second it is saved in, and two alike stop the dress-up.
-                Thread.Sleep(1000);
-                GameMainController.EnterScene(GameSceneID.GownDesign);
-                s.Run("wait 3", "tap Btn_Next", "wait 2");
-                Tap(s, "gowndesign_top_001_color_001");
-                s.Run("tap gowndesign_category_Bottom", "wait 1.5");
-                Tap(s, "gowndesign_bottom_002_color_001");
-                s.Run("tap Btn_Next", "wait 2");
-                Finish(s);
+                DesignAgain(s);
                 TapCell("ItemScroll", 2);
                 s.Run("tap Btn_Next", "wait 3");
                 data = s.DataPath;
