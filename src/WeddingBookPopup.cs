@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using TabTale;
 using TabTale.Zenmenia;
@@ -45,11 +46,11 @@ public class WeddingBookPopup : CCPopupView
         }
         else
         {
-            // Parsed with the current culture, matching ToString below; a culture change between
-            // runs can make Parse throw.
-            mLastOpenTime = System.DateTime.Parse(tTimeString);
+            // Parsed with the invariant culture, matching ToString below, so a culture change
+            // between runs leaves it readable.
+            mLastOpenTime = System.DateTime.Parse(tTimeString, CultureInfo.InvariantCulture);
         }
-        GameData.Instance.recordStateModel.SetData(tCloseTimeStoreKey, System.DateTime.Now.ToString());
+        GameData.Instance.recordStateModel.SetData(tCloseTimeStoreKey, System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
     }
 
     protected override float Show()

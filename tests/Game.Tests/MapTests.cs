@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using Host;
 using TabTale.Zenmenia;
@@ -129,6 +130,27 @@ namespace Game.Tests
             s.Run("tap Book_Cake", "wait 2");
             Assert.Null(GameHost.Find("WeddingBookPopup"));
             Assert.Equal(GameSceneID.Cakedesign, Scene);
+        }
+
+        [Fact]
+        public void AlbumOpensAgainAfterTheRegionChanges()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                using var s = AtMap(3);
+                CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+                s.Run("tap Btn_Close", "tap Btn_WeddingBook", "wait 1", "tap Btn_Close", "wait 1");
+                string shot = CharacterSnapshotControl.SnapShotPath(SnapshotPath.WeddingBookIcon, SnapShotPathModel.Read);
+                File.Copy(shot, CharacterSnapshotControl.WeddingBookSnapPath(GameSceneID.Dress_Bride, SnapShotPathModel.Write));
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                s.Run("tap Btn_WeddingBook", "wait 1");
+                Assert.NotNull(GameHost.Find("Book_BrideDress").GetComponent<Image>().sprite);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
