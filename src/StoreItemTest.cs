@@ -57,7 +57,7 @@ public class StoreItemTest : CCPopupView{
 		{
 			Debug.LogWarning("Is Already Buy Item");
 		}
-		else
+		else if (m_ItemConfig != null)
 		{
 			Debug.Log("=============1");
 			if(m_Network.HasInternetConnection()){
@@ -169,7 +169,7 @@ public class StoreItemTest : CCPopupView{
 				price.text = GameLocalization.Get("txt_store_product_unlocked");
 			}
 			// The owned no-ads label gets its own vertical offset.
-			if (ProductID.Equals (GameProductID.NoAds)) {
+			if (Name != null && ProductID.Equals (GameProductID.NoAds)) {
 				Name.transform.localPosition = new Vector3 (0, 3.6f, 0);
 			}
 		}
@@ -184,7 +184,7 @@ public class StoreItemTest : CCPopupView{
 				}
 				if (Name != null) { 
 					Name.text = GameLocalization.Get("txt_store_no_ads");
-					price.gameObject.SetActive(false);
+					price.gameObject.SetActive(true);
 				}
 			}
 		}

@@ -163,8 +163,15 @@ namespace Game.Tests
             Text price = new GameObject("Price").AddComponent<Text>();
             Build.Set(view, "price", price);
             Build.Set(view, "m_StoreItemID", GameProductID.Spa);
+            StoreItemTest noAds = new GameObject("NoAds").AddComponent<StoreItemTest>();
+            Text noAdsPrice = new GameObject("Price").AddComponent<Text>();
+            Build.Set(noAds, "price", noAdsPrice);
+            Build.Set(noAds, "Name", new GameObject("Name").AddComponent<Text>());
+            Build.Set(noAds, "m_StoreItemID", GameProductID.NoAds);
             s.Run("wait 1");
             Assert.Equal("US$ 1.99", price.text);
+            Assert.True(noAdsPrice.gameObject.activeSelf);
+            Assert.Equal("US$ 1.99", noAdsPrice.text);
             view.OnPurchase(HostSession.Get<ItemConfigModel>().GetItem(StoreData.Instance.GetProductKey(GameProductID.CoverShoot)));
             Assert.True(StoreData.Instance.IsSceneLocked(GameSceneID.Spa));
             view.OnPurchase(HostSession.Get<ItemConfigModel>().GetItem(StoreData.Instance.GetProductKey(GameProductID.Spa)));
