@@ -72,7 +72,7 @@ public struct Range {
 		max = temp;
 	}
 	
-	public static void Sort( Range range ) {
+	public static void Sort( ref Range range ) {
 		float temp= range.min;
 		if (range.min > range.max) {
 			range.min = range.max;
