@@ -218,7 +218,7 @@ public class CCFlurry
 		}
 
 		string sceneName = CCFlurry.SceneName(pID);
-		OnPurchase(sceneName);
+		OnPurchase(sceneName, StoreName(pStore));
 	}
 
 	// Flurry's helper : Store name
@@ -242,7 +242,7 @@ public class CCFlurry
 			case CCStoreType.ItemMini
 			:
 			{
-				strStore = "ActivityMinistore";
+				strStore = "ItemsMinistore";
 				break;
 			}
 		}

@@ -18,8 +18,7 @@ public class SoundButtonView : CCToggleButton
     {
         base.OnButtonClick();
         CCSound.SetSoundEnable(isOn);
-        // isOn holds the new state, yet the label is the opposite word.
-        string status = isOn ? "Off" : "On";
+        string status = isOn ? "On" : "Off";
         status = "Sound_" + status;
         CCFlurry.Count("Cover_Page", "Clicks", status);
     }
