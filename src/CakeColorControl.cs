@@ -159,11 +159,6 @@ public class CakeColorControl : GameView
 		m_EffectPaintKit.CurrentBrush.Size = new Vector2(Screen.width*2,Screen.width*2);
 		m_EffectPaintKit.Paint(new Vector2(0.5f,0.5f));
 		m_EffectPaintKit.PaintEnd();
-		
-		// After a full fill both kits are dropped, so AddColor, EndColor or SetColor called later
-		// on this layer would throw.
-		m_PaintKit = null;
-		m_EffectPaintKit = null;
 	}
 	
 	public void ResetMat( int index )
@@ -178,7 +173,7 @@ public class CakeColorControl : GameView
 	
 	private void SetEffectKit(int index)
 	{
-		string effectMatName = string.Format("cake_colormat_{0}",index);		
+		string effectMatName = string.Format("cake_colormat_{0:D3}",index);		
 		Texture2D effectTex2D = Resources.Load(effectMatName, typeof(Texture2D)) as Texture2D;
 		
 		m_EffectPaintKit.CurrentPattern = new TallenorMakeupPattern(effectTex2D, TallenorMakeupPattern.FillMode.CanvasArea);

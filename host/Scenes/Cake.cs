@@ -214,9 +214,11 @@ namespace Host
             return root;
         }
 
-        // Pattern pictures (256 x 256, as the pattern kit paints them pixel for pixel) and cream brushes
-        // (32 x 32): blank white textures of those sizes.
+        // Pattern pictures (256 x 256, as the pattern kit paints them pixel for pixel), frosting colour
+        // textures (cake_colormat_001 on, the same size) and cream brushes (32 x 32): blank white
+        // textures of those sizes.
         [Prefab("cakedesign_patten_*")]
+        [Prefab("cake_colormat_0*")]
         static Texture2D Patten(string name)
         {
             return Build.Blank(name, 256);
