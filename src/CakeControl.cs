@@ -169,6 +169,7 @@ public class CakeControl : GameView
 		if(m_DecorationCollider != null)
 		{
 			m_DecorationCollider.OnDragEnd();
+			m_DecorationCollider = null;
 		}
 		if(m_RibbonTag != null)
 		{
@@ -340,6 +341,8 @@ public class CakeControl : GameView
 			// between to keep memory low.
 			Resources.UnloadUnusedAssets();
 			m_CakeObject = null;
+			// The topper went with the old cake.
+			m_TopIndex = -1;
 		}
 		string ShapeName = CakeItemInfo.GetShapeName(index);
 		m_CakeObject = CCLoad.LoadGameObject(ShapeName, m_CakeRotate.transform, true);
