@@ -128,7 +128,7 @@ public class CakePaintKit{
 			}
 			// This skips to the same column on the next row.
 			pixelIndex += m_TextureWidth - width;
-			maskTextureIndex = ((int)(brushTopY + i * heightRatio)) * CurrentBrush.MaskWidth + brushTopX;
+			maskTextureIndex = ((int)(brushTopY + (i + 1) * heightRatio)) * CurrentBrush.MaskWidth + brushTopX;
 		}
 	}
 

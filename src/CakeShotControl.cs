@@ -61,7 +61,7 @@ public class CakeShotControl : CCPopupView
 
         byte[] bytes = snap.EncodeToPNG();
         mTempScreenShot = string.Format("{0}/wedding_{1}.png", Application.temporaryCachePath, shotName);
-        // The PNG written here is the file Download later copies and passes on for saving.
+        // The PNG written here is the file Download later copies; the copy is passed on for saving.
         File.WriteAllBytes(mTempScreenShot, bytes);
 
         Camera.main.transform.SetLocal_X(-0.1f);
@@ -83,7 +83,7 @@ public class CakeShotControl : CCPopupView
         File.WriteAllBytes(path, bytes);
 
         // The popup closes whatever the save result was.
-        m_SavePhotoSingal.Dispatch(mTempScreenShot, delegate(bool saved)
+        m_SavePhotoSingal.Dispatch(path, delegate(bool saved)
         {
             ClosePopup();
         });
