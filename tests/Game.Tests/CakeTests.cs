@@ -78,6 +78,11 @@ namespace Game.Tests
             Assert.InRange(painted, 1, 256 * 256 / 2);
             Assert.True(Painted("layer_01", "_PropertyTex") > 0);
             Assert.Equal(0, Painted("layer_02"));
+            // The effect is painted from the frosting's own colour texture.
+            Assert.Equal(256, GameHost.Find("layer_01").GetComponent<CakeColorControl>().m_EffectPaintKit.CurrentPattern.Width);
+            // A cake filled whole, as the wedding fills its random cake, still takes frosting.
+            Object.FindObjectOfType<CakeControl>().SetColor(2);
+            Assert.DoesNotContain("Exception", s.Run("drag Frosting_1 " + CakeSide, "wait 1"));
         }
 
         [Fact]
@@ -126,6 +131,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATopperPickedAgainAfterTheShapeChangesIsPutOnTheNewCake()
+        {
+            using var s = Enter();
+            Next(s, 4);
+            string top = At(new Vector3(0, 0.45f, 0));
+            s.Run("drag Topper_1 " + top, "wait 1");
+            // No step goes back to Shape, so the shape is changed by a call.
+            Object.FindObjectOfType<CakeControl>().SetShape(2);
+            s.Run("drag Topper_1 " + top, "wait 1");
+            Assert.NotNull(GameHost.Find("cake_shape_002/cake_topper_001"));
+        }
+
+        [Fact]
         public void NextAndPreviousWalkTheStepsAndDragsSpinAndTilt()
         {
             using var s = Enter();
@@ -161,8 +179,8 @@ namespace Game.Tests
             string shot = Application.temporaryCachePath + "/wedding_cake_shot.png";
             Assert.NotNull(GameHost.Find("Cake_Shot"));
             Assert.True(new Texture2D(2, 2).LoadImage(File.ReadAllBytes(shot)));
-            Assert.Contains("Photo album: saved wedding_cake_shot.png", s.Run("tap Btn_Download", "wait 2"));
-            Assert.True(File.Exists(Path.Combine(s.DataPath, "Pictures", "wedding_cake_shot.png")));
+            Assert.Contains("Photo album: saved wedding_cake_shot_", s.Run("tap Btn_Download", "wait 2"));
+            Assert.Single(Directory.GetFiles(Path.Combine(s.DataPath, "Pictures"), "wedding_cake_shot_*.png"));
             Assert.Equal(GameSceneID.Spa, GameData.Instance.CurSceneID);
         }
 
