@@ -72,6 +72,7 @@ public class HairMoveAnimationControl : GameView {
 			Debug.LogError("Animation lost : " + pAnimData.AnimName);
 			yield break;
 		}
+		m_CurrAnimData = pAnimData;
 		m_animation.Stop ();
 		m_animation.wrapMode = pAnimData.mWrapMode;
 		m_animation.CrossFade(pAnimData.AnimName,0.1f);

@@ -99,6 +99,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARepeatedStartLetsTheMovingHairGoOnToItsLoop()
+        {
+            using var s = Enter();
+            Done(s, HairSalonStepType.Shampoo);
+            GameObject hair = GameHost.Find("moveHair(Clone)");
+            HairMoveAnimationControl control = hair.GetComponent<HairMoveAnimationControl>();
+            control.beginStart();
+            s.Run("wait 0.6");
+            control.beginStart();
+            s.Run("wait 0.6");
+            foreach (AnimationState state in hair.GetComponent<Animation>())
+                Assert.Equal(state.name == "movehair_loop", state.enabled);
+        }
+
+        [Fact]
         public void TheBugCombOpensTheHuntAndTappingTheFourBugsEndsTheStep()
         {
             using var s = Enter();
