@@ -255,9 +255,9 @@ public class HairSalonDyeView : HairSalonBaseItem
 		HairSalonData.Instance.currentHairColor = currentColor;
 
 		bool shouldPlayWin = false;
-		// sameDragTime > 0 requires the matching colour to have been dragged over the hair at
-		// least briefly.
-		if(initSame && sameDragTime > 0){
+		// Hair that already has this colour wins only after sameNeedDragTime seconds of dragging over
+		// it.
+		if(initSame){
 			if(sameDragTime > sameNeedDragTime){
 				shouldPlayWin = true;
 				StartCoroutine(delayPlayWinAnmation());

@@ -145,7 +145,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALockedDyeOffersTheVideoAndAWatchedOneDyesTheHairThenTheTabsSwitchTools()
+        public void ALockedDyeOffersTheVideoAndAWatchedOneDyesTheHairThenTheTabsSwitchToolsAndADragAwayFromTheHairWinsNothing()
         {
             using var s = Enter();
             Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower, HairSalonStepType.Direr, HairSalonStepType.Bacteria_comb);
@@ -163,6 +163,10 @@ namespace Game.Tests
             Assert.True(Shown("Comb_1"));
             Assert.False(Shown("Dye_3"));
             s.Run("tap Tab_Dye", "wait 1.5");
+            Rub(s, "Dye_3", At("HairCollider"), 25);
+            s.Run("wait 1.5", "tap Tab_Dye", "wait 1.5");
+            Rub(s, "Dye_3", new Vector2(100, 700), 20);
+            s.Run("wait 1.5");
             Assert.True(Shown("Dye_3"));
             s.Run("tap Tab_Comb", "wait 1.5");
             Assert.True(Shown("Comb_2"));
