@@ -204,6 +204,11 @@ public class HairSalonCombView : HairSalonBaseItem
 		if(initSame){
 			if(sameDragTime > sameNeedDragTime){
 				StartCoroutine(delayPlayWinAnmation());
+			}else{
+				var animData = m_CharacterManager.MainCharacter.Animation.SceneAnimData as HairSalonAnimationData;
+				if (animData != null) {
+					animData.skipPos (false);
+				}
 			}
 		}else{
 			if(currentHireType != hairTypeIndex){

@@ -181,13 +181,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CombingSetsTheHairstyleAndCompletesTheSalon()
+        public void CombingSetsTheHairstyleAndCompletesTheSalonAndAShortCombOfItLetsHerPoseAgain()
         {
             using var s = Combed();
             Assert.Equal(2, CCCharacterManager.Instance.MainCharacter.Dress.GetDressItem(DressCategory.Hair).itemIndex);
             Assert.Equal(2, HairSalonData.Instance.currentHireType);
             Assert.True(Shown("Btn_Next"));
             Assert.Equal(HairSalonData.baseWinIncrease, HairSalonData.Instance.winIncrease);
+            s.Run("wait 1");
+            Rub(s, "Comb_2", At("HairCollider"), 10);
+            bool posed = false;
+            for (int i = 0; i < 40 && !posed; i++)
+            {
+                s.Run("wait 0.1");
+                posed = CCCharacterManager.Instance.MainCharacter.Animation.CurrAnimData == GameData.Instance.CA_Salon_Zhaojingzi;
+            }
+            Assert.True(posed);
         }
 
         [Fact]
