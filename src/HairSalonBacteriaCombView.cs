@@ -53,10 +53,8 @@ public class HairSalonBacteriaCombView : HairSalonBaseItem {
 		base.OnCCDragMove (eventData);
 		if (hasShowBug)
 			return;
-		// Differences are signed, so any point left of or below the trigger also passes, not only
-		// within 50 units.
-		if(paoWaterParent.position.x - Trigger.position.x < 50f){
-			if (paoWaterParent.position.y - Trigger.position.y < 50f) {
+		if(Mathf.Abs(paoWaterParent.position.x - Trigger.position.x) < 50f){
+			if (Mathf.Abs(paoWaterParent.position.y - Trigger.position.y) < 50f) {
 				showBugtime += Time.deltaTime;
 				if (CCSound.GetSoundEnable() && audio!=null && !audio.isPlaying) {
 					audio.Play ();
