@@ -64,7 +64,7 @@ public class HairSalonBug1View : GameView
 		        LeanTween.moveLocalX(bug.gameObject, 220, 1.5f).setDelay(0.2f).setLoopPingPong();
 				break;
 			case 2:
-                // Cached once here so that randomRun measures distance from this anchored
+                // Cached here so that randomRun measures its first move from this anchored
                 // position.
                 bug2Pos = bugRect.anchoredPosition;
                 randomRun();
@@ -91,9 +91,10 @@ public class HairSalonBug1View : GameView
     private void randomRun()
     {
 		Vector3 enPos = getRandomPos();
-		// Distance is measured from the cached start point, not the current position. So the
-		// duration does not shrink as the bug wanders.
+		// Distance is measured from where this move starts: the cached start point, then the end of
+		// the previous move.
 		float dis = Mathf.Sqrt((enPos.x - bug2Pos.x) * (enPos.x - bug2Pos.x) + (enPos.y - bug2Pos.y) * (enPos.y - bug2Pos.y));
+		bug2Pos = enPos;
 		// Time is distance / 450 * 2. For example, 225 units takes 1 second.
 		float needTime = dis / 450f * 2f;
 		LeanTween.moveLocal(bug.gameObject, enPos, needTime).setDelay(Random.Range(0.1f, 0.6f)).setOnComplete(randomRun);
