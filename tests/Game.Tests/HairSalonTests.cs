@@ -99,6 +99,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARepeatedStartLetsTheMovingHairGoOnToItsLoop()
+        {
+            using var s = Enter();
+            Done(s, HairSalonStepType.Shampoo);
+            GameObject hair = GameHost.Find("moveHair(Clone)");
+            HairMoveAnimationControl control = hair.GetComponent<HairMoveAnimationControl>();
+            control.beginStart();
+            s.Run("wait 0.6");
+            control.beginStart();
+            s.Run("wait 0.6");
+            foreach (AnimationState state in hair.GetComponent<Animation>())
+                Assert.Equal(state.name == "movehair_loop", state.enabled);
+        }
+
+        [Fact]
         public void TheBugCombOpensTheHuntAndTappingTheFourBugsEndsTheStep()
         {
             using var s = Enter();
@@ -130,7 +145,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALockedDyeOffersTheVideoAndAWatchedOneDyesTheHairThenTheTabsSwitchTools()
+        public void ALockedDyeOffersTheVideoAndAWatchedOneDyesTheHairThenTheTabsSwitchToolsAndADragAwayFromTheHairWinsNothing()
         {
             using var s = Enter();
             Done(s, HairSalonStepType.Shampoo, HairSalonStepType.Shower, HairSalonStepType.Direr, HairSalonStepType.Bacteria_comb);
@@ -148,6 +163,10 @@ namespace Game.Tests
             Assert.True(Shown("Comb_1"));
             Assert.False(Shown("Dye_3"));
             s.Run("tap Tab_Dye", "wait 1.5");
+            Rub(s, "Dye_3", At("HairCollider"), 25);
+            s.Run("wait 1.5", "tap Tab_Dye", "wait 1.5");
+            Rub(s, "Dye_3", new Vector2(100, 700), 20);
+            s.Run("wait 1.5");
             Assert.True(Shown("Dye_3"));
             s.Run("tap Tab_Comb", "wait 1.5");
             Assert.True(Shown("Comb_2"));
@@ -162,13 +181,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CombingSetsTheHairstyleAndCompletesTheSalon()
+        public void CombingSetsTheHairstyleAndCompletesTheSalonAndAShortCombOfItLetsHerPoseAgain()
         {
             using var s = Combed();
             Assert.Equal(2, CCCharacterManager.Instance.MainCharacter.Dress.GetDressItem(DressCategory.Hair).itemIndex);
             Assert.Equal(2, HairSalonData.Instance.currentHireType);
             Assert.True(Shown("Btn_Next"));
             Assert.Equal(HairSalonData.baseWinIncrease, HairSalonData.Instance.winIncrease);
+            s.Run("wait 1");
+            Rub(s, "Comb_2", At("HairCollider"), 10);
+            bool posed = false;
+            for (int i = 0; i < 40 && !posed; i++)
+            {
+                s.Run("wait 0.1");
+                posed = CCCharacterManager.Instance.MainCharacter.Animation.CurrAnimData == GameData.Instance.CA_Salon_Zhaojingzi;
+            }
+            Assert.True(posed);
         }
 
         [Fact]
