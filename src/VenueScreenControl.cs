@@ -127,7 +127,7 @@ public class VenueScreenControl : WeddingScreenBaseControl {
         }
 
         // Example: cell height 200 plus spacing 80 gives 280 per row.
-        mItemHeight = cellSize.y + cellSpacing.y;
+        mItemHeight = cellSize.y + mGridlayoutGroup.spacing.y;
 
         // Collected before the new buttons are added, so only the previous list is destroyed
         // below.

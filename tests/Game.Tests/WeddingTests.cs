@@ -59,7 +59,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WeddingVenueListScrollsToItemFourAndTheMusicsFit()
+        public void WeddingVenueListScrollsToItemFourTheMusicsFitAndTheArchesAfterThemScrollToSix()
         {
             using var s = Enter();
             Assert.DoesNotContain("RewardedVideo", s.Run("tap Arches_005"));
@@ -68,6 +68,8 @@ namespace Game.Tests
             Assert.NotNull(GameHost.Find("Arches/venue_arches_004"));
             Assert.Contains("Music: wedding_du_01", s.Run("tap Category_Musics", "wait 0.5", "tap Musics_001"));
             Assert.NotNull(GameHost.Find("Musics_001/Select"));
+            o = s.Run("tap Category_Arches", "swipe 1253 150 1253 700", "wait 1", "tap Arches_006");
+            Assert.Contains("WeddingCeremony_Arches_006", o);
         }
 
         [Fact]
