@@ -73,6 +73,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TreesSwayAsideWhereverTheyStand()
+        {
+            using var s = Enter();
+            Transform atOrigin = new GameObject("Tree").AddComponent<TreesAnimation>().transform;
+            Transform above = new GameObject("Tree").AddComponent<TreesAnimation>().transform;
+            above.position = new Vector3(0, 5, 0);
+            s.Run("wait 1.5");
+            foreach (Transform tree in new[] { atOrigin, above })
+                Assert.True(Vector3.Distance(Vector3.up, tree.rotation * Vector3.up) > 0.05f, tree.rotation.ToString());
+        }
+
+        [Fact]
         public void WeddingFlowerGirl()
         {
             using var s = Enter();
