@@ -87,8 +87,9 @@ public class WeddingShotScreenControl : WeddingScreenBaseControl
         m_CenterObj.SetActive(true);
 
         // Capture width is height * 740 / 530 from the bottom-left corner; e.g. a 1060-high screen
-        // gives a 1480-wide shot.
-        mShotTexture = CCLoad.GetScreenShotWithRect(new Rect(0, 0, Screen.height*740/530, Screen.height), null, TextureFormat.RGB24);
+        // gives a 1480-wide shot. A narrower screen is shot at its full width and less height.
+        int height = Mathf.Min(Screen.height, Screen.width*530/740);
+        mShotTexture = CCLoad.GetScreenShotWithRect(new Rect(0, 0, height*740/530, height), null, TextureFormat.RGB24);
         mShotSprite = CCTool.TextureToSprite(mShotTexture);
         mBytes = mShotTexture.EncodeToPNG();
 
