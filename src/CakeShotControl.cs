@@ -46,8 +46,8 @@ public class CakeShotControl : CCPopupView
 
 
     /// <summary>
-    /// Captures a rect with a 740:530 aspect at full screen height, from the left edge; at height
-    /// 530 the width is 740.
+    /// Captures a rect with a 740:530 aspect at full screen height (full width on a narrower
+    /// screen), from the left edge; at height 530 the width is 740.
     /// </summary>
     private void Shot()
 	{
@@ -55,7 +55,8 @@ public class CakeShotControl : CCPopupView
         // The camera is centred for the capture and moved back to -0.1 right after.
         Camera.main.transform.SetLocal_X(0);
 
-        var snap=CCLoad.GetScreenShotWithRect(new Rect(0, 0, Screen.height * 740 / 530, Screen.height), null);
+        int height = Mathf.Min(Screen.height, Screen.width * 530 / 740);
+        var snap=CCLoad.GetScreenShotWithRect(new Rect(0, 0, height * 740 / 530, height), null);
         m_Picture.sprite = snap.TextureToSprite();
         m_Picture.color = Color.white;
 
