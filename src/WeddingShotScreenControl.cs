@@ -129,9 +129,10 @@ public class WeddingShotScreenControl : WeddingScreenBaseControl
         return (int)(time - startTime).TotalSeconds;
     }
 
-    private void Destroy()
+    protected override void OnDestroy()
     {
         Clean();
+        base.OnDestroy();
     }
 
     /// <summary>
