@@ -42,5 +42,6 @@ public class WeddingSocreProcressCtrl:MonoBehaviour
             mImg.fillAmount = (Time.time - tStartTime) / Speed;
             yield return new WaitForEndOfFrame();
         }
+        mImg.fillAmount = pProcress;
     }
 }
