@@ -70,8 +70,7 @@ public class CSAnimationData : ISceneAnimationData
         {
             RandomList();
         }
-        int pos = Random.Range(0, m_RandomData.Count);
-        CCAnimationData data = m_RandomData[pos];
+        CCAnimationData data = m_RandomData[0];
         m_LastAnimation = data;
         m_RandomData.Remove(data);
         return data;
