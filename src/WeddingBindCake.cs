@@ -21,8 +21,8 @@ public class WeddingBindCake : MonoBehaviour
     {
         mCake1 = CreateCake(pCake, m_LeftCakeTrans);
         mCake2 = CreateCake(pCake, m_RightCakeTrans);
-        CreateDishCake(pCake, m_LeftDishCakeTrans);
-        CreateDishCake(pCake, m_RightDishCakeTrans);
+        mCake3 = CreateDishCake(pCake, m_LeftDishCakeTrans);
+        mCake4 = CreateDishCake(pCake, m_RightDishCakeTrans);
     }
 
     private GameObject CreateCake(GameObject pCake, Transform pParent)
@@ -48,7 +48,7 @@ public class WeddingBindCake : MonoBehaviour
         return tmpCake;
     }
 
-    private void CreateDishCake(GameObject pCake, Transform pParent)
+    private GameObject CreateDishCake(GameObject pCake, Transform pParent)
     {
         GameObject tmpCake = Instantiate(pCake) as GameObject;
         GameObject tmpGo;
@@ -62,6 +62,8 @@ public class WeddingBindCake : MonoBehaviour
         // Dish copies sit slightly left of the dish origin and are flattened on the y axis.
         tmpGo.transform.localPosition = Vector3.left * 0.008f;
         tmpGo.transform.localScale = new Vector3(0.2f, 0.1f, 0.2f);
+
+        return tmpCake;
     }
 
 
