@@ -433,9 +433,10 @@ public class WeddingCeremonySceneManager : CCSceneBase
         mGroomCharacterCtrl.Animation.PlayAnimation(new CCAnimationData("wedding_camera01", string.Empty, WrapMode.Once));
         mFlowerGirlRoot.transform.localEulerAngles = Vector3.up * 180f;
         GuestLookAtBride[] tGuestCtrls = m_Guest.GetComponentsInChildren<GuestLookAtBride>();
+        List<Coroutine> tGuestLooks = new List<Coroutine>();
         foreach (GuestLookAtBride tCtrl in tGuestCtrls)
         {
-            StartCoroutine(tCtrl.Play());
+            tGuestLooks.Add(StartCoroutine(tCtrl.Play()));
         }
 
         m_CameraLookGirl.SetActive(true);
@@ -507,9 +508,9 @@ public class WeddingCeremonySceneManager : CCSceneBase
             yield return new WaitForEndOfFrame();
         }
 
-        foreach (GuestLookAtBride tCtrl in tGuestCtrls)
+        foreach (Coroutine tLook in tGuestLooks)
         {
-            StopCoroutine(tCtrl.Play());
+            StopCoroutine(tLook);
         }
 
         ChangeSceneState();
