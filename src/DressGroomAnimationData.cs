@@ -25,12 +25,13 @@ public class DressGroomAnimationData : ISceneAnimationData
 	public CCAnimationData GetNextAnimData()
 	{
 		// Each call while random_count is positive returns standby and uses one count; at zero the
-		// pose plays.
+		// pose plays and 2 or 3 standby clips are counted to follow it.
 		if(random_count > 0)
 		{
 			random_count--;
 			return m_basicData;
 		}
+		random_count = UnityEngine.Random.Range(2, 4);
 		return m_PoseData[0];
 	}
 
