@@ -306,7 +306,7 @@ public class DressData
         _DressItemList.Add(_HairInfo);
         foreach (var c in _CategoryList)
         {
-            CCDressItemData _RemoveInfo = new CCDressItemData(_SceneType, DressCategory.Acessory, 1, 1);
+            CCDressItemData _RemoveInfo = new CCDressItemData(_SceneType, DressCategory.Acessory, 0, 1);
             foreach (var item in outList)
             {
                 if (item.category == c)
@@ -323,10 +323,10 @@ public class DressData
             // Removing the current index makes sure the new pick differs; with a count of 5 and
             // current 3, the pick is from {1,2,4,5}.
             _indexList.Remove(_RemoveInfo.itemIndex);
-            // If only one item exists and it is removed, the list is empty and the index lookup
-            // throws.
+            // If only one item exists and it is removed, or the scene has no count for the
+            // category, the list is empty and item 1 is taken, as GetRandomDressData does.
             int _RandomIndex = CCRandom.Range(0, _indexList.Count);
-            int _tempIndex = _indexList[_RandomIndex];
+            int _tempIndex = _indexList.Count > 0 ? _indexList[_RandomIndex] : 1;
             _DressItemList.Add(new CCDressItemData(_SceneType, c, _tempIndex, 1));
         }
 
