@@ -426,8 +426,8 @@ public class DressSceneManager : CCSceneBase
     }
 
     /// <summary>
-    /// Only Shoes and Bottom have their own zoom limit. Every other category, including Acessory
-    /// and Tie, zooms toward m_CameraNearPos.
+    /// Only Shoes, Bottom and Acessory have their own zoom limit. Every other category, including
+    /// Tie, zooms toward m_CameraNearPos.
     /// </summary>
     private Vector3 GetNearPos()
     {
@@ -438,6 +438,10 @@ public class DressSceneManager : CCSceneBase
         else if (m_CurCategory == DressCategory.Bottom)
         {
             return m_Camera_Pos_Bottom;
+        }
+        else if (m_CurCategory == DressCategory.Acessory)
+        {
+            return m_Camera_Pos_Acessory;
         }
         else
         {
