@@ -279,7 +279,7 @@ public class FaceMorphItemButton : CCButton
 		_index = pIndex;
 		CCTool.SetImageAlpha(m_button, 0f);
 		CCLoad.SetSprite(m_icon, pCategory.ItemSpritePath(pIndex), true);
-		m_select.gameObject.SetActive(pCategory.GetItemSelectStatus(pIndex));
+		select = pCategory.GetItemSelectStatus(pIndex);
 	}
 
 	public void InitState(bool pForeverLock, bool pIsRVLovk, string pKey)
@@ -387,10 +387,10 @@ public class GameFaceMorphScene : CCSceneBase
 			btn.onClick = this.OnCategoryButtonClicked;
 		}
 		
+		mCharacterOriginAngle = m_CharacterManager.MainCharacter.transform.eulerAngles;
 		// Selects the first category so the item list is filled before any click.
 		mCategoryBtns[0].selectState = true;
 		OnCategoryButtonClicked(mCategoryBtns[0]);
-		mCharacterOriginAngle = m_CharacterManager.MainCharacter.transform.eulerAngles;
 		
 		// The veil is hidden while morphing and shown again in PlayEnd.
 		m_CharacterManager.MainCharacter.Dress.SetObjectEnable(DressCategory.Veil, false);
