@@ -190,7 +190,7 @@ public class GownDesignSceneManage : CCSceneBase
 				}
 				break;
 			case ContinuousGesturePhase.Ended:
-				isUGUITouched1 = isUGUITouched2 = false;
+				isUGUITouched1 = isUGUITouched2 = m_IsDragRotating = false;
 				break;
 		}
 
