@@ -68,6 +68,10 @@ namespace Game.Tests
                 Assert.Equal(new[] { "Hair,1", "Suit,1", "Body,1", "Shoes,1" }, groom.Dress.GetDressData().Select(d => d.category + "," + d.itemIndex));
                 Assert.Equal(new[] { "hairs_xz", "skins", "suits", "tie", "shoses" }, Icons().Select(n => n.Substring("dressup_icon_boy_".Length)));
                 Assert.Equal(24, Grid("ItemScroll").childCount);
+                string played = "";
+                groom.Animation.m_OnPlayAnimation += d => played += d.AnimName + ";";
+                s.Run("wait 4");
+                Assert.Contains("groom_dress_standby", played);
             }
         }
 
@@ -162,6 +166,10 @@ namespace Game.Tests
             Assert.Equal(0.44f, cam.position.y, 3);
             s.Run("pinch 683 384 900 100");
             Assert.Equal(new Vector3(0.241f, 1.497f, 0.67f), cam.position);
+            // No tab leads to the accessory category; its click signal does.
+            HostSession.Get<DressSceneCategoryBtnClick>().Dispatch(DressCategory.Acessory);
+            s.Run("wait 1", "pinch 683 384 100 200");
+            Assert.Equal(0.55f, cam.position.x, 3);
         }
 
         [Fact]
@@ -174,6 +182,14 @@ namespace Game.Tests
             Assert.True(File.Exists(CharacterSnapshotControl.WeddingBookSnapPath(GameSceneID.Dress_Bride, SnapShotPathModel.Read)));
             Assert.Equal(1f / 7f, WeddingScoreData.Instance.GetProgress(GameSceneID.Dress_Bride), 4);
             Assert.Equal(GameSceneID.HairSalon, GameData.Instance.CurSceneID);
+        }
+
+        [Fact]
+        public void RandomDressWithRemoveTakesItemOneForACategoryWithoutItems()
+        {
+            // Shoes have no count in gown design; no command reaches the method, so the test calls it.
+            var dress = DressData.Instance.GetRandomDressDataWithRemove(DressType.GownDesign, new System.Collections.Generic.List<CCDressItemData>());
+            Assert.Equal(1, dress.Single(d => d.category == DressCategory.Shoes).itemIndex);
         }
 
         [Fact]
