@@ -5,15 +5,15 @@ public class AnimatorSoundEvent : MonoBehaviour
     /// <summary>
     /// Null or empty names are ignored, so an event with no string does nothing.
     /// </summary>
-    public void PlaySound(string pStr)
+    public void PlaySound(string pSoundKey)
     {
-        if (!string.IsNullOrEmpty(pStr))
-            CCSound.Play(pStr);
+        if (!string.IsNullOrEmpty(pSoundKey))
+            CCSound.Play(pSoundKey);
     }
 
-    public void LoadPrefab(string pStr)
+    public void LoadPrefab(string pPrefabName)
     {
-        if (!string.IsNullOrEmpty(pStr))
-            CCLoad.LoadGameObject(pStr, Vector3.zero);
+        if (!string.IsNullOrEmpty(pPrefabName))
+            CCLoad.LoadGameObject(pPrefabName, Vector3.zero);
     }
 }

@@ -22,9 +22,8 @@ public static class GameCharacterIDExtensions
 
     public static string GetBodyName(this GameCharacterID ID)
     {
-        GameCharacterID id = ID;
         // Only Bridge has a default body; other IDs get an empty string.
-        if (id != GameCharacterID.Bridge)
+        if (ID != GameCharacterID.Bridge)
         {
             return string.Empty;
         }

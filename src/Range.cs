@@ -52,9 +52,9 @@ public struct Range {
 	/// </summary>
 	public float Percentage( float point ){
 		float percentage = 0;
-		float point2 = point-min;
+		float offset = point-min;
 		float range = Length;
-		if( range != 0 ) { percentage = point2 / range; }
+		if( range != 0 ) { percentage = offset / range; }
 		return percentage;
 	}
 
