@@ -46,11 +46,11 @@ public class CCCharacterBody : MonoBehaviour
         {
             return;
         }
-        GameObject obj = dress.GetDressObject(category);
-        if (obj == null)
+        GameObject itemObject = dress.GetDressObject(category);
+        if (itemObject == null)
         {
             return;
         }
-        CCCharacterDress.ApplyItemColor(obj, dress.GetDressItem(category));
+        CCCharacterDress.ApplyItemColor(itemObject, dress.GetDressItem(category));
     }
 }

@@ -20,7 +20,7 @@ public class CCCharacterDress : MonoBehaviour
     private struct Slot
     {
         public CCDressItemData data;
-        public GameObject obj;
+        public GameObject itemObject;
     }
 
     public CCCharacterBody body;
@@ -58,7 +58,7 @@ public class CCCharacterDress : MonoBehaviour
         }
         Slot item = new Slot();
         item.data = data;
-        item.obj = CreateItemObject(data);
+        item.itemObject = CreateItemObject(data);
         m_Slots[data.category] = item;
         m_Order.Add(data.category);
     }
@@ -70,13 +70,13 @@ public class CCCharacterDress : MonoBehaviour
     public void AddDress(CCDressItemData data, int texID, int colorID)
     {
         AddDress(data);
-        GameObject obj = GetDressObject(data.category);
-        if (obj == null)
+        GameObject itemObject = GetDressObject(data.category);
+        if (itemObject == null)
         {
             return;
         }
         float selection = (texID - 1) * 4 + colorID;
-        foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true))
+        foreach (Renderer r in itemObject.GetComponentsInChildren<Renderer>(true))
         {
             foreach (Material m in r.materials)
             {
@@ -131,8 +131,8 @@ public class CCCharacterDress : MonoBehaviour
     /// </summary>
     public void AddDressEffect(DressCategory category)
     {
-        GameObject obj = GetDressObject(category);
-        if (obj == null)
+        GameObject itemObject = GetDressObject(category);
+        if (itemObject == null)
         {
             return;
         }
@@ -141,7 +141,7 @@ public class CCCharacterDress : MonoBehaviour
         {
             return;
         }
-        effect.transform.position = obj.transform.position;
+        effect.transform.position = itemObject.transform.position;
         ParticleSystem ps = effect.GetComponentInChildren<ParticleSystem>();
         if (ps != null)
         {
@@ -176,9 +176,9 @@ public class CCCharacterDress : MonoBehaviour
     public GameObject GetDressObject(DressCategory category)
     {
         Slot item;
-        if (m_Slots.TryGetValue(category, out item) && item.obj != null)
+        if (m_Slots.TryGetValue(category, out item) && item.itemObject != null)
         {
-            return item.obj;
+            return item.itemObject;
         }
         return null;
     }
@@ -192,12 +192,12 @@ public class CCCharacterDress : MonoBehaviour
         }
         m_Slots.Remove(category);
         m_Order.Remove(category);
-        if (item.obj != null)
+        if (item.itemObject != null)
         {
             // Out of the hierarchy at once, so a lookup this frame no longer finds it.
-            item.obj.SetActive(false);
-            item.obj.transform.SetParent(null, false);
-            Destroy(item.obj);
+            item.itemObject.SetActive(false);
+            item.itemObject.transform.SetParent(null, false);
+            Destroy(item.itemObject);
         }
     }
 
@@ -244,24 +244,24 @@ public class CCCharacterDress : MonoBehaviour
         {
             m_DisabledSlots.Add(category);
         }
-        GameObject obj = GetDressObject(category);
-        if (obj != null)
+        GameObject itemObject = GetDressObject(category);
+        if (itemObject != null)
         {
-            obj.SetActive(enable);
+            itemObject.SetActive(enable);
         }
     }
 
     /// <summary>
     /// Puts the item's colour texture and hair dye on every material of its object.
     /// </summary>
-    public static void ApplyItemColor(GameObject obj, CCDressItemData data)
+    public static void ApplyItemColor(GameObject itemObject, CCDressItemData data)
     {
-        if (obj == null)
+        if (itemObject == null)
         {
             return;
         }
         Texture2D tex = Resources.Load<Texture2D>(GetColorTexturePath(data));
-        foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true))
+        foreach (Renderer r in itemObject.GetComponentsInChildren<Renderer>(true))
         {
             foreach (Material m in r.materials)
             {
@@ -315,21 +315,21 @@ public class CCCharacterDress : MonoBehaviour
             Debug.LogError("CCCharacterDress: no dress prefab " + path);
             return null;
         }
-        GameObject obj = Instantiate(prefab, transform);
-        obj.name = data.GetDressItemName();
-        BindBones(obj);
-        ApplyItemColor(obj, data);
+        GameObject itemObject = Instantiate(prefab, transform);
+        itemObject.name = data.GetDressItemName();
+        BindBones(itemObject);
+        ApplyItemColor(itemObject, data);
         if (m_DisabledSlots.Contains(data.category))
         {
-            obj.SetActive(false);
+            itemObject.SetActive(false);
         }
-        return obj;
+        return itemObject;
     }
 
     /// <summary>
     /// Points the item's skinned meshes at the character's bones of the same names.
     /// </summary>
-    private void BindBones(GameObject obj)
+    private void BindBones(GameObject itemObject)
     {
         CCCharacterBoneControl skeleton = GetComponentInChildren<CCCharacterBoneControl>(true);
         if (skeleton == null)
@@ -344,7 +344,7 @@ public class CCCharacterDress : MonoBehaviour
                 bones.Add(t.name, t);
             }
         }
-        foreach (SkinnedMeshRenderer smr in obj.GetComponentsInChildren<SkinnedMeshRenderer>(true))
+        foreach (SkinnedMeshRenderer smr in itemObject.GetComponentsInChildren<SkinnedMeshRenderer>(true))
         {
             Transform[] itemBones = smr.bones;
             if (itemBones != null && itemBones.Length > 0)
