@@ -71,8 +71,7 @@ public class CCPopupView : GameView
     protected override void Start()
     {
         base.Start();
-        CCButton[] tButtons = GetComponentsInChildren<CCButton>(true);
-        foreach (CCButton tButton in tButtons)
+        foreach (CCButton tButton in GetComponentsInChildren<CCButton>(true))
         {
             tButton.onClick = OnButtonClick;
         }

@@ -33,8 +33,7 @@ public class CCSceneBase : GameView
         GameMainController.Instance.OnSceneStart(this);
         m_SceneLocked = IsSceneLocked();
 
-        CCButton[] tButtons = GetComponentsInChildren<CCButton>(true);
-        foreach (CCButton tButton in tButtons)
+        foreach (CCButton tButton in GetComponentsInChildren<CCButton>(true))
         {
             InitButton(tButton);
         }

@@ -28,8 +28,7 @@ public class GameSignal
     /// </summary>
     public void SetNextButtonState(NextButtonState state)
     {
-        NextButtonStateSingal signal = GetNextStateSignal();
-        signal.Dispatch(state);
+        GetNextStateSignal().Dispatch(state);
     }
 
     /// <summary>
