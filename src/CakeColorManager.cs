@@ -35,28 +35,28 @@ public class CakeColorManager : GameView
 	public void Init(int ShapeIndex)
 	{
 		m_Inited = true;
-		CakeControl Control = GetComponentInParent<CakeControl>();
+		CakeControl cakeControl = GetComponentInParent<CakeControl>();
 		m_ColorControlList = new List<CakeColorControl>(GetComponentsInChildren<CakeColorControl>());
-		m_MainMask = new TallenorMakeupMask(Control.MaskTexture);
+		m_MainMask = new TallenorMakeupMask(cakeControl.MaskTexture);
 
-		foreach (CakeColorControl Control_ in m_ColorControlList)
+		foreach (CakeColorControl colorControl in m_ColorControlList)
 		{
-			Control_.InitPaintKit();
-			Control_.m_PaintKit.CurrentPaintMask = m_MainMask;
+			colorControl.InitPaintKit();
+			colorControl.m_PaintKit.CurrentPaintMask = m_MainMask;
 			// Layer number plus shape index pick which of the parent's layer patterns this control
 			// paints with.
-			int curIndex = CakeData.GetShapeIndex(Control_.LayerNumber, Control.ShapeIndex);
-			Control_.m_PaintKit.CurrentPattern = Control.GetPattenByLayer(curIndex);
-			Control_.m_EffectPaintKit.CurrentPaintMask = m_MainMask;
+			int curIndex = CakeData.GetShapeIndex(colorControl.LayerNumber, cakeControl.ShapeIndex);
+			colorControl.m_PaintKit.CurrentPattern = cakeControl.GetPattenByLayer(curIndex);
+			colorControl.m_EffectPaintKit.CurrentPaintMask = m_MainMask;
 		}
 	}
 
 	public void UnLoad()
 	{
 		m_MainMask = null;
-		foreach (CakeColorControl Control_ in m_ColorControlList)
+		foreach (CakeColorControl colorControl in m_ColorControlList)
 		{
-			Control_.UnloadPaintKit();
+			colorControl.UnloadPaintKit();
 		}
 		Resources.UnloadUnusedAssets();
 	}
@@ -96,10 +96,10 @@ public class CakeColorManager : GameView
 		m_Brush = new TallenorMakeupBrush (BrushTexture);
 		m_Brush.Size = new Vector2 (128.0f, 128.0f);
 		m_Brush.PointMaxSpacing = new Vector2 (65.0f, 65.0f);
-		foreach (CakeColorControl Control_ in m_ColorControlList)
+		foreach (CakeColorControl colorControl in m_ColorControlList)
 		{
-			Control_.m_PaintKit.CurrentBrush = m_Brush;
-			Control_.m_EffectPaintKit.CurrentBrush = m_Brush;
+			colorControl.m_PaintKit.CurrentBrush = m_Brush;
+			colorControl.m_EffectPaintKit.CurrentBrush = m_Brush;
 		}
 		//删除Texture2D
 		Resources.UnloadAsset (BrushTexture);
@@ -115,9 +115,9 @@ public class CakeColorManager : GameView
 		// with a = 0.5, a pure red (1,0,0,1) becomes (0.5,0,0,1).
 		targerColor = targerColor * index_color.a;
 		targerColor.a = alpha;
-		foreach (CakeColorControl Control_ in m_ColorControlList)
+		foreach (CakeColorControl colorControl in m_ColorControlList)
 		{
-			Control_.SetMixColor(targerColor);
+			colorControl.SetMixColor(targerColor);
 		}
 	}
 	#region Clean

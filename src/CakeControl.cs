@@ -279,9 +279,9 @@ public class CakeControl : GameView
 				// difference is rotated. For example, at 48 with delta +5 and a maximum of 50, the
 				// camera rotates by just 2.
 				m_CurCameraAngle = Mathf.Clamp(m_CurCameraAngle + delta  , -20, m_MaxCameraAngle);
-				float delta2 = m_CurCameraAngle - oldAngle;
-				if(delta2 == 0) break;
-				Camera.main.transform.RotateAround(m_CameratRototate.position, Vector3.left, delta2 );
+				float appliedDelta = m_CurCameraAngle - oldAngle;
+				if(appliedDelta == 0) break;
+				Camera.main.transform.RotateAround(m_CameratRototate.position, Vector3.left, appliedDelta );
 			}
 			break;
 		
@@ -425,9 +425,9 @@ public class CakeControl : GameView
 		m_ColorManager.SetBrush(1);
 		m_ColorManager.SetColorIndex(index);
 		CakeColorControl[] ColorControlList = m_CakeObject.GetComponentsInChildren<CakeColorControl>();
-		foreach (CakeColorControl Control_ in ColorControlList)
+		foreach (CakeColorControl colorControl in ColorControlList)
 		{
-			Control_.SetColor(index);
+			colorControl.SetColor(index);
 		}
 	}
 
@@ -567,8 +567,8 @@ public class CakeControl : GameView
 		for (int i = 1; i <= 4;i++)
 		{
 			Texture2D PatterTexture = Resources.Load<Texture2D>(string.Format("cakedesign_cake_{0:D3}", i));
-			TallenorMakeupPattern m_Patten = new TallenorMakeupPattern(PatterTexture, TallenorMakeupPattern.FillMode.CanvasArea);
-			m_LayerPatten.Add(i, m_Patten);
+			TallenorMakeupPattern pattern = new TallenorMakeupPattern(PatterTexture, TallenorMakeupPattern.FillMode.CanvasArea);
+			m_LayerPatten.Add(i, pattern);
 			// The source texture is unloaded right after the pattern is built, so the pattern must
 			// already hold its pixels.
 			Resources.UnloadAsset(PatterTexture);
