@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class CakePattenButtom : CakeItemButton
 {
-    private CakePattenControl m_CakeControl;
+    private CakePattenControl m_PattenControl;
 
     private bool m_TouchedCake = false;
     public static CakePattenButtom CreateButton(Transform parent, CakeItemInfo _data)
@@ -25,7 +25,7 @@ public class CakePattenButtom : CakeItemButton
     protected override void Awake()
     {
         base.Awake();
-        m_CakeControl = FindObjectOfType<CakePattenControl>();
+        m_PattenControl = FindObjectOfType<CakePattenControl>();
     }
 
     protected override void AddLockInfo()
@@ -90,9 +90,9 @@ public class CakePattenButtom : CakeItemButton
         // Index 0 leaves the current pattern untouched. Erase mode is on only for index 0.
         if (m_ItemInfo.index != 0)
         {
-            m_CakeControl.SetPattenIndex(m_ItemInfo.index);
+            m_PattenControl.SetPattenIndex(m_ItemInfo.index);
         }
-        m_CakeControl.SetEraseEnable(m_ItemInfo.index == 0);
+        m_PattenControl.SetEraseEnable(m_ItemInfo.index == 0);
         CCFlurry.Count("CakeDesign_part3_select_decoration_paste");
         inDraw = false;
     }
@@ -115,20 +115,19 @@ public class CakePattenButtom : CakeItemButton
         if (IsOutFrame())
         {
             m_Icon.enabled = true;
-            m_CakeControl.PattenAnimator.gameObject.SetActive(false);
+            m_PattenControl.PattenAnimator.gameObject.SetActive(false);
         }
         else
         {
             m_Icon.enabled = false;
-            m_CakeControl.PattenAnimator.gameObject.SetActive(true);
+            m_PattenControl.PattenAnimator.gameObject.SetActive(true);
         }
 
         // Paints at this button's own screen position, which follows the drag. Any Paint call that
         // returns true sets m_ResultChanged.
         Vector3 _pos = CCTool.GetUIToScreenPos(transform.position);
 
-        bool _state = inDraw;
-        inDraw = m_CakeControl.Paint(_pos);
+        inDraw = m_PattenControl.Paint(_pos);
         if (inDraw)
         {
             m_ResultChanged = true;
@@ -138,8 +137,8 @@ public class CakePattenButtom : CakeItemButton
     protected override void OnCCDragEnd(PointerEventData eventData)
     {
         base.OnCCDragEnd(eventData);
-        m_CakeControl.PattenAnimator.gameObject.SetActive(false);
-        m_CakeControl.PaintEnd();
+        m_PattenControl.PattenAnimator.gameObject.SetActive(false);
+        m_PattenControl.PaintEnd();
         CCSound.Stop(gameObject);
         // The apply event is sent once any Paint call has returned true.
         if (m_ResultChanged)

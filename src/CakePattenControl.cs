@@ -96,8 +96,7 @@ public class CakePattenControl : GameView
         if (m_Inited) return;
         m_Inited = true;
 
-        Texture2D highlightRadialTex = Texture2D.whiteTexture;
-        CurrentBrush = new TallenorMakeupBrush(highlightRadialTex);
+        CurrentBrush = new TallenorMakeupBrush(Texture2D.whiteTexture);
         // Brush and point spacing share the same size, so consecutive stamps along a stroke are
         // spaced no wider than one brush width.
         CurrentBrush.Size = new Vector2(BRUSH_SIZE, 64);
@@ -143,9 +142,9 @@ public class CakePattenControl : GameView
     /// </summary>
     public bool Paint(Vector3 screenPos)
     {
-        SetDisablState();
+        FollowPointer();
 
-        // The same offset is used by SetDisablState, so the hit test happens where the tool tip is
+        // The same offset is used by FollowPointer, so the hit test happens where the tool tip is
         // drawn, not at the raw finger.
         var pos = screenPos + screen_offset;
         var allHit = CCCollider.GetHitList(pos);
@@ -179,7 +178,7 @@ public class CakePattenControl : GameView
     /// <summary>
     /// Moves the tool to follow the mouse at a fixed depth of 0.8 in front of the main camera.
     /// </summary>
-    private void SetDisablState()
+    private void FollowPointer()
     {
         var mosepos = Input.mousePosition;
         var value = mosepos + screen_offset;
@@ -212,10 +211,10 @@ public class CakePattenControl : GameView
             Texture2D texture = Resources.Load<Texture2D>(textureName);
 
             string nomralName = CakeItemInfo.GetPattenNormalName(itemIndex);
-            Texture2D texture2 = Resources.Load<Texture2D>(nomralName);
+            Texture2D normalTexture = Resources.Load<Texture2D>(nomralName);
 
             m_MainPatten = new TallenorMakeupPattern(texture, TallenorMakeupPattern.FillMode.BrushArea);
-            m_NormalPatten = new TallenorMakeupPattern(texture2, TallenorMakeupPattern.FillMode.BrushArea);
+            m_NormalPatten = new TallenorMakeupPattern(normalTexture, TallenorMakeupPattern.FillMode.BrushArea);
 
             foreach (CakePattenItem item in m_PattenItemList)
             {
@@ -224,7 +223,7 @@ public class CakePattenControl : GameView
 
             // The source textures are unloaded right after the patterns are built from them.
             Resources.UnloadAsset(texture);
-            Resources.UnloadAsset(texture2);
+            Resources.UnloadAsset(normalTexture);
         }
     }
 
