@@ -124,12 +124,12 @@ public class CakeDecorationButton : CakeItemButton
         // Forcing y to 3 keeps the up hint from being a zero vector even when the hit lands on the
         // collider's own origin. OrthoNormalize then makes it perpendicular to the normal, as
         // LookRotation needs.
-        Vector3 _target = _hit.transform.position - _hit.point;
-        _target.y = 3;
+        Vector3 _up = _hit.transform.position - _hit.point;
+        _up.y = 3;
 
-        Vector3.OrthoNormalize(ref _normal, ref _target);
+        Vector3.OrthoNormalize(ref _normal, ref _up);
 
-        m_MoveObject.transform.rotation = Quaternion.LookRotation(_normal, _target);
+        m_MoveObject.transform.rotation = Quaternion.LookRotation(_normal, _up);
         m_MoveObject.transform.Rotate(new Vector3(-90, 0, 0));
 
         // The object is parented to whatever it was placed on, so it follows the cake piece or the

@@ -113,8 +113,8 @@ public class CakeFrostingButton : CakeItemButton
         RaycastHit _hit = _list[0];
 
 
-        CakeColorControl _color = _list[0].collider.GetComponent<CakeColorControl>();
-        m_ColorSignal.Dispatch(m_ItemInfo.index, _color.LayerNumber, _hit.textureCoord);
+        CakeColorControl _colorControl = _list[0].collider.GetComponent<CakeColorControl>();
+        m_ColorSignal.Dispatch(m_ItemInfo.index, _colorControl.LayerNumber, _hit.textureCoord);
         // Score is added on every move that paints, not once per stroke.
         CakeData.Instance.AddFinishedScore(CakeCategory.Frosting);
         m_ResultChanged = true;

@@ -49,8 +49,7 @@ public class CakeItemButton : CCScrollDragButton
 	{
 		m_ItemInfo = _data;
 		gameObject.name = m_ItemInfo.GetUIName();
-        string _name = m_ItemInfo.GetSpriteName();
-        m_Icon.sprite = CCLoad.LoadSprite(_name);
+        m_Icon.sprite = CCLoad.LoadSprite(m_ItemInfo.GetSpriteName());
         m_Icon.SetNativeSize();
 		// The guide flag is read per category here and cleared by HideGuide on the first drag.
 		m_GuideEnable = CakeData.CakeUI.GetGuideEnable(_data.category);

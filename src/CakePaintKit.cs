@@ -105,8 +105,8 @@ public class CakePaintKit{
 		{
 			for (int j = 0; j < width; j++)
 			{
-				int a = CurrentBrush.MaskAlphas[(int)maskTextureIndex];
-				if (a != 0)
+				int maskAlpha = CurrentBrush.MaskAlphas[(int)maskTextureIndex];
+				if (maskAlpha != 0)
 				{
 					if(m_EraseMode)
 					{
@@ -114,8 +114,7 @@ public class CakePaintKit{
 					}
 					else if(m_MixEnable)
 					{
-						Color pixel = m_Patten.PatternPixels[pixelIndex]*m_MixColor;
-						m_PixelColor[pixelIndex] = pixel;
+						m_PixelColor[pixelIndex] = m_Patten.PatternPixels[pixelIndex]*m_MixColor;
 
 					}
 					else
@@ -154,16 +153,16 @@ public void PaintProcess (Vector2 pTextureCoord)
 		if (pointsDestance < m_TextureWidth * 0.25f && pointsDestance < m_TextureHeight * 0.25f)
 		{
 			// The number of taps between the points is the distance divided by the spacing,
-			// rounded up. For example, a distance of 130 with spacing 65 gives d = 2, so one extra
+			// rounded up. For example, a distance of 130 with spacing 65 gives stepCount = 2, so one extra
 			// tap is painted halfway.
-			int d = Mathf.CeilToInt (pointsDestance / CurrentBrush.PointMaxSpacing.x);
+			int stepCount = Mathf.CeilToInt (pointsDestance / CurrentBrush.PointMaxSpacing.x);
 
 
-			if (d != 0)
+			if (stepCount != 0)
 			{
-				Vector2 iStep = (pixelCoord - m_PaintLastPos ) / d;
+				Vector2 iStep = (pixelCoord - m_PaintLastPos ) / stepCount;
 
-				for (int j = 1; j < d; j++)
+				for (int j = 1; j < stepCount; j++)
 				{
 					paintPos.x += iStep.x;
 					paintPos.y += iStep.y;

@@ -80,12 +80,12 @@ public class CakeRibbonButton : CakeItemButton
 
         // -1 means no layer is touched. AddRibbon is called on every move over a layer, not once
         // per drag.
-        int _topIndex = m_CakeControl.RibbonControl.GetTouchLayer();
-        if (_topIndex == -1)
+        int _layer = m_CakeControl.RibbonControl.GetTouchLayer();
+        if (_layer == -1)
         {
             return;
         }
-        m_CakeControl.RibbonControl.AddRibbon(_topIndex, m_ItemInfo.index);
+        m_CakeControl.RibbonControl.AddRibbon(_layer, m_ItemInfo.index);
         m_ResultChanged = true;
     }
 

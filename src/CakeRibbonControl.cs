@@ -30,8 +30,8 @@ public class CakeRibbonControl : GameView
         if (layer == -1)
             return -1;
 
-        int color = GetHitColorLayer(allHit);
-        if (layer == color)
+        int colorLayer = GetHitColorLayer(allHit);
+        if (layer == colorLayer)
             return layer;
 
         return -1;
@@ -81,8 +81,7 @@ public class CakeRibbonControl : GameView
 
         if (m_InfoDict.ContainsKey(layer))
         {
-            var obj = m_ObjectDict[layer].gameObject;
-            Destroy(obj);
+            Destroy(m_ObjectDict[layer].gameObject);
             m_ObjectDict.Remove(layer);
             m_InfoDict.Remove(layer);
         }

@@ -193,10 +193,10 @@ public class CakeUIControl : GameView
         // write throws.
         if (m_CurCategory == CakeCategory.Ribbon)
         {
-            CakeItemInfo ribbon4 = new CakeItemInfo(m_CurCategory, 5);
-            CakeItemInfo ribbon5 = new CakeItemInfo(m_CurCategory, 6);
-            m_ItemInfoList[4] = ribbon5;
-            m_ItemInfoList[5] = ribbon4;
+            CakeItemInfo ribbon5 = new CakeItemInfo(m_CurCategory, 5);
+            CakeItemInfo ribbon6 = new CakeItemInfo(m_CurCategory, 6);
+            m_ItemInfoList[4] = ribbon6;
+            m_ItemInfoList[5] = ribbon5;
         }
     }
 
