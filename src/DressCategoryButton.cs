@@ -91,8 +91,7 @@ public class DressCategoryButton : CCScrollDragButton
 	{
 		background.sprite = m_Selected;
 		InSelected = true;
-		string spriteName_Selected = DressCategoryTypeExtensions.GetSpriteName_Selected(m_Category, m_SceneType);
-		CCLoad.SetSprite(m_icon, spriteName_Selected, false);
+		CCLoad.SetSprite(m_icon, DressCategoryTypeExtensions.GetSpriteName_Selected(m_Category, m_SceneType), false);
 		m_icon.SetNativeSize();
 	}
 
@@ -100,8 +99,7 @@ public class DressCategoryButton : CCScrollDragButton
 	{
 		background.sprite = m_UnSelected;
 		InSelected = false;
-		string spriteName_Normal = DressCategoryTypeExtensions.GetSpriteName_Normal(m_Category, m_SceneType);
-		CCLoad.SetSprite(m_icon, spriteName_Normal, false);
+		CCLoad.SetSprite(m_icon, DressCategoryTypeExtensions.GetSpriteName_Normal(m_Category, m_SceneType), false);
 		m_icon.SetNativeSize();
 	}
 
@@ -109,8 +107,7 @@ public class DressCategoryButton : CCScrollDragButton
 	{
 		m_SceneType = _SceneType;
 		m_Category = _category;
-		string spriteName_Normal = DressCategoryTypeExtensions.GetSpriteName_Normal(_category, _SceneType);
-		CCLoad.SetSprite(m_icon, spriteName_Normal, false);
+		CCLoad.SetSprite(m_icon, DressCategoryTypeExtensions.GetSpriteName_Normal(_category, _SceneType), false);
 		m_icon.SetNativeSize();
 	}
 }

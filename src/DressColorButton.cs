@@ -13,7 +13,7 @@ public class DressColorButton : CCButton
 	private int colorIndex = 1;
 
 	[Inject]
-	public CCCharacterManager m_MainDress { get; set; }
+	public CCCharacterManager m_CharacterManager { get; set; }
 
 	[Inject]
 	public GameMainController m_MainCtrl { get; set; }
@@ -93,15 +93,14 @@ public class DressColorButton : CCButton
 
 	public void SetSprite(CCColorType type)
 	{
-		string spritePath = string.Empty;
-		m_ImageColor.sprite = CCLoad.LoadSprite(spritePath);
+		m_ImageColor.sprite = CCLoad.LoadSprite(string.Empty);
 		m_ImageColor.SetNativeSize();
 	}
 
 	public void AddDress()
 	{
 		dressChange.Dispatch(dressItemData.category);
-		m_MainDress.MainCharacter.Dress.AddDress(dressItemData);
+		m_CharacterManager.MainCharacter.Dress.AddDress(dressItemData);
 	}
 
 	/// <summary>

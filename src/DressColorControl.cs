@@ -56,8 +56,7 @@ public class DressColorControl : GameView
 	private void InitColor()
 	{
 		m_buttons = GetComponentsInChildren<DressColorButton>();
-		DressColorButton[] buttons = m_buttons;
-		foreach (DressColorButton dressColorButton in buttons)
+		foreach (DressColorButton dressColorButton in m_buttons)
 		{
 			dressColorButton.onColorClick = OnColorClick;
 		}
@@ -141,8 +140,7 @@ public class DressColorControl : GameView
 
 	private void ColorButtonInit(CCDressItemData itemdata)
 	{
-		DressColorButton[] buttons = m_buttons;
-		foreach (DressColorButton dressColorButton in buttons)
+		foreach (DressColorButton dressColorButton in m_buttons)
 		{
 			dressColorButton.Init(itemdata);
 		}

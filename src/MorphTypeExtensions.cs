@@ -34,8 +34,7 @@ public static class MorphTypeExtensions
 
     public static string CategorySpritePath(this FaceMorphType pType,bool pSelect)
     {
-        string temp = string.Format("facemorph_icon_{0}{1}", pType.Get(), pSelect ? "_xz" : string.Empty);
-        return temp;
+        return string.Format("facemorph_icon_{0}{1}", pType.Get(), pSelect ? "_xz" : string.Empty);
     }
 
     public static string ItemSpritePath(this FaceMorphType pType, int pIndex)
@@ -62,13 +61,13 @@ public static class MorphTypeExtensions
         }
         else
         {
-            int s = GameData.Instance.recordStateModel.GetInt(pType.CategoryRecordKey());
+            int record = GameData.Instance.recordStateModel.GetInt(pType.CategoryRecordKey());
             // A stored 0 becomes 3 and is written back, so later reads return 3.
-            if (s == 0)
-                s = 3;        
-            mRecord.Add(pType,s);
-            pType.SetCategoryRecord(s);
-            return s;
+            if (record == 0)
+                record = 3;        
+            mRecord.Add(pType,record);
+            pType.SetCategoryRecord(record);
+            return record;
         }
     }
 }
