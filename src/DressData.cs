@@ -264,14 +264,14 @@ public class DressData
 
         // 发型的颜色不能随机到白色
         int _hairIndex = CCRandom.Range(1, GetCount(_SceneType, DressCategory.Hair) + 1);
-        int _hairType = CCRandom.Range(1, 10);
-        CCDressItemData _HairInfo = new CCDressItemData(_SceneType, DressCategory.Hair, _hairIndex, _hairType);
+        int _hairColor = CCRandom.Range(1, 10);
+        CCDressItemData _HairInfo = new CCDressItemData(_SceneType, DressCategory.Hair, _hairIndex, _hairColor);
         _DressItemList.Add(_HairInfo);
         foreach (var c in _CategoryList)
         {
             // With a count of 0 this is Range(1, 1), which returns 1 even though no item exists.
-            int _tempIndex = CCRandom.Range(1, GetCount(_SceneType, c) + 1);
-            _DressItemList.Add(new CCDressItemData(_SceneType, c, _tempIndex, 1));
+            int _itemIndex = CCRandom.Range(1, GetCount(_SceneType, c) + 1);
+            _DressItemList.Add(new CCDressItemData(_SceneType, c, _itemIndex, 1));
         }
 
         return _DressItemList;
@@ -301,8 +301,8 @@ public class DressData
 
         // 发型的颜色不能随机到白色
         int _hairIndex = CCRandom.Range(1, GetCount(_SceneType, DressCategory.Hair) + 1);
-        int _hairType = CCRandom.Range(1, 10);
-        CCDressItemData _HairInfo = new CCDressItemData(_SceneType, DressCategory.Hair, _hairIndex, _hairType);
+        int _hairColor = CCRandom.Range(1, 10);
+        CCDressItemData _HairInfo = new CCDressItemData(_SceneType, DressCategory.Hair, _hairIndex, _hairColor);
         _DressItemList.Add(_HairInfo);
         foreach (var c in _CategoryList)
         {
@@ -326,8 +326,8 @@ public class DressData
             // If only one item exists and it is removed, or the scene has no count for the
             // category, the list is empty and item 1 is taken, as GetRandomDressData does.
             int _RandomIndex = CCRandom.Range(0, _indexList.Count);
-            int _tempIndex = _indexList.Count > 0 ? _indexList[_RandomIndex] : 1;
-            _DressItemList.Add(new CCDressItemData(_SceneType, c, _tempIndex, 1));
+            int _itemIndex = _indexList.Count > 0 ? _indexList[_RandomIndex] : 1;
+            _DressItemList.Add(new CCDressItemData(_SceneType, c, _itemIndex, 1));
         }
 
         return _DressItemList;

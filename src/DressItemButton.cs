@@ -96,22 +96,21 @@ public class DressItemButton : CCScrollDragButton
 		m_ItemData = _data;
 		LoadBridegroomHairBg();
 		base.gameObject.name = _data.GetDressItemName();
-		string dressIconPath = _data.GetDressIconPath();
-		GameObject gameObject = CCLoad.LoadGameObject(dressIconPath, base.transform);
-		RectTransform component = gameObject.GetComponent<RectTransform>();
+		GameObject icon = CCLoad.LoadGameObject(_data.GetDressIconPath(), base.transform);
+		RectTransform iconRect = icon.GetComponent<RectTransform>();
 		// Z of -2 puts the icon in front of the hair background; the lock state at -3 sits in
 		// front of both.
-		gameObject.transform.SetLocal_Z(-2f);
-		RectTransformExtensions.SetSize(component, new Vector2(146f, 188f));
+		icon.transform.SetLocal_Z(-2f);
+		RectTransformExtensions.SetSize(iconRect, new Vector2(146f, 188f));
 	}
 
 	private void LoadBridegroomHairBg()
 	{
 		if (m_ItemData.scene == DressType.Bridgeroom && m_ItemData.category == DressCategory.Hair)
 		{
-			GameObject gameObject = CCLoad.LoadGameObject("UI/bridegroom/hair/DUICON_bridegroom_hair_bg", base.transform);
-			RectTransform component = gameObject.GetComponent<RectTransform>();
-			RectTransformExtensions.SetSize(component, new Vector2(146f, 188f));
+			GameObject hairBg = CCLoad.LoadGameObject("UI/bridegroom/hair/DUICON_bridegroom_hair_bg", base.transform);
+			RectTransform hairBgRect = hairBg.GetComponent<RectTransform>();
+			RectTransformExtensions.SetSize(hairBgRect, new Vector2(146f, 188f));
 		}
 	}
 

@@ -294,23 +294,23 @@ public class DressSceneManager : CCSceneBase
     }
 
     /// <summary>
-    /// Clamps value between x and y, whichever of the two is smaller. Equal bounds return that
+    /// Clamps value between bound1 and bound2, whichever of the two is smaller. Equal bounds return that
     /// bound.
     /// </summary>
-    private float CheckValue(float value, float x, float y)
+    private float CheckValue(float value, float bound1, float bound2)
     {
-        float m, n;
-        if (x > y)
+        float min, max;
+        if (bound1 > bound2)
         {
-            m = y;
-            n = x;
+            min = bound2;
+            max = bound1;
         }
         else
         {
-            m = x;
-            n = y;
+            min = bound1;
+            max = bound2;
         }
-        value = Mathf.Clamp(value, m, n);
+        value = Mathf.Clamp(value, min, max);
         return value;
     }
 

@@ -322,10 +322,10 @@ public class DressUIControl : GameView
         { 
             if (i == 0)
             {
-                ProceduralMaterial newMat = bottomMat[0] as ProceduralMaterial;
+                ProceduralMaterial bottomProcMat = bottomMat[0] as ProceduralMaterial;
             
-                newMat.SetProceduralFloat("Input_Selection", testIndex);
-                newMat.RebuildTexturesImmediately();
+                bottomProcMat.SetProceduralFloat("Input_Selection", testIndex);
+                bottomProcMat.RebuildTexturesImmediately();
             }
             else
             {
@@ -333,9 +333,9 @@ public class DressUIControl : GameView
             }
         }
         
-        ProceduralMaterial mat = topMat as ProceduralMaterial;
-        mat.SetProceduralFloat("Input_Selection", testIndex);
-        mat.RebuildTexturesImmediately();
+        ProceduralMaterial topProcMat = topMat as ProceduralMaterial;
+        topProcMat.SetProceduralFloat("Input_Selection", testIndex);
+        topProcMat.RebuildTexturesImmediately();
     }
 
     bool InDressHistory(CCDressItemData _data)

@@ -348,10 +348,10 @@ public class GameFaceMorphScene : CCSceneBase
 		case ContinuousGesturePhase.Started:
 			// Stop any running tween so the drag rotation does not fight it.
 			CCAction.Stop(m_CharacterManager.MainCharacter.gameObject);
-			var posTemp = Input.mousePosition;
-			posTemp = GameMainController.UICamera.ScreenToViewportPoint(posTemp);
+			var pointerPos = Input.mousePosition;
+			pointerPos = GameMainController.UICamera.ScreenToViewportPoint(pointerPos);
 			// Set only when the drag starts inside mRect; cleared on Ended.
-			mIsRoating |= mRect.Contains(posTemp);
+			mIsRoating |= mRect.Contains(pointerPos);
 			break;
 		case ContinuousGesturePhase.Updated:
 			if (mIsRoating)
@@ -452,12 +452,12 @@ public class GameFaceMorphScene : CCSceneBase
 	{
 		FaceMorphItemButton btn = (FaceMorphItemButton)pBtn;
 		
-		foreach(var b in mItemBtns)
+		foreach(var itemBtn in mItemBtns)
 		{
-			b.select = false;
-			if(b.index == btn.index)
+			itemBtn.select = false;
+			if(itemBtn.index == btn.index)
 			{
-				b.select = true;
+				itemBtn.select = true;
 			}
 		}
 		
