@@ -187,32 +187,32 @@ public class GownDesignListUIControl : GameView
         if(button == null)
             return;
 
-        var category = button.ItemData;
-        var selectedCategory = m_CharacterManager.MainCharacter.Dress.GetDressItem(category.category);
+        var itemData = button.ItemData;
+        var wornItem = m_CharacterManager.MainCharacter.Dress.GetDressItem(itemData.category);
         // Clicking the worn corsage again removes it and clears the remembered button, so
         // ReloadCorsage then does nothing.
-        if (selectedCategory == category)
+        if (wornItem == itemData)
         {
             button.SetUnSelected();
-            m_CharacterManager.MainCharacter.Dress.RemoveDress(category);
+            m_CharacterManager.MainCharacter.Dress.RemoveDress(itemData);
             m_selectedCorButton = null;
         }
         else
         {
-            Setselected(category);
+            Setselected(itemData);
 
-            m_CharacterManager.MainCharacter.Dress.AddDress(category);
-            m_ColorInitSingal.Dispatch(category);
+            m_CharacterManager.MainCharacter.Dress.AddDress(itemData);
+            m_ColorInitSingal.Dispatch(itemData);
 
-            PlayStar(category);
+            PlayStar(itemData);
 
-            dressChange.Dispatch(category.category);
-            if (DressData.EnableColor(category.category))
+            dressChange.Dispatch(itemData.category);
+            if (DressData.EnableColor(itemData.category))
             {
                 m_ColorBarShowSingal.Dispatch(true);
             }
 
-            m_CharacterManager.MainCharacter.Dress.AddDressEffect(category.category);
+            m_CharacterManager.MainCharacter.Dress.AddDressEffect(itemData.category);
             CCSound.Play(GameAudioType.Character_Change_Dress);
 
             switch (m_DressCategory)
@@ -234,7 +234,7 @@ public class GownDesignListUIControl : GameView
             }
             m_selectedCorButton = button;
         }
-        dressItemData = category;
+        dressItemData = itemData;
         CheckSetselect();
     }
 
@@ -243,13 +243,13 @@ public class GownDesignListUIControl : GameView
         if(m_selectedCorButton==null)
             return;
         var curBottom = m_CharacterManager.MainCharacter.Dress.GetDressItem(DressCategory.Bottom);
-        int index = m_selectedCorButton.Index/100;
+        int style = m_selectedCorButton.Index/100;
         // Corsage indices pack the style in the hundreds and the current bottom's itemIndex below,
         // e.g. button index 305 with bottom 7 gives 300 + 7 = 307. The integer division drops the
         // old bottom, so this only holds while itemIndex stays below 100.
-        int realIndex = index * 100 + curBottom.itemIndex;
-        CCDressItemData category = new CCDressItemData(m_CurSceneType, DressCategory.Corsage,realIndex, m_selectedCorButton.ItemData.colorIndex);
-        m_CharacterManager.MainCharacter.Dress.AddDress(category);
+        int realIndex = style * 100 + curBottom.itemIndex;
+        CCDressItemData corsage = new CCDressItemData(m_CurSceneType, DressCategory.Corsage,realIndex, m_selectedCorButton.ItemData.colorIndex);
+        m_CharacterManager.MainCharacter.Dress.AddDress(corsage);
     }
 
     private CCDressItemData dressItemData;
@@ -258,19 +258,19 @@ public class GownDesignListUIControl : GameView
         if(button == null)
             return;
 
-        var category = button.ItemData;
+        var itemData = button.ItemData;
 
-        var selectedCategory = m_CharacterManager.MainCharacter.Dress.GetDressItem(category.category);
+        var wornItem = m_CharacterManager.MainCharacter.Dress.GetDressItem(itemData.category);
 
         // Clicking the worn item again removes it only for Sleeve and Belt. Top and Bottom can't
         // be taken off.
-        if (selectedCategory == category)
+        if (wornItem == itemData)
         {
-            if (selectedCategory.category == DressCategory.Sleeve || selectedCategory.category == DressCategory.Belt)
+            if (wornItem.category == DressCategory.Sleeve || wornItem.category == DressCategory.Belt)
             {
                 button.SetUnSelected();
-                m_CharacterManager.MainCharacter.Dress.RemoveDress(category);
-                if (DressData.EnableColor(category.category))
+                m_CharacterManager.MainCharacter.Dress.RemoveDress(itemData);
+                if (DressData.EnableColor(itemData.category))
                 {
                     m_ColorBarShowSingal.Dispatch(false);
                 }
@@ -278,30 +278,30 @@ public class GownDesignListUIControl : GameView
         }
         else
         {
-            Setselected(category);
+            Setselected(itemData);
 
-            m_CharacterManager.MainCharacter.Dress.AddDress(category);
-            m_ColorInitSingal.Dispatch(category);
+            m_CharacterManager.MainCharacter.Dress.AddDress(itemData);
+            m_ColorInitSingal.Dispatch(itemData);
 
-            PlayStar(category);
+            PlayStar(itemData);
 
-            dressChange.Dispatch(category.category);
-            if (DressData.EnableColor(category.category))
+            dressChange.Dispatch(itemData.category);
+            if (DressData.EnableColor(itemData.category))
             {
                 m_ColorBarShowSingal.Dispatch(true);
             }
 
-            m_CharacterManager.MainCharacter.Dress.AddDressEffect(category.category);
+            m_CharacterManager.MainCharacter.Dress.AddDressEffect(itemData.category);
             CCSound.Play(GameAudioType.Character_Change_Dress);
             // Belt choices never mark a category as finished or tick a category button.
-            if (!m_FinishCategoryList.Contains(category.category)&&m_DressCategory!=DressCategory.Belt)
+            if (!m_FinishCategoryList.Contains(itemData.category)&&m_DressCategory!=DressCategory.Belt)
             {
-                m_FinishCategoryList.Add(category.category);
-                foreach (var m_categoryButton in m_CategoryBtnList)
+                m_FinishCategoryList.Add(itemData.category);
+                foreach (var categoryButton in m_CategoryBtnList)
                 {
-                    if (m_categoryButton.Category == category.category)
+                    if (categoryButton.Category == itemData.category)
                     {
-                        m_categoryButton.OkImage.SetActive(true);
+                        categoryButton.OkImage.SetActive(true);
                         break;
                     }
                 }
@@ -322,7 +322,7 @@ public class GownDesignListUIControl : GameView
                 case DressCategory.Top:
                     {
                         curAnimData =Zenmenia.GameData.Instance.CA_GownDesign_Top;
-                        GownDesignData.Instance.recordTopData = category;
+                        GownDesignData.Instance.recordTopData = itemData;
                         // During the first flow these events count on every pick. Afterwards each
                         // counts once per instance through its flag.
                         if (!CCBehavior.FirstFlowFinished)
@@ -339,7 +339,7 @@ public class GownDesignListUIControl : GameView
                 case DressCategory.Bottom:
                     {
                         curAnimData = Zenmenia.GameData.Instance.CA_GownDesign_Bottom;
-                        GownDesignData.Instance.recordBottomData = category;
+                        GownDesignData.Instance.recordBottomData = itemData;
                         animSignal.Dispatch(curAnimData);
                         if (!CCBehavior.FirstFlowFinished)
                             CCFlurry.Count("First_Time_Flow_GownDesign_Stage_2_selected_skirt");
@@ -379,7 +379,7 @@ public class GownDesignListUIControl : GameView
         }
         // Runs on every click, including clicks that change nothing.
         m_CharacterManager.MainCharacter.Dress.AddBasic();
-        dressItemData = category;
+        dressItemData = itemData;
         CheckSetselected();
     }
 
@@ -472,9 +472,9 @@ public class GownDesignListUIControl : GameView
         curTexIndex = button.texIndexId;
         // Fabric number runs 1..12 in the same order the buttons are built, e.g. texture 2 with
         // colour 3 gives (2 - 1) * 4 + 3 = 7.
-        float testindex = (curTexIndex - 1) * 4 + curColorIndex;
+        float fabricNumber = (curTexIndex - 1) * 4 + curColorIndex;
 
-        UpdateMat(topMat,bottomMat,testindex);
+        UpdateMat(topMat,bottomMat,fabricNumber);
 
         // Step completion is dispatched only the first time.
         if(!GownDesignData.Instance.finishStepList.Contains(GownDesignStepType.Fabric))
@@ -490,7 +490,7 @@ public class GownDesignListUIControl : GameView
     }
     Material topMat;
     Material[] bottomMat;
-    void UpdateMat(Material topMat, Material[] bottomMat, float testIndex)
+    void UpdateMat(Material topMat, Material[] bottomMat, float fabricNumber)
     {
         for (int i = 0; i < bottomMat.Length; i++)
         {
@@ -498,9 +498,9 @@ public class GownDesignListUIControl : GameView
             // freshly generated texture; the as-cast yields null for any other material type.
             if (i == 0)
             {
-                var proMatRed = bottomMat[0] as ProceduralMaterial;
-                proMatRed.SetProceduralFloat("Input_Selection", testIndex);
-                proMatRed.RebuildTexturesImmediately();
+                var proMatBottom = bottomMat[0] as ProceduralMaterial;
+                proMatBottom.SetProceduralFloat("Input_Selection", fabricNumber);
+                proMatBottom.RebuildTexturesImmediately();
             }
             else
             {
@@ -509,7 +509,7 @@ public class GownDesignListUIControl : GameView
         }
 
         var proMatTop = topMat as ProceduralMaterial;
-        proMatTop.SetProceduralFloat("Input_Selection", testIndex);
+        proMatTop.SetProceduralFloat("Input_Selection", fabricNumber);
         proMatTop.RebuildTexturesImmediately();
 
         m_CharacterManager.MainCharacter.Dress.AddDressEffect(DressCategory.Bottom);
@@ -841,11 +841,10 @@ public class GownDesignListUIControl : GameView
             for (int j = 0; j < listSize; j++)
             {
                 int index1 = dic1[i][j];
-                var data1 = categoryList[j];
-                int index2 = dic2[j][i];
+                var itemKey = categoryList[j];
+                int colorSlot = dic2[j][i];
 
-                var data2 = categoryColorDict[data1][index2];
-                sortedList.Add(data2);
+                sortedList.Add(categoryColorDict[itemKey][colorSlot]);
             }
         }
 
