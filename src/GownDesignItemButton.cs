@@ -42,8 +42,7 @@ public class GownDesignItemButton : CCScrollDragButton {
 		m_ItemData = _data;
 		
 		name = _data.GetDressItemName();
-		string dressCategory = _data.GetDressIconPath();
-		GameObject loadObj = CCLoad.LoadGameObject(dressCategory, transform, true);
+		GameObject loadObj = CCLoad.LoadGameObject(_data.GetDressIconPath(), transform, true);
 		RectTransform rt = loadObj.GetComponent<RectTransform>();
 
 		CCPosition.SetLocal_Z(loadObj.transform, -2.0f);

@@ -384,8 +384,7 @@ public class GownDesignUIControl : GameView
 		for (int i = 0; i < mMeasureGroup.Length; i++) {
 			// For example, a roll of 37 shows "37cm"; every group starts hidden until its
 			// measurement is done.
-			string rulerStr = rulerRamdom [i].ToString () + "cm";
-			mMeasureGroup [i].GetComponentInChildren<Text> ().text = rulerStr;
+			mMeasureGroup [i].GetComponentInChildren<Text> ().text = rulerRamdom [i].ToString () + "cm";
 			mMeasureGroup [i].SetActive (false);
 		}
 	}
