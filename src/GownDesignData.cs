@@ -12,7 +12,7 @@ using TabTale.Zenmenia;
 public class GownDesignData
 {
     private const string RecordKey = "gown_design_data";
-    private const int MaxDesigns = 10;
+    public const int MaxDesigns = 10;
 
     private static GownDesignData _this;
     private string m_DataPath;

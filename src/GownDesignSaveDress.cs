@@ -23,11 +23,11 @@ public class GownDesignSaveDress : CCGameView
 	public void SaveData(GownDesignDressData data)
 	{
 		// At ten entries the oldest at index 9 is dropped along with its snapshot file.
-		if(GownDesignData.Instance.dressDataList.Count == 10)
+		if(GownDesignData.Instance.dressDataList.Count == GownDesignData.MaxDesigns)
 		{
 			//字典最后一个
-			DeleteOldIcon(GownDesignData.Instance.dressDataList[9].GetIconPath());
-			GownDesignData.Instance.dressDataList.RemoveAt(9);
+			DeleteOldIcon(GownDesignData.Instance.dressDataList[GownDesignData.MaxDesigns - 1].GetIconPath());
+			GownDesignData.Instance.dressDataList.RemoveAt(GownDesignData.MaxDesigns - 1);
 		}
         GownDesignData.Instance.dressDataList.Insert(0, data);
 		GownDesignData.Instance.curDress = data;
@@ -35,11 +35,11 @@ public class GownDesignSaveDress : CCGameView
 	}
 
 
-	void DeleteOldIcon(string name)
+	void DeleteOldIcon(string path)
 	{	
-		if(File.Exists(name))
+		if(File.Exists(path))
 		{
-			File.Delete(name);
+			File.Delete(path);
 		}
 	}
 }

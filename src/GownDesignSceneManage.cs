@@ -282,7 +282,7 @@ public class GownDesignSceneManage : CCSceneBase
 		int colorID = GownDesignData.Instance.curColorId;
 		m_CharacterManager.MainCharacter.transform.localEulerAngles = Vector3.zero;
 		// curIndex cycles 1..10, matching the ten kept designs.
-		if(GownDesignData.Instance.curIndex == 10)
+		if(GownDesignData.Instance.curIndex == GownDesignData.MaxDesigns)
 		{
 			GownDesignData.Instance.curIndex = 0;
 		}
@@ -290,7 +290,7 @@ public class GownDesignSceneManage : CCSceneBase
 		GownDesignData.Instance.curIndex++;
 		
 		//创建截屏
-		GownDesignDressData itemdata = new GownDesignDressData(top, bottom, belt, corsage, sleeve, texID, colorID, CCTool.GetTime());
+		GownDesignDressData design = new GownDesignDressData(top, bottom, belt, corsage, sleeve, texID, colorID, CCTool.GetTime());
 		
 		if(m_GuideRotate != null)
 		{
@@ -298,10 +298,10 @@ public class GownDesignSceneManage : CCSceneBase
 		}
 		
 		//截图
-		CharacterSnapshotControl.ShotGownDesignDress(itemdata.GetIconPath());
+		CharacterSnapshotControl.ShotGownDesignDress(design.GetIconPath());
 
 		//添加到数据
-		GownDesignData.Instance.AddDesignData(itemdata);
+		GownDesignData.Instance.AddDesignData(design);
 
 		//还原
 		m_CharacterManager.MainCharacter.transform.localEulerAngles = recordRotate;
