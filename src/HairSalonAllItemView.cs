@@ -92,8 +92,8 @@ public class HairSalonAllItemView : GameView {
 		CCSound.Play (GameAudioType.hairSalon_changeType);
 	}
 
-	private void exitComplete(object obj){
-		HairSalonStepType stepType = (HairSalonStepType)obj;
+	private void exitComplete(object nextStep){
+		HairSalonStepType stepType = (HairSalonStepType)nextStep;
 		switch (stepType) {
 		case HairSalonStepType.Shower:
 			this.shampooRect.gameObject.SetActive (false);

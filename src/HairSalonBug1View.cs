@@ -83,8 +83,8 @@ public class HairSalonBug1View : GameView
 	/// Moves between x = 0 and x = -100 forever. Each completion passes the other end as the next
 	/// target.
 	/// </summary>
-	private void bug3Move(object obj){
-		int pos = (int)obj;
+	private void bug3Move(object targetX){
+		int pos = (int)targetX;
         LeanTween.moveLocalX(bug.gameObject, pos, 1.5f).setDelay(Random.Range(0.1f, 0.6f)).setOnComplete(bug3Move).setOnCompleteParam(pos == 0?-100:0);
 	}
 

@@ -13,7 +13,7 @@ public class HairSalonToggleGroup : MonoBehaviour {
 		toggleList [index].SetOn (isOn);
 	}
 
-	public void setlock(bool b){
-		img.gameObject.SetActive(b);
+	public void setlock(bool locked){
+		img.gameObject.SetActive(locked);
 	}
 }

@@ -28,9 +28,9 @@ public class SpaPouchButton : SpaDragButton {
 	{
 		base.OnButtonPress(press);
 
-		Vector3 a = press ? (Vector3.one * 1.1f) : (Vector3.one);
-		m_Icon.localScale = a;
-		m_Shadow.transform.localScale = a;
+		Vector3 scale = press ? (Vector3.one * 1.1f) : (Vector3.one);
+		m_Icon.localScale = scale;
+		m_Shadow.transform.localScale = scale;
 
 		if (press)
 		{
