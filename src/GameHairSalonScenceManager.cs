@@ -14,7 +14,7 @@ public class GameHairSalonScenceManager : CCSceneBase {
 	private Transform mCharacterTrans;
 	private CCCharacterAnimation mAnimCtrl;
 	private float process = 0f;
-	private Color cc;
+	private Color hairColor;
 	[Inject]
 	public HairSalonSwitchAnimationSignal switchAnimation{ get; set;}
 	[Inject]
@@ -83,10 +83,10 @@ public class GameHairSalonScenceManager : CCSceneBase {
 		if (stepType == HairSalonStepType.Shampoo) {
 			GameObject dressObj = m_CharacterManager.MainCharacter.Dress.GetDressObject (DressCategory.Hair);
 			if (dressObj != null) {
-				SkinnedMeshRenderer rddd = dressObj.GetComponentInChildren<SkinnedMeshRenderer> ();
+				SkinnedMeshRenderer hairRenderer = dressObj.GetComponentInChildren<SkinnedMeshRenderer> ();
 				// Puts back the material saved in PlayInit so the hair looks right when re-shown
 				// at the Direr step.
-				rddd.material = currentMaterial;
+				hairRenderer.material = currentMaterial;
 			}
 			dressObj.gameObject.SetActive (false);
 			GameObject moveObj = GameObject.Instantiate (Resources.Load ("drop/moveHair", typeof(GameObject))) as GameObject;
@@ -98,7 +98,7 @@ public class GameHairSalonScenceManager : CCSceneBase {
 			SkinnedMeshRenderer smr = moveObj.GetComponentInChildren<SkinnedMeshRenderer> ();
 			if (smr.material != null) {
 				// The animated hair copies the bride's own colour so the swap is not visible.
-				smr.material.SetColor ("_Discolor", cc);
+				smr.material.SetColor ("_Discolor", hairColor);
 			}
 			this.switchAnimation.Dispatch (GameData.Instance.CA_Salon_Zhayanjing,false);
 		} else if (stepType == HairSalonStepType.Direr) {
@@ -155,25 +155,25 @@ public class GameHairSalonScenceManager : CCSceneBase {
 		CCDressItemData bridgeData = new CCDressItemData (DressType.Bridge, DressCategory.Hair,1, 1);
 		CCDressItemData hairData = m_CharacterManager.MainCharacter.Dress.GetDressItem (DressCategory.Hair);
 		bridgeData.hairColor = hairData.hairColor;
-		cc = hairData.hairColor;
+		hairColor = hairData.hairColor;
 		m_CharacterManager.MainCharacter.Dress.AddDress (bridgeData);
 		GameObject targetObj = m_CharacterManager.MainCharacter.Dress.GetDressObject (DressCategory.Hair);
 		if (targetObj != null) {
-			SkinnedMeshRenderer rr = targetObj.GetComponentInChildren<SkinnedMeshRenderer> ();
+			SkinnedMeshRenderer hairRenderer = targetObj.GetComponentInChildren<SkinnedMeshRenderer> ();
 			// Keeps the real material (colour set) for later restore, then shows the messy-hair
 			// material in its place.
-			currentMaterial = rr.material;
-			currentMaterial.SetColor ("_Discolor", cc);
+			currentMaterial = hairRenderer.material;
+			currentMaterial.SetColor ("_Discolor", hairColor);
 			Material paoMat = Resources.Load ("messyhair/Materials/messyhair_001", typeof(Material)) as Material;
-			rr.material = paoMat;
-			paoMat.SetColor ("_Discolor", cc);
+			hairRenderer.material = paoMat;
+			paoMat.SetColor ("_Discolor", hairColor);
 		}
 		m_CharacterManager.MainCharacter.Dress.SetObjectEnable (DressCategory.Veil, false);
-		m_CharacterManager.MainCharacter.Dress.body.toggleMessyHairVisable (true, cc);
+		m_CharacterManager.MainCharacter.Dress.body.toggleMessyHairVisable (true, hairColor);
 		// Resets the shared per-scene state, since HairSalonData is a singleton that outlives the
 		// scene.
 		HairSalonData.Instance.currentHireType = 1;
-		HairSalonData.Instance.currentHairColor = cc;
+		HairSalonData.Instance.currentHairColor = hairColor;
 		HairSalonData.Instance.clearWinIncrease ();
 	}
 
@@ -200,12 +200,12 @@ public class GameHairSalonScenceManager : CCSceneBase {
 		m_CharacterManager.MainCharacter.Dress.body.toggleMessyHairVisable( false, Color.white);
 		GameObject targetObj = m_CharacterManager.MainCharacter.Dress.GetDressObject (DressCategory.Hair);
 		if (targetObj != null) {
-			SkinnedMeshRenderer rr = targetObj.GetComponentInChildren<SkinnedMeshRenderer> ();
-			Material curM = rr.material;
+			SkinnedMeshRenderer hairRenderer = targetObj.GetComponentInChildren<SkinnedMeshRenderer> ();
+			Material curM = hairRenderer.material;
 			// Swaps back only if the messy material is still on; a material applied by another
 			// step stays.
 			if (curM != currentMaterial && curM.name.IndexOf("messyhair_001")>-1) {
-				rr.material = currentMaterial;
+				hairRenderer.material = currentMaterial;
 			}
 		}
 		m_CharacterManager.MainCharacter.Dress.SetObjectEnable (DressCategory.Bouquets, true);
