@@ -144,12 +144,10 @@ public class GameHairSalonScenceManager : CCSceneBase {
 		mCharacterTrans.localPosition = new Vector3 (0, -0.45f, 0);
 		mAnimCtrl = m_CharacterManager.MainCharacter.Animation;
 		mAnimCtrl.SetAnimatorController ("wedding_hairsalon_animator");
-		HairSalonAnimationData animData = new HairSalonAnimationData ();
-		mAnimCtrl.SetAnimationData (animData);
+		mAnimCtrl.SetAnimationData (new HairSalonAnimationData ());
 		mAnimCtrl.SetAutoSwithEnable (true);
 		mAnimCtrl.SwitchAnimation ();
-		GameData data = GameData.Instance;
-		mAnimCtrl.PlayAnimation (data.CA_Salon_Zhaojingzi);
+		mAnimCtrl.PlayAnimation (GameData.Instance.CA_Salon_Zhaojingzi);
 		// The bride hair item takes the colour of the currently worn hair, so the colour carries
 		// into this scene.
 		CCDressItemData bridgeData = new CCDressItemData (DressType.Bridge, DressCategory.Hair,1, 1);

@@ -165,11 +165,9 @@ public class HairSalonCombView : HairSalonBaseItem
 							// With two materials, the dye colour lives on the second one;
 							// otherwise it lives on the first.
 							if(hRenderer.materials.Length == 2){
-								Material mat = hRenderer.materials[1];
-								mat.SetColor("_Discolor", hColor);
+								hRenderer.materials[1].SetColor("_Discolor", hColor);
 							}else{
-								Material mat = hRenderer.materials[0];
-								mat.SetColor("_Discolor", hColor);
+								hRenderer.materials[0].SetColor("_Discolor", hColor);
 							}
 						}
 						StartCoroutine(delayPlayWinAnmation());

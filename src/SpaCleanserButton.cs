@@ -172,8 +172,7 @@ public class SpaCleanserButton : SpaDragButton
     /// </summary>
     public bool IsFinished()
     {
-        var maskDatas = SpaData.Instance.m_PaintPosList;
-        return maskDatas.Count == 0;
+        return SpaData.Instance.m_PaintPosList.Count == 0;
     }
 
     private void PlayAudioEffect(bool pStart)

@@ -72,7 +72,7 @@ public class SpaMaskControl : MonoBehaviour
             return;
         }
         m_PlantControl.Hide();
-        GameObject tTrayGo = (GameObject)Instantiate(m_TrayPrefab.gameObject);
+        GameObject tTrayGo = Instantiate(m_TrayPrefab.gameObject);
         tTrayGo.transform.SetParent(m_PlantControl.transform.parent, false);
         m_Tray = tTrayGo.GetComponent<SpaTrayView>();
         m_Tray.Show(() =>

@@ -65,7 +65,7 @@ public class SpaNosestripControl : MonoBehaviour
                     //生成一个小屉子
                     //将当前所在面膜隐藏
                     m_PlantControl.Hide();
-                    var trayGo = (GameObject)Instantiate(m_TrayPrefab.gameObject);
+                    var trayGo = Instantiate(m_TrayPrefab.gameObject);
                     trayGo.transform.SetParent(m_PlantControl.transform.parent, false);
                     m_Tray = trayGo.GetComponent<SpaTrayView>();
                     m_Tray.Show(() =>
