@@ -51,8 +51,7 @@ public partial class CSResultPopup : CCPopupView
             m_PhotoViewDict.Add(item.PhotoID, item);
             CCPosition.SetLocal_Y(item.transform, 768f);
 
-            Sprite spr = GameCoverShootSceneManager.Instance.GetPhotoSprite(item.PhotoID);
-            item.SetSprite(spr);
+            item.SetSprite(GameCoverShootSceneManager.Instance.GetPhotoSprite(item.PhotoID));
 
             if (item.PhotoID == CoverPhotoID.CS_Cover_03)
             {

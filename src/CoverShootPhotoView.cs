@@ -54,16 +54,16 @@ public class CoverShootPhotoView : TabTale.GameView
         CCSound.Play(GameAudioType.Party_ScreenShoot);
 
         // 生成保存路径
-        byte[] val = m_ShotTexture.EncodeToPNG();
+        byte[] bytes = m_ShotTexture.EncodeToPNG();
         // The file name is built from CCTool.GetTime, so two shots taken at the same time value
         // would overwrite each other.
         string savePath = string.Format("{0}/shot_{1}.png", Application.temporaryCachePath, CCTool.GetTime());
-        File.WriteAllBytes(savePath, val);
+        File.WriteAllBytes(savePath, bytes);
         // The path is kept so the scene manager can hand it to the result screen and delete the
         // file later.
         m_SavePath = savePath;
 
-        val = null;
+        bytes = null;
 
         m_CoverShowSingal.Dispatch(false);
     }

@@ -134,8 +134,7 @@ public class GameCoverShootSceneManager : CCSceneBase
         // 闪光特效
         LeanTween.color(m_Camera_White, Color.white, 0.1f);
         yield return new WaitForSeconds(0.1f);
-        Color _color = new Color(1, 1, 1, 0);
-        LeanTween.color(m_Camera_White, _color, 0.1f);
+        LeanTween.color(m_Camera_White, new Color(1, 1, 1, 0), 0.1f);
         yield return new WaitForSeconds(0.1f);
 
         if (m_CurShootView != null)
@@ -274,7 +273,7 @@ public class GameCoverShootSceneManager : CCSceneBase
         // Choosing a cover stops the shared standby animation, then the talk bubble appears after
         // 0.6 s.
         m_AniData.SetStanbyEnable(false);
-        StartCoroutine(ShowButton());
+        StartCoroutine(ShowTalk());
     }
 
     protected override void OnPopupClosed(string popupkey)
@@ -290,7 +289,7 @@ public class GameCoverShootSceneManager : CCSceneBase
         }
     }
 
-    IEnumerator ShowButton()
+    IEnumerator ShowTalk()
     {
         yield return new WaitForSeconds(0.6f);
         yield return StartCoroutine(m_Talk.Show());
