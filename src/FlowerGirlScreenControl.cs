@@ -162,12 +162,12 @@ public class FlowerGirlScreenControl : WeddingScreenBaseControl
         tGo.transform.localEulerAngles = new Vector3(-22.61511f, 143.2962f, -157.598f);
     }
 
-    IEnumerator PlayFlowerEffet(float tTime, bool pTemp = false)
+    IEnumerator PlayFlowerEffet(float tTime, bool pSecondEffect = false)
     {
         yield return new WaitForSeconds(tTime);
         CCSound.Play("4.01");
 
-        if (!pTemp)
+        if (!pSecondEffect)
         {
             CCLoad.LoadGameObject("WeddingFlowerEffect", mFirlRightHand.transform.position);
         }
@@ -239,7 +239,7 @@ public class FlowerGirlScreenControl : WeddingScreenBaseControl
 
         BindBone(smr, pRootBone);
 
-        lastFlowerGirlDress = Instantiate(smr.gameObject) as GameObject;
+        lastFlowerGirlDress = Instantiate(smr.gameObject);
         lastFlowerGirlDress.name = smr.gameObject.name;
         lastFlowerGirlDress.transform.SetParent(pParent.transform);
         lastFlowerGirlDress.transform.localPosition = Vector3.zero;

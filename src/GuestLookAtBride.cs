@@ -26,18 +26,18 @@ public class GuestLookAtBride:TabTale.GameView
     /// </summary>
     public IEnumerator Play()
     {
-        GameObject mObj = mCharacterMgr.MainCharacter.Bone.MainBone;
+        GameObject tBrideBone = mCharacterMgr.MainCharacter.Bone.MainBone;
 
         while (true)
         {
-            transform.LookAt(mObj.transform);
-            Vector3 tv3 = transform.localEulerAngles;
-            tv3.y = mOriginLocalAngle.y;
-            tv3.z = mOriginLocalAngle.z;
+            transform.LookAt(tBrideBone.transform);
+            Vector3 tAngles = transform.localEulerAngles;
+            tAngles.y = mOriginLocalAngle.y;
+            tAngles.z = mOriginLocalAngle.z;
             // An x above 180 is mirrored to a positive angle; e.g. 350 becomes 10.
-            if (tv3.x <= 180) tv3.x = Mathf.Clamp(tv3.x, 0, 180);
-            else tv3.x = Mathf.Clamp(360 - tv3.x, 0, 180);
-            transform.transform.localEulerAngles = tv3;     
+            if (tAngles.x <= 180) tAngles.x = Mathf.Clamp(tAngles.x, 0, 180);
+            else tAngles.x = Mathf.Clamp(360 - tAngles.x, 0, 180);
+            transform.transform.localEulerAngles = tAngles;     
             yield return new WaitForEndOfFrame();
         }
     } 

@@ -8,9 +8,9 @@ public class SeaAnimation:MonoBehaviour
 
 
 	void Start () {
-        MeshRenderer mRenderer = transform.GetComponent<MeshRenderer>();
-        if (mRenderer != null)
-            StartCoroutine(Play(mRenderer));
+        MeshRenderer tRenderer = transform.GetComponent<MeshRenderer>();
+        if (tRenderer != null)
+            StartCoroutine(Play(tRenderer));
 	}
 
     IEnumerator Play(MeshRenderer pRenderer)

@@ -156,20 +156,20 @@ public class SelectRingScreenControl : WeddingScreenBaseControl
     /// <summary>
     /// 切换饰品
     /// </summary>
-    /// <param name="mType"></param>
-    void ChangeRing(RingItemTypes mType)
+    /// <param name="pType"></param>
+    void ChangeRing(RingItemTypes pType)
     {
-        string path = mType.RingPerfabsPath();
+        string path = pType.RingPerfabsPath();
         // Only one preview ring exists at a time; the old one is destroyed before the next loads.
         if (mLastRing != null)
             Destroy(mLastRing);
         mLastRing = CCLoad.LoadGameObject(path, mRingBox.transform.position);
         mLastRing.transform.localPosition = new Vector3(0.002f, -0.001f, 0.002f);
-        var tObj = CCLoad.LoadGameObject("wedding_ring_particle", mLastRing.transform, true);
-        tObj.transform.localPosition = new Vector3(-0.096f, 1.238f, -1.263f);
-        tObj.transform.localScale = Vector3.one * 0.1f;
+        var tParticle = CCLoad.LoadGameObject("wedding_ring_particle", mLastRing.transform, true);
+        tParticle.transform.localPosition = new Vector3(-0.096f, 1.238f, -1.263f);
+        tParticle.transform.localScale = Vector3.one * 0.1f;
 
-        mLastType = mType;
+        mLastType = pType;
 
         CCSound.Play("1.10");
 

@@ -134,21 +134,21 @@ public class VenueScreenControl : WeddingScreenBaseControl {
         VenueItemButton[] items = m_ItemContent.GetComponentsInChildren<VenueItemButton>();
 
         GameObject prefab = Resources.Load("VenueItemButton") as GameObject;
-        GameObject o;
+        GameObject itemObject;
         VenueItemButton button;
         int count = pCategory.Count();
 
         // Counts down and inserts each button first, so the list ends up ordered 1..count. With
         // count 3: 3, then 2 above it, then 1 on top.
         for (int i = count; i > 0; --i) {
-            o = Instantiate(prefab) as GameObject;
+            itemObject = Instantiate(prefab);
             // D3 pads the index to three digits, e.g. 7 becomes "_007".
-            o.name = string.Format("{0}_{1:D3}", pCategory.GetName(), i);
+            itemObject.name = string.Format("{0}_{1:D3}", pCategory.GetName(), i);
 
-            o.transform.SetParent(m_ItemContent);
-            o.transform.localScale = Vector3.one;
-            o.transform.SetAsFirstSibling();
-            button = o.GetComponent<VenueItemButton>();
+            itemObject.transform.SetParent(m_ItemContent);
+            itemObject.transform.localScale = Vector3.one;
+            itemObject.transform.SetAsFirstSibling();
+            button = itemObject.GetComponent<VenueItemButton>();
 
             if (mSelectItem.ContainsKey(pCategory)) {
                 if (mSelectItem[pCategory] == i) {
