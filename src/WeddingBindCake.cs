@@ -29,7 +29,7 @@ public class WeddingBindCake : MonoBehaviour
     {
         // The wrapper object is created at a point given in the cake's own local space, then used
         // as the pivot, so that point of the cake lands on the stand's origin.
-        GameObject tmpCake = Instantiate(pCake) as GameObject;
+        GameObject tmpCake = Instantiate(pCake);
         GameObject tmpGo;
 
         tmpCake.transform.localPosition = Vector3.zero;
@@ -50,7 +50,7 @@ public class WeddingBindCake : MonoBehaviour
 
     private GameObject CreateDishCake(GameObject pCake, Transform pParent)
     {
-        GameObject tmpCake = Instantiate(pCake) as GameObject;
+        GameObject tmpCake = Instantiate(pCake);
         GameObject tmpGo;
 
         tmpCake.transform.localPosition = Vector3.zero;

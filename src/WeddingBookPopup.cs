@@ -38,8 +38,8 @@ public class WeddingBookPopup : CCPopupView
         }
         // Stores the open time, not the close time. On the first open, the current time is used,
         // so no icon animates.
-        string tCloseTimeStoreKey = "WeddingBookPopupLastOpenTime";
-        string tTimeString = GameData.Instance.recordStateModel.GetString(tCloseTimeStoreKey);
+        string tOpenTimeStoreKey = "WeddingBookPopupLastOpenTime";
+        string tTimeString = GameData.Instance.recordStateModel.GetString(tOpenTimeStoreKey);
         if (string.IsNullOrEmpty(tTimeString))
         {
             mLastOpenTime = System.DateTime.Now;
@@ -50,7 +50,7 @@ public class WeddingBookPopup : CCPopupView
             // between runs leaves it readable.
             mLastOpenTime = System.DateTime.Parse(tTimeString, CultureInfo.InvariantCulture);
         }
-        GameData.Instance.recordStateModel.SetData(tCloseTimeStoreKey, System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
+        GameData.Instance.recordStateModel.SetData(tOpenTimeStoreKey, System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
     }
 
     protected override float Show()
@@ -187,13 +187,13 @@ public class WeddingBookPopup : CCPopupView
         float tDuration = 2f;
         Image tIconImage = pBtn.GetComponent<Image>();
         // Checks and loads the Write path.
-        string tSnapShotPathRead = CharacterSnapshotControl.WeddingBookSnapPath(pId, SnapShotPathModel.Write);
-        if (!File.Exists(tSnapShotPathRead))
+        string tSnapShotPath = CharacterSnapshotControl.WeddingBookSnapPath(pId, SnapShotPathModel.Write);
+        if (!File.Exists(tSnapShotPath))
         {
             return;
         }
-        CCTool.SetImageSprite(tIconImage, tSnapShotPathRead, pImgSize);
-        System.DateTime tTime = File.GetLastWriteTime(tSnapShotPathRead);
+        CCTool.SetImageSprite(tIconImage, tSnapShotPath, pImgSize);
+        System.DateTime tTime = File.GetLastWriteTime(tSnapShotPath);
         if (System.DateTime.Compare(tTime, mLastOpenTime) < 0)
             return;
 

@@ -8,8 +8,7 @@ public class WeddingBrideAnimData : ISceneAnimationData
 {
     public CCAnimationData GetNextAnimData()
     {
-        GameData tData = GameData.Instance;
-        return tData.CA_Basic_Standby;
+        return GameData.Instance.CA_Basic_Standby;
     }
 
     public CCAnimationData GetTouchData(CharacterPart part)

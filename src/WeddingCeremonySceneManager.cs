@@ -134,11 +134,11 @@ public class WeddingCeremonySceneManager : CCSceneBase
         m_CharacterManager.MainCharacter.transform.parent.localScale = Vector3.one;
 
         m_CharacterManager.MainCharacter.Dress.SetObjectEnable(DressCategory.Bouquets, true);
-        BindRingOnBride mBindRingOnBride = m_CharacterManager.MainCharacter.Bone.HandBone.GetComponentInChildren<BindRingOnBride>();
+        BindRingOnBride tBindRingOnBride = m_CharacterManager.MainCharacter.Bone.HandBone.GetComponentInChildren<BindRingOnBride>();
 
-        if (mBindRingOnBride != null)
+        if (tBindRingOnBride != null)
         {
-            Destroy(mBindRingOnBride.gameObject);
+            Destroy(tBindRingOnBride.gameObject);
         }
 
         if (mCakeCtrl != null)
@@ -315,7 +315,7 @@ public class WeddingCeremonySceneManager : CCSceneBase
         int tCurSceneState = (int)mSceneState + 1;
         // Values past 8 leave the scene. A click in the score popup that set hadClickVBtn goes to
         // cake design, and that flag is cleared after use. Anything else goes to the map.
-        if (tCurSceneState > 8)
+        if (tCurSceneState > (int)WeddingState.h_Scoring)
         {
             if(WeddingScorePopup.hadClickVBtn)
             {
@@ -688,8 +688,8 @@ public class WeddingCeremonySceneManager : CCSceneBase
         Camera.main.transform.localPosition = new Vector3(5.517144f, 1.478213f, -3.761714f);
         Camera.main.transform.localEulerAngles = new Vector3(1.500132f, -87.99997f, 0f);
 
-        WeddingBindCake mEatCake = CCLoad.LoadResource<WeddingBindCake>("eatcake", Vector3.zero);
-        mEatCake.BindCake(tCakePiect);
+        WeddingBindCake tEatCake = CCLoad.LoadResource<WeddingBindCake>("eatcake", Vector3.zero);
+        tEatCake.BindCake(tCakePiect);
         mGroomCharacterCtrl.Animation.PlayAnimation(new CCAnimationData("wedding_eatcake", string.Empty, WrapMode.Once));
         mBrideCharacterCtrl.Animation.PlayAnimation(new CCAnimationData("wedding_eatcake", "2.14", WrapMode.Once));
 
@@ -700,9 +700,9 @@ public class WeddingCeremonySceneManager : CCSceneBase
         yield return new WaitForSeconds(tTime);
 
         DelateSnapshot();
-        mEatCake.DelateEatCake();
-        mEatCake.gameObject.SetActive(false);
-        Destroy(mEatCake.gameObject);
+        tEatCake.DelateEatCake();
+        tEatCake.gameObject.SetActive(false);
+        Destroy(tEatCake.gameObject);
         if (CakeData.Instance.Cake != null)
         {
             CakeData.Instance.Cake = null;

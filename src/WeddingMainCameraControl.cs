@@ -15,8 +15,8 @@ public class WeddingMainCameraControl : MonoBehaviour
     AnimationClip mClip;
     float mLength;
 
-    int tCount;
-    float tTime;
+    int mFrameCount;
+    float mTime;
 
     void Start()
     {
@@ -39,21 +39,21 @@ public class WeddingMainCameraControl : MonoBehaviour
 
     void Update()
     {
-        // Clearing m_follow pauses the fly-through. tTime stops too, so playback resumes where it
+        // Clearing m_follow pauses the fly-through. mTime stops too, so playback resumes where it
         // left off.
         if (!m_follow) return;
 
-        tTime += Time.deltaTime;
+        mTime += Time.deltaTime;
 
         // The clip is sampled by elapsed time instead of played, and the main camera copies the
         // rig's point and target.
-        if (tTime <= mLength)
+        if (mTime <= mLength)
         {
-            mClip.SampleAnimation(this.gameObject, tTime);
+            mClip.SampleAnimation(this.gameObject, mTime);
             mMainCamera.transform.position = m_CameraPosition.position;
             mMainCamera.transform.LookAt(m_CameraTarget.position);
 
-            tCount++;
+            mFrameCount++;
         }
         else//播放完成删除
         {

@@ -95,7 +95,7 @@ public class WeddingScorePopup : CCPopupView
         else if (mAccumulativeScore >= 300) tStarNum = 1.5f;
         else if (mAccumulativeScore >= 150) tStarNum = 1; 
 
-        var tCount = 0;
+        var tStarIndex = 0;
         // Each loop shows one full star until less than 1 remains, then one half star in the next
         // slot; 2.5 gives full, full, half. The arrays need at least five entries.
         while (true)
@@ -107,11 +107,11 @@ public class WeddingScorePopup : CCPopupView
 
             GameObject tStar = null;
             if (tStarNum >= 1)
-                tStar = m_Star[tCount];
+                tStar = m_Star[tStarIndex];
             else
-                tStar = m_StarHalf[tCount];
+                tStar = m_StarHalf[tStarIndex];
 
-            tCount++;
+            tStarIndex++;
             tStarNum--;
 
             LeanTween.scale(tStar, Vector3.one, .3f).setEase(LeanTweenType.easeOutBack);
