@@ -87,9 +87,9 @@ public class SceneLockManager : CCPopupView
             yield break;
         }
 
-        Text mCountDownText = m_TimeCountDown.GetComponentInChildren<Text>();
+        Text countDownText = m_TimeCountDown.GetComponentInChildren<Text>();
 
-        if(mCountDownText == null)
+        if(countDownText == null)
         {
             m_TimeCountDown.SetActive(false);
             yield break;
@@ -110,7 +110,7 @@ public class SceneLockManager : CCPopupView
             string timeText = string.Format("{0:D2}:{1:D2}:{2:D2}",
                 remainingTime.Hours, remainingTime.Minutes, remainingTime.Seconds);
 
-            mCountDownText.text = timeText;
+            countDownText.text = timeText;
             yield return new WaitForSeconds(1f);
         }
     }

@@ -89,8 +89,8 @@ public class StoreItemButton : CCButton {
 
 			// While pressed the button shows full scale. On release, the 0.8 is replaced at once
 			// by PlayPingpong's 0.92 start.
-			float a = press ? 1 : 0.8f;
-			transform.localScale = DefaultScale * a;
+			float scale = press ? 1 : 0.8f;
+			transform.localScale = DefaultScale * scale;
 
 			onPress (this, press);
 
