@@ -158,8 +158,7 @@ public class CCFlurry
 	// Flurry's helper : Scene's duration 
 	public static string GetSceneDurationKey(GameSceneID pID, bool pLock)
 	{
-		string strSceneName = CCFlurry.SceneName(pID);
-		return GetSceneDurationKey(strSceneName, pLock);
+		return GetSceneDurationKey(CCFlurry.SceneName(pID), pLock);
 	}
 
 	// Flurry's helper : Scene's duration 
@@ -171,18 +170,13 @@ public class CCFlurry
 			return string.Empty;
 		}
 
-		string states = GetLockState(pLock);
-		string key = string.Format("{0}_duration_{1}", pSceneName, states);
-
-		return key;
+		return string.Format("{0}_duration_{1}", pSceneName, GetLockState(pLock));
 	}
 
 	// Flurry's helper : Scene's state
 	public static string GetSceneStateKey(GameSceneID pID, bool pLock)
 	{
-		string key = string.Format("{0}_{1}", CCFlurry.SceneName(pID), GetLockState(pLock));
-		
-		return key;
+		return string.Format("{0}_{1}", CCFlurry.SceneName(pID), GetLockState(pLock));
 	}
 
 	// Store's purchase trigger
@@ -204,8 +198,7 @@ public class CCFlurry
 			return;
 		}
 
-		string pVal = pSceneName + "_" + pStoreName;
-		OnPurchase(pVal);
+		OnPurchase(pSceneName + "_" + pStoreName);
 	}
 
 	// Store's purchase trigger
@@ -217,8 +210,7 @@ public class CCFlurry
 			return;
 		}
 
-		string sceneName = CCFlurry.SceneName(pID);
-		OnPurchase(sceneName, StoreName(pStore));
+		OnPurchase(CCFlurry.SceneName(pID), StoreName(pStore));
 	}
 
 	// Flurry's helper : Store name

@@ -192,8 +192,7 @@ public class MainStoreManager : CCPopupView
 
     private void SendPurchasedFlurry()
     {
-        GameSceneID curScene = m_MainCtrl.gameData.CurSceneID;
-        CCFlurry.OnPurchase(curScene, CCStoreType.Main);
+        CCFlurry.OnPurchase(m_MainCtrl.gameData.CurSceneID, CCStoreType.Main);
     }
 
     private void OnProductClick(string pItem)

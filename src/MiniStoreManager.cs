@@ -67,8 +67,7 @@ public class MiniStoreManager : CCPopupView
     /// </summary>
     void InitButton()
     {
-        GameSceneID tSceneID = GameData.Instance.CurSceneID;
-        switch (tSceneID)
+        switch (GameData.Instance.CurSceneID)
         {
             case GameSceneID.HairSalon :
                 m_ShowButton = m_HairSalon;
@@ -158,8 +157,7 @@ public class MiniStoreManager : CCPopupView
 
     private void SendPurchasedFlurry()
     {
-        GameSceneID curScene = m_MainCtrl.gameData.CurSceneID;
-        CCFlurry.OnPurchase(curScene, MiniStoreType);
+        CCFlurry.OnPurchase(m_MainCtrl.gameData.CurSceneID, MiniStoreType);
     }
 
     /// <summary>
